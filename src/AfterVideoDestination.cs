@@ -1,0 +1,5 @@
+public enum AfterVideoDestination {
+    GamePlay,
+    ChangeSkin,
+    CustomizationMenu,
+}

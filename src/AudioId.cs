@@ -1,0 +1,6 @@
+public enum AudioId {
+ 
+    heart,
+    bottomBarPU,
+    pauseClick,
+}

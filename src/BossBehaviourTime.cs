@@ -1,0 +1,8 @@
+public struct BossBehaviourTime {
+    public float time;
+    public int behaviour;
+    public BossBehaviourTime(float time, int behaviour) {
+        this.time = time;
+        this.behaviour = behaviour;
+    }
+}

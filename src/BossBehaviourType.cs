@@ -1,0 +1,5 @@
+public enum BossBehaviourType {
+    Regular,
+    Break,
+    Transition
+}

@@ -1,0 +1,8 @@
+public enum BuffProbType {
+    Ghost,
+    ForceField,
+    CoinPicker,
+    BarsByCoins,
+    BarsByTime,
+    FreeCoins
+}

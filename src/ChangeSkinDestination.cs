@@ -1,0 +1,5 @@
+public enum ChangeSkinDestination {
+    GamePlay,
+    BuffSelection,
+    StartMenu
+}

@@ -1,0 +1,8 @@
+public enum ColorElementType {
+    Sprite,
+    Image,
+    Text,
+    CameraBG,
+    ParticleSystem,
+    Trail
+}

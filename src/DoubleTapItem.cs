@@ -1,0 +1,9 @@
+public enum DoubleTapItem {
+    SlowTime,
+    Ghost,
+    ForceField,
+    CoinPicker,
+    BarsByCoins,
+    BarsByTime,
+    Teleport
+}

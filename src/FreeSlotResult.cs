@@ -1,0 +1,4 @@
+public struct FreeSlotResult {
+    public int freeSlotId;
+    public bool freeSlot;
+}

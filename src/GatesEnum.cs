@@ -1,0 +1,8 @@
+using UnityEngine;
+
+
+public enum GatesEnum {
+    gate_2,
+    gap,
+    indianaJones
+}

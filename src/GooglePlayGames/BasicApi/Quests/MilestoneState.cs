@@ -1,0 +1,11 @@
+/*
+ * Lifecycle of a quest milestone, from not started through completed to claimed, numbered from 1.
+ */
+namespace GooglePlayGames.BasicApi.Quests {
+    public enum MilestoneState {
+        NotStarted = 1,
+        NotCompleted = 2,
+        CompletedNotClaimed = 3,
+        Claimed = 4,
+    }
+}

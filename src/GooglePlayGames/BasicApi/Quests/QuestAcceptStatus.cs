@@ -1,0 +1,15 @@
+/*
+ * Result codes for accepting a quest: zero means success, and every nonzero value names a failure
+ * reason.
+ */
+namespace GooglePlayGames.BasicApi.Quests {
+    public enum QuestAcceptStatus {
+        Success = 0,
+        BadInput = 1,
+        InternalError = 2,
+        NotAuthorized = 3,
+        Timeout = 4,
+        QuestNoLongerAvailable = 5,
+        QuestNotStarted = 6,
+    }
+}

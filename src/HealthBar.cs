@@ -1,0 +1,46 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HealthBar : MonoBehaviour {
+
+    public float speed;
+
+    public Image bar;
+
+    public int target;
+    int current;
+    const int maxHealth = 100;
+
+    bool reachingTarget;
+    void Start()
+    {
+        current = 0;
+        SetTargetHealth(maxHealth);
+    }
+
+    public void SetTargetHealth(int targetHealth)
+    {
+        targetHealth = Mathf.Clamp(targetHealth, 0, maxHealth);
+        if (targetHealth != current)
+        {
+            reachingTarget = true;
+            target = targetHealth;
+        }
+    }
+
+    void Update()
+    {
+        if (reachingTarget)
+        {
+            current += target - current > 0 ? 1 : -1;
+            bar.fillAmount = current/(float)100;
+
+            if(current == target)
+            {
+                reachingTarget = false;
+            }
+        }
+    }
+
+   
+}

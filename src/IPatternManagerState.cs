@@ -1,0 +1,6 @@
+public interface IPatternManagerState {
+
+    void SetPatternsWhitinExp(float experenience, bool isConsolationPattern);
+    void Initialize();
+    Pattern GetNextPattern();
+}

@@ -1,0 +1,4 @@
+public interface ITriggerable {
+
+    void OnExternalTriger(int triggerId = 0); 
+}

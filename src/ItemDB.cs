@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[CreateAssetMenu(menuName = "TAL/Item Data Base")]
+public class ItemDB : ScriptableObject {
+	public ItemData[] data;
+}

@@ -1,0 +1,85 @@
+using UnityEngine;
+
+public class ItemSpawner : MonoBehaviour 
+{
+  public GameElement[] items;
+	[Range(0f, 10f)]
+  public float[] probs;
+	public int itemsCount;
+  public GameElement selectedItem;
+  public SpriteRenderer rend;
+
+	public void Start()
+	{
+		rend.enabled = false;
+	}
+	public void OnEnable ()
+  {
+		//lets set the count of items
+		itemsCount = probs.Length;
+
+		AdjustProbabilitiesByUnlockedItems();
+
+    SelectItem();
+    if (selectedItem)
+    {
+			GameElement itemInstance = selectedItem.GetPooledInstance<GameElement>();
+			itemInstance.transform.position = this.transform.position;
+    }
+  }
+
+	
+	void AdjustProbabilitiesByUnlockedItems()
+	{
+		int unlockedArraySize = FlowSingleton.instance.gameState.unlockedItems.Length;
+		for (int i = 0; i < itemsCount; i++) 
+		{
+			bool unlocked = false;
+			float j;
+			for (j = 0; j < unlockedArraySize; j++) 
+			{
+				if(FlowSingleton.instance.gameState.unlockedItems[(int)j] == i)
+				{
+					unlocked = true;
+					break;
+				}
+				//if we see a negative value, we know all unlocked positive values are already checked
+				if(FlowSingleton.instance.gameState.unlockedItems[(int)j] < 0)
+				{
+					break;
+				}
+			}
+			if(!unlocked)
+			{
+				probs[i] = 0f;
+			}
+		}
+	}
+	
+  void SelectItem()
+  {
+    int selectedOption = ChooseFromTotalBuffsOptions (probs, itemsCount);
+    selectedItem = items[selectedOption];
+  }
+
+  int ChooseFromTotalBuffsOptions (float[] probs, int count)
+  {
+		float total = 0f;
+		
+		for (int i = 0; i < count; i++) {
+			total += probs[i];
+		} 
+		
+		float randomPoint = Random.value * total;
+		
+		for (int i = 0; i < count; i++) {
+			if (randomPoint < probs [i]) {
+				return i;
+			} else {
+				randomPoint -= probs [i];
+			}
+		}
+		
+		return count;
+  }
+}

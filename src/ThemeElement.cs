@@ -1,0 +1,61 @@
+/// <summary>
+/// Colorable parts of a visual theme: background, obstacles, UI, hazards, buttons and lock states.
+/// Most effects come as numbered pairs.
+/// </summary>
+public enum ThemeElement
+{
+    /// <summary>
+    /// Numbering is implicit from 0, so adding a member mid-list renumbers every later one.
+    /// </summary>
+    background,
+    obstacle,
+    obstacle2,
+    coin,
+    uI1,
+    uI2,
+    uI3,
+    uIText1,
+    uIText2,
+    bottomBars,
+    borders,
+    checkpoint1,
+    checkpoint2,
+    video1,
+    video2,
+    heart,
+    darkness1,
+    darkness2,
+    freeze1,
+    freeze2,
+    cage1,
+    cage2,
+    debounce1,
+    debounce2,
+    teleport1,
+    teleport2,
+    projectile1,
+    projectile2,
+    gravityProjectile,
+    glass,
+    buttonIcon1,
+    bottomBarPU,
+    speedZone1,
+    speedZone2,
+    repulsor1,
+    repulsor2,
+    blackHole1,
+    blackHole2,
+    teleportSend1,
+    teleportSend2,
+    teleportRec1,
+    teleportRec2,
+    uIButton1,
+    uIButton2,
+    uIButton3,
+    uIButton4,
+    gift1,
+    gift2,
+    locked,
+    unlocked,
+    disabled
+}

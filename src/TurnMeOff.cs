@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class TurnMeOff : MonoBehaviour {
+
+    public bool turnMeOff = false;
+
+    void Start () {
+        gameObject.SetActive(!turnMeOff);
+	}
+	
+}

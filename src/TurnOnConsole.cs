@@ -1,0 +1,22 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+
+public class TurnOnConsole : MonoBehaviour {
+
+  
+    int count = 0;
+    bool active = false;
+
+    public void ConsoleButton(){
+        if (count < 3) {
+            count++;
+        } else {
+            active = !active;
+            count = 0;
+            var con = FindObjectOfType<FPSCounter>();
+            con.console.SetActive(active);
+            con.display.SetActive(active);
+        }
+    }
+}

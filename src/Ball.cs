@@ -213,7 +213,7 @@ public class Ball : MonoBehaviour
                 var rewardCoin = coinHoop.GetPooledInstance<StandardJuice>();
                 rewardCoin.transform.position = col.transform.position;
 
-                gm.IncreaseCoinScore();
+                gm.IncreaseCoinScore(1);
                 coinDisplayAnim.SetTrigger("coin");
                 var coin = col.GetComponent<PooledObject>();
                 coin.gameObject.transform.parent = coin.Pool.transform;

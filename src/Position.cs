@@ -152,7 +152,7 @@ public class Position : MonoBehaviour
                 var rot = this.transform.rotation.eulerAngles;
                 element.transform.rotation = Quaternion.Euler(rot.x, rot.y+180, rot.z);
             }
-            else if (element.xSymmetry == XSymmetry.None)
+            else if (element.xSymmetry == XSymmetry.FlipIndependent)
             {
                 element.transform.rotation = this.transform.rotation;
             } else if (element.xSymmetry == XSymmetry.ZRotate)
@@ -173,7 +173,7 @@ public class Position : MonoBehaviour
                 var rot = this.transform.rotation.eulerAngles;
                 element.transform.rotation = Quaternion.Euler(rot.x+180, rot.y, rot.z);
             }
-            else if (element.ySymmetry == YSymmetry.None)
+            else if (element.ySymmetry == YSymmetry.FlipIndependent)
             {
                 element.transform.rotation = this.transform.rotation;
             }

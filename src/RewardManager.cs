@@ -16,7 +16,7 @@ public class RewardManager : MonoBehaviour
     {
         if (Time.timeSinceLevelLoad > 9)
         {
-            LoadNextLevel();
+            StartCoroutine(LoadNextLevel());
         }
     }
 
@@ -24,7 +24,7 @@ public class RewardManager : MonoBehaviour
     {
         yield return new WaitForSeconds(loadSceneTime);
 
-        if (FlowSingleton.instance.rewardedVideoDestination == RewardedVideoDestination.BonusStage)
+        if (FlowSingleton.instance.rewardedVideoDestination == AfterVideoDestination.GamePlay)
         {
             levelManager.ContinueAfterCheckpointButton();
         }

@@ -416,7 +416,7 @@ public class SkinDB : ScriptableObject {
 
         for (int j = 0; j < numberOfSkins; j++)
         {
-            int randomType = Random.Range(0, 2);
+            int randomType = Random.Range(0, 3);
             List<int> validSkinIndexes = new List<int>();
             switch (randomType)
             {
@@ -436,7 +436,7 @@ public class SkinDB : ScriptableObject {
                     if (validSkinIndexes.Count == 0)
                         return;
 
-                    int randomIndex = Random.Range(0, validSkinIndexes.Count - 1);
+                    int randomIndex = Random.Range(0, validSkinIndexes.Count);
 
                     unlockableData.unlockableBallSkins[validSkinIndexes[randomIndex]].unlocked = true;
                     unlockableData.unlockableBallSkins[validSkinIndexes[randomIndex]].seenByPlayer = false;
@@ -454,7 +454,7 @@ public class SkinDB : ScriptableObject {
                     if (validSkinIndexes.Count == 0)
                         return;
 
-                    int randomIndex1 = Random.Range(0, validSkinIndexes.Count - 1);
+                    int randomIndex1 = Random.Range(0, validSkinIndexes.Count);
 
                     unlockableData.unlockableTrailSkins[validSkinIndexes[randomIndex1]].unlocked = true;
                     unlockableData.unlockableTrailSkins[validSkinIndexes[randomIndex1]].seenByPlayer = false;
@@ -473,7 +473,7 @@ public class SkinDB : ScriptableObject {
                     if (validSkinIndexes.Count == 0)
                         return;
 
-                    int randomIndex2 = Random.Range(0, validSkinIndexes.Count - 1);
+                    int randomIndex2 = Random.Range(0, validSkinIndexes.Count);
 
                     unlockableData.unlockableSparksSkins[validSkinIndexes[randomIndex2]].unlocked = true;
                     unlockableData.unlockableSparksSkins[validSkinIndexes[randomIndex2]].seenByPlayer = false;

@@ -890,7 +890,7 @@ public class SkinManager : MonoBehaviour
         {
             levelManager.GoToMenu();
         }
-        else if (FlowSingleton.instance.changeSkinDestination == ChangeSkinDestination.Gameplay)
+        else if (FlowSingleton.instance.changeSkinDestination == ChangeSkinDestination.GamePlay)
         {
             levelManager.LoadGamePlay();
         }

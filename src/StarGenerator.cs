@@ -342,13 +342,3 @@ public class StarGenerator : MonoBehaviour {
         }
     }
 }
-public enum StarPatternType {
-    X,
-    ChevronDown,
-    Circle,
-    Spiral,
-    FilledSquare,
-    DoubleFilledSquare,
-    EmptySquare,
-    EmptyDoubleSquare
-}

@@ -53,7 +53,7 @@ using System.Collections;
 			j.transform.position =  transform.position + transform.up*distanceToInstantiate;
 
 
-			if (mode == StaticGunMode.Shuriken)
+			if (mode == StaticGunMode.EnemyProjectile)
 			{
 				EnemyProjectile proj = projectilePrefab.GetPooledInstance<EnemyProjectile>();
 				proj.lifeTime = projecitleLifeTime;

@@ -1,0 +1,9 @@
+public enum BossEvents {
+    BossCalled,
+    IntroEndMinusTwo,
+    IntroEndMinusOne,
+    IntroEnded,
+    RegularEnded,
+    BreakEnded,
+    BossDamaged
+}

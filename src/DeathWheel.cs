@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// the boss that throws and rotates the Wheels
+public class DeathWheel : Boss {
+}

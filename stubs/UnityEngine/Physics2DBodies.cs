@@ -1,0 +1,119 @@
+// Stand-in for the Unity engine: 2D rigid bodies, force modes, and the joints and effectors that only hold their fields.
+namespace UnityEngine
+{
+	public enum ForceMode2D
+	{
+		Force = 0,
+		Impulse = 1
+	}
+
+	/// <summary>A plain 2D body: gravity, forces, impulses and drag, integrated by Physics2D.Step once per fixed step.
+	/// Physics2D.Step pushes it out of solid contacts and bounces it. Kinematic bodies are not moved by the simulation and ignore forces.</summary>
+	public sealed class Rigidbody2D : Component
+	{
+		const float Rad2Deg = 57.29578f;
+
+		Vector2 pendingForce;
+		float pendingTorque;
+
+		public Vector2 velocity { get; set; }
+		/// <summary>Degrees per second about Z.</summary>
+		public float angularVelocity { get; set; }
+		public float drag { get; set; }
+		public float angularDrag { get; set; } = 0.05f;
+		public float gravityScale { get; set; } = 1f;
+		public bool isKinematic { get; set; }
+		public float mass { get; set; } = 1f;
+		/// <summary>Local centre of mass (relative to the body's transform).</summary>
+		public Vector2 centerOfMass { get; set; }
+
+		internal float InverseMass { get { return mass > 0f ? 1f / mass : 1f; } }
+
+		public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+		{
+			if (isKinematic)
+				return;
+			if (mode == ForceMode2D.Impulse)
+			{
+				float im = InverseMass;
+				Vector2 v = velocity;
+				velocity = new Vector2(v.x + force.x * im, v.y + force.y * im);
+			}
+			else
+			{
+				pendingForce = new Vector2(pendingForce.x + force.x, pendingForce.y + force.y);
+			}
+		}
+
+		/// <summary>Adds the force as AddForce does; the torque from the offset to the centre of mass is not simulated.</summary>
+		public void AddForceAtPosition(Vector2 force, Vector2 position, ForceMode2D mode = ForceMode2D.Force)
+		{
+			AddForce(force, mode);
+		}
+
+		/// <summary>Torque in the plane; the body's rotational inertia is taken to be its mass.</summary>
+		public void AddTorque(float torque, ForceMode2D mode = ForceMode2D.Force)
+		{
+			if (isKinematic)
+				return;
+			if (mode == ForceMode2D.Impulse)
+				angularVelocity += torque * InverseMass * Rad2Deg;
+			else
+				pendingTorque += torque;
+		}
+
+		/// <summary>One fixed step: gravity and accumulated forces, drag, then moves and turns the transform.</summary>
+		internal void Integrate(float dt, Vector2 gravity)
+		{
+			Vector2 force = pendingForce;
+			float torque = pendingTorque;
+			pendingForce = new Vector2(0f, 0f);
+			pendingTorque = 0f;
+			if (isKinematic)
+				return;
+
+			float im = InverseMass;
+			Vector2 v = velocity;
+			float vx = v.x + (gravity.x * gravityScale + force.x * im) * dt;
+			float vy = v.y + (gravity.y * gravityScale + force.y * im) * dt;
+			float damp = 1f / (1f + drag * dt);
+			vx *= damp;
+			vy *= damp;
+			velocity = new Vector2(vx, vy);
+
+			float w = (angularVelocity + torque * im * Rad2Deg * dt) / (1f + angularDrag * dt);
+			angularVelocity = w;
+
+			Transform t = transform;
+			if (vx != 0f || vy != 0f)
+			{
+				Vector3 p = t.position;
+				t.position = new Vector3(p.x + vx * dt, p.y + vy * dt, p.z);
+			}
+			if (w != 0f)
+				t.rotation = Quaternion.Euler(0f, 0f, w * dt) * t.rotation;
+		}
+	}
+
+	/// <summary>Holds its fields only: no joint is simulated.</summary>
+	public class Joint2D : Behaviour
+	{
+		public Rigidbody2D connectedBody { get; set; }
+		public float breakForce { get; set; } = float.PositiveInfinity;
+	}
+
+	public sealed class FixedJoint2D : Joint2D
+	{
+	}
+
+	/// <summary>Holds its fields only: no force is applied by effectors.</summary>
+	public class Effector2D : Behaviour
+	{
+		public int colliderMask { get; set; } = -1;
+	}
+
+	public sealed class PointEffector2D : Effector2D
+	{
+		public float forceMagnitude { get; set; }
+	}
+}

@@ -38,6 +38,7 @@ public static partial class Elements
 			s.AddComponent<SpriteRenderer>();
 		}
 		cageGlass = GlassEl(PrefabEnum.glass_sm_h, 0.5f, false);
+		cageGlass.name = "CageGlass";
 		GlassEl(PrefabEnum.glass_sm_h, 2f);
 		GlassEl(PrefabEnum.glass_bg_h, 4f);
 
@@ -249,7 +250,8 @@ public static partial class Elements
 
 	static Checkpoint CheckpointEl(PrefabEnum t, CheckpointType type, RewardLauncher launcher)
 	{
-		GameObject go = Pickup(t, Tags.Checkpoint, 1f).gameObject;
+		GameObject go = El(t, Collectables, Tags.Checkpoint).gameObject;
+		Box(go, 9f, 1f, true); // across the pattern, as the ball may pass on either side
 		Checkpoint cp = go.AddComponent<Checkpoint>();
 		cp.type = type;
 		cp.pointEffector = go.AddComponent<PointEffector2D>();

@@ -70,7 +70,7 @@ public static class GameScene
 		Box("StarGeneratorRepooler", rig.transform, 0f, -12f, 20f, 1f, L.StarGeneratorRepooler, true).gameObject.AddComponent<StarGeneratorRepooler>();
 		GameObject safetyBar = Box("SafetyBar", rig.transform, 0f, -7.9f, 9f, 0.2f, L.BottomBars).gameObject;
 		safetyBar.SetActive(false);
-		Box("StartFloor", null, 4.5f, 0.6f, 9f, 4f, 0); // the ball rests here until the first swipe
+		Box("StartFloor", null, 4.5f, 0.6f, 9f, 4f, L.ScreenWalls); // the ball rests here until the first swipe
 
 		// 15 bottom bars, 5 rows x 3 columns; row 4 is the lowest (filled first)
 		BottomBarManager bars = Kit.Obj("BottomBarManager").AddComponent<BottomBarManager>();
@@ -93,8 +93,7 @@ public static class GameScene
 		items.forceFieldButtonId = (int)DoubleTapItem.ForceField;
 		items.ghostButtonId = (int)DoubleTapItem.Ghost;
 
-		GameObject gsmObj = Kit.Obj("GameStateManager");
-		GameStateManager gsm = gsmObj.AddComponent<GameStateManager>();
+		GameStateManager gsm = Kit.Obj("GameStateManager").AddComponent<GameStateManager>();
 
 		Ball ball = BuildBall(cam, camMove, bars, items, shake, walls);
 

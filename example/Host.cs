@@ -46,8 +46,9 @@ public static class Host
 		Only(PatternDisplay, PlayerLayer, GhostBall);         // the pattern's ball trigger
 		Only(Patterns, DefaultLayer);                         // pattern tops and the boss intro trigger meet the camera's PatternManagerTrigger
 		Only(StarGeneratorRepooler, StarGeneratorRepooler);   // its repooler meets star generators only
-		// the element recycler: not the ball, its items, the walls, bars or the pattern triggers
-		foreach (int l in new[] { PlayerLayer, GhostBall, PlayerItems, ScreenWalls, TopWall, BottomBars, RePooler })
+		// the element recycler meets pooled elements only: not the ball, its items, the walls, bars, pattern
+		// triggers, or the projectiles, spikes and tiny balls (pooled by their guns, it would destroy their pools)
+		foreach (int l in new[] { PlayerLayer, GhostBall, PlayerItems, ScreenWalls, TopWall, BottomBars, RePooler, Projectile, Spikes, TinyBalls })
 			Physics2D.IgnoreLayerCollision(RePooler, l);
 		foreach (int l in new[] { BottomBars, ScreenWalls, TopWall })
 			Physics2D.IgnoreLayerCollision(PlayerItems, l);

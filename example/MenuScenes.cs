@@ -291,16 +291,15 @@ public static class MenuScenes
 		rm.levelManager = lm;
 		rm.skinDb = Assets.skinDB;
 
-		// the player's ball hovers (no gravity, some drag): a swipe slides it under the gift; a slightly
+		// the player's ball on the floor, with some drag: a sideways swipe rolls it under the gift; a slightly
 		// larger trigger grabs the reward
 		GameObject ball = Kit.Obj("Ball");
 		ball.tag = "Player";
 		ball.layer = Host.PlayerLayer;
-		ball.transform.position = new Vector3(-1.5f, -3f, 0f);
+		ball.transform.position = new Vector3(-1.5f, -3.5f, 0f);
 		Kit.Obj("BallSprite", ball.transform).AddComponent<SpriteRenderer>();
 		SimpleBallControl sbc = ball.AddComponent<SimpleBallControl>();
 		sbc.rb = ball.AddComponent<Rigidbody2D>();
-		sbc.rb.gravityScale = 0f;
 		sbc.rb.drag = 3f;
 		ball.AddComponent<CircleCollider2D>().radius = 0.5f;
 		CircleCollider2D grab = ball.AddComponent<CircleCollider2D>();
@@ -311,13 +310,14 @@ public static class MenuScenes
 		ball.AddComponent<RewardGrabber>().rManager = rm;
 
 		// the gift above the right half: shakes, then bursts into one reward (coins, heart or skin)
-		// that falls past the ball's height, and bottom-bar pickups
+		// that falls to the floor, and bottom-bar pickups (triggers, they fly through)
 		GameObject gift = Kit.Obj("RewardLauncher");
 		gift.transform.position = new Vector3(1.5f, 2f, 0f);
 		Kit.Obj("GiftSprite", gift.transform).AddComponent<SpriteRenderer>();
 		RewardLauncher rl = gift.AddComponent<RewardLauncher>();
 		rl.shaker = gift.AddComponent<SelfShaker>();
 		rl.shaker.duration = 2.5f;
+		rl.shaker.maxDeviation = 0.2f;
 		rl.explosionTime = 2.5f;
 		rl.force = 2f;
 		rl.torque = 1f;
@@ -328,7 +328,9 @@ public static class MenuScenes
 		GameObject bb = Kit.Prefab("BottomBarPickup");
 		bb.AddComponent<SpriteRenderer>();
 		bb.AddComponent<Rigidbody2D>();
-		bb.AddComponent<CircleCollider2D>().radius = 0.2f;
+		CircleCollider2D bbCol = bb.AddComponent<CircleCollider2D>();
+		bbCol.radius = 0.2f;
+		bbCol.isTrigger = true;
 		rl.bottomBarPUPrefab = bb.AddComponent<GameElement>();
 	}
 

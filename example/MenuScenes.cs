@@ -21,7 +21,8 @@ public static class MenuScenes
 	// build index 0: the persistent singletons (FlowSingleton first: ColorThemeManager reads it in Awake)
 	public static void Splash()
 	{
-		Kit.Obj("FlowSingleton").AddComponent<FlowSingleton>();
+		// its serialized GameState field, as a scene holds it (never null), until a run sets the slot's state
+		Kit.Obj("FlowSingleton").AddComponent<FlowSingleton>().gameState = new GameState();
 		Kit.Obj("DevelopmentControl").AddComponent<DevelopmentControl>();
 
 		ColorThemeManager themes = Kit.Obj("ColorThemeManager").AddComponent<ColorThemeManager>();

@@ -512,7 +512,7 @@ public class SkinManager : MonoBehaviour
                 displayableBallSkins[i].visible = true;
             }
 
-            if (displayableBallSkins[i].visible || !unlockableData.unlockableBallSkins[i].visible)
+            if (displayableBallSkins[i].visible && !unlockableData.unlockableBallSkins[i].visible)
             {
                 unlockableData.unlockableBallSkins[i].visible = true;
             }
@@ -571,7 +571,7 @@ public class SkinManager : MonoBehaviour
                 displayableTrailSkins[i].visible = true;
             }
 
-            if (displayableTrailSkins[i].visible || !unlockableData.unlockableTrailSkins[i].visible)
+            if (displayableTrailSkins[i].visible && !unlockableData.unlockableTrailSkins[i].visible)
             {
                 unlockableData.unlockableTrailSkins[i].visible = true;
             }
@@ -625,7 +625,7 @@ public class SkinManager : MonoBehaviour
                 displayableSparksSkins[i].visible = true;
             }
 
-            if (displayableSparksSkins[i].visible || !unlockableData.unlockableSparksSkins[i].visible)
+            if (displayableSparksSkins[i].visible && !unlockableData.unlockableSparksSkins[i].visible)
             {
                 unlockableData.unlockableSparksSkins[i].visible = true;
             }

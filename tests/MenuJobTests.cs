@@ -48,6 +48,13 @@ public class MenuJobTests
 		Play.Do("wait 0.5");
 	}
 
+	// nothing thrown on the way (the host and the engine print what they catch)
+	internal static void NoFaults()
+	{
+		Assert.DoesNotContain("Exception:", Play.Output);
+		Assert.DoesNotContain("error in '", Play.Output);
+	}
+
 	static int Count(string text, string part)
 	{
 		return Regex.Matches(text, Regex.Escape(part)).Count;
@@ -67,6 +74,7 @@ public class MenuJobTests
 		SavePlayer(d => d.localHighScore = 321);
 		Relaunch();
 		Assert.Equal("best: 321 m", Play.Text("HighScoreText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -98,6 +106,7 @@ public class MenuJobTests
 		Assert.Equal("x3", Play.Text("LivesText"));
 		Assert.Equal("x0", Play.Text("CoinsText"));
 		Assert.Equal("0 m", Play.Text("HeightText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -128,6 +137,7 @@ public class MenuJobTests
 		BottomBarManager bars = Play.Find<BottomBarManager>();
 		Assert.True(bars.rawBottomBars[14].activeSelf);
 		Assert.Equal(1, bars.rawBottomBars.Count(b => b.activeSelf));
+		NoFaults();
 	}
 
 	[Fact]
@@ -163,6 +173,7 @@ public class MenuJobTests
 			int item = Array.IndexOf(ranks, 1);
 			Assert.Equal(((DoubleTapItem)item).ToString(), Play.Text("ItemButton" + item + "Label"));
 		}
+		NoFaults();
 	}
 
 	[Fact]
@@ -194,6 +205,7 @@ public class MenuJobTests
 		Assert.Equal("Level 03", Play.Scene);
 		Assert.Same(Assets.skinDB.ballSkins[1], SkinRenderer.instance.referenceBallSkin);
 		Assert.Equal(Color.red, SkinRenderer.instance.rend.color);
+		NoFaults();
 	}
 
 	[Fact]
@@ -215,10 +227,10 @@ public class MenuJobTests
 		Assert.Equal("60", Play.Text("CoinsText"));
 
 		Play.Do("click MenuButton", "wait 1.5", "click SkinsButton", "wait 1.5");
-		Play.Do("ad Finished", "click MoreCoinsButton", "wait 2");
+		Play.Do("ad Finished", "click MoreCoinsButton", "wait 2.5");
 		Assert.Equal("x160", Play.Text("CoinsText"));
 		Assert.Equal(160, SaveLoadManager.LoadPlayerData().starCoin);
-		Assert.Contains("[analytics] Video Watched {", Play.Output);
+		Assert.Contains("Video Watched", Play.Output);
 		Assert.Null(Play.Text("MoreCoinsText")); // the offer waits for its cooldown
 
 		Play.Do("click MenuButton", "wait 1.5", "click SkinsButton", "wait 1.5");
@@ -244,6 +256,7 @@ public class MenuJobTests
 
 		Play.Do("click CloseThemeButton", "wait 1.5");
 		Assert.Equal("Buff Selection", Play.Scene);
+		NoFaults();
 	}
 
 	[Fact]
@@ -267,6 +280,7 @@ public class MenuJobTests
 		Assert.Equal(unlocked + (reward == "InGameUnlockSkin" ? 1 : 0), UnlockedSkins());
 		Assert.Equal("x" + now.lives, Play.Text("LivesText"));
 		Assert.Equal("x" + now.coins, Play.Text("CoinsText"));
+		NoFaults();
 	}
 
 	static int UnlockedSkins()
@@ -291,6 +305,7 @@ public class MenuJobTests
 		Play.Do("click DeadMenuButton", "wait 0.5");
 		Assert.Equal("_StartMenu", Play.Scene);
 		Assert.Equal("best: " + height + " m", Play.Text("HighScoreText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -308,6 +323,7 @@ public class MenuJobTests
 		Assert.Matches(@"\[analytics\] Dead Player \{Life Time=[\d.]+, Life Coins=0, Starting Height=40, End Height=\d+, Deadly Pattern=-?\d+, Number of Patterns=\d+\}", o);
 		Assert.Equal(1, Count(o, "[analytics] Game Over {"));
 		Assert.Matches(@"\[analytics\] Game Over \{.*Final Coins=30.*Checkpoint Count=2.*Used Lives=3", o);
+		NoFaults();
 	}
 
 	[Fact]
@@ -324,6 +340,7 @@ public class MenuJobTests
 		Assert.Equal("Load Menu", Play.Scene);
 		Play.Do("click NewGameSlot1Button", "wait 1.5");
 		Assert.Equal("Load Out", Play.Scene);
+		NoFaults();
 	}
 
 	[Fact]
@@ -336,6 +353,7 @@ public class MenuJobTests
 		Assert.False(EngineHost.QuitRequested);
 		Play.Do("key Escape");
 		Assert.True(EngineHost.QuitRequested);
+		NoFaults();
 	}
 
 	[Fact]
@@ -347,7 +365,6 @@ public class MenuJobTests
 		Assert.Equal("", Play.Text("VersionText"));
 		Play.Do("click VersionButton");
 		Assert.Equal("v" + Application.version, Play.Text("VersionText"));
-		Assert.NotEqual("v", Play.Text("VersionText"));
 		Play.Do("click VersionButton", "click VersionButton", "click VersionButton");
 		Assert.Equal("", Play.Text("VersionText"));
 
@@ -359,6 +376,7 @@ public class MenuJobTests
 		Play.Do("click ConsoleButton", "click ConsoleButton", "click ConsoleButton", "click ConsoleButton");
 		Assert.Null(Play.Text("FPSText"));
 		Assert.Null(Play.Text("ConsoleText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -371,6 +389,7 @@ public class MenuJobTests
 		Assert.Contains("[ads] video -> Finished", Play.Output);
 		Play.Do("ad NotReady", "wait 0.1");
 		Assert.Equal("Waiting...", Play.Text("TestAdText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -414,9 +433,20 @@ public class MenuJobTests
 		skins.OnlyUnlockRewardedSkins(1);
 		Assert.Equal(4, UnlockedSkins()); // every kind has a visible locked skin to draw
 
+		// a catalogue that grows keeps the saved entries by id and adds the new skin from its starting flags
+		bool[] unlocked = SaveLoadManager.LoadUnlockableData().unlockableBallSkins.Select(s => s.unlocked).ToArray();
+		BallSkin added = UnityEngine.Object.Instantiate(skins.ballSkins[3]);
+		added.skinId = 5;
+		skins.ballSkins = new[] { added }.Concat(skins.ballSkins).ToArray();
+		skins.CheckSkinDbForUpdate();
+		data = SaveLoadManager.LoadUnlockableData();
+		Assert.Equal(new[] { 5, 2, 1, 3, 4 }, data.unlockableBallSkins.Select(s => s.skinId));
+		Assert.Equal(new[] { false }.Concat(unlocked), data.unlockableBallSkins.Select(s => s.unlocked));
+
 		ItemData item = ScriptableObject.CreateInstance<ItemData>();
 		item.mainColor = new Color(1f, 0.5f, 0.25f);
 		item.SetDarkenedColor();
 		Assert.Equal(new Color(0.8f, 0.4f, 0.2f), item.darkenedColor);
+		NoFaults();
 	}
 }

@@ -276,15 +276,15 @@ public class RunRuleTests
 	}
 
 	// keeps the ball alive under the climbing camera: no collider, placed on the camera each step
-	internal static void Ride(float seconds)
+	internal static void Ride(float seconds, float step = 0.5f)
 	{
 		Ball ball = Ball.instance;
 		ball.circleCol.enabled = false;
 		ball.rb.isKinematic = true;
-		for (float t = 0; t < seconds; t += 0.5f)
+		for (float t = 0; t < seconds; t += step)
 		{
 			ball.transform.position = new Vector3(4.5f, Camera.main.transform.position.y, 0f);
-			Play.Do("wait 0.5");
+			Play.Do("wait " + step.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		}
 	}
 

@@ -1,0 +1,407 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The jobs of a run in "Level 03", each started where a player starts it and driven by typed commands.
+// To reach a job quickly an element may be put in the ball's path (from its pool, as a pattern would place it),
+// or the ball placed; the pickup or hazard then acts through the physics callbacks.
+public class RunJobTests
+{
+	const string SwipeUp = "swipe 360 300 360 700";
+
+	// a new game, started by the first swipe
+	static GameManager Started()
+	{
+		RunRuleTests.NewRun();
+		Play.Do(SwipeUp, "wait 0.5");
+		return GameManager.instance;
+	}
+
+	// the ball, still, at the given offset from the camera's centre
+	static Vector3 PlaceBall(float dx = 0f, float dy = 0f)
+	{
+		Ball ball = Ball.instance;
+		ball.circleCol.enabled = true;
+		ball.rb.isKinematic = false;
+		ball.rb.velocity = Vector2.zero;
+		Vector3 cam = Camera.main.transform.position;
+		ball.transform.position = new Vector3(4.5f + dx, cam.y + dy, 0f);
+		return ball.transform.position;
+	}
+
+	// an element from its pool, put at a spot
+	static GameElement Put(PrefabEnum type, Vector3 at)
+	{
+		GameElement e = Elements.db.GetObjectFromEnum(type).GetPooledInstance<GameElement>();
+		e.transform.position = at;
+		return e;
+	}
+
+	static GameObject[] Tagged(string tag)
+	{
+		return GameObject.FindGameObjectsWithTag(tag);
+	}
+
+	static int ActiveBars()
+	{
+		return BottomBarManager.instance.rawBottomBars.Count(b => b.activeSelf);
+	}
+
+	// the highest pattern placed from the pool
+	static Pattern TopPattern()
+	{
+		return Object.FindObjectsOfType<Pattern>().Where(p => p.Pool).OrderBy(p => p.transform.position.y).Last();
+	}
+
+	[Fact]
+	public void J04_PlayARun()
+	{
+		RunRuleTests.NewRun();
+		PatternManager pm = Play.Find<PatternManager>();
+		Assert.Equal("Swipe to start", Play.Text("StartInstructionsText"));
+		Assert.Equal("0 m", Play.Text("HeightText"));
+		Assert.Equal(0, pm.instatiatedPatterns);
+		float cam = Camera.main.transform.position.y, top = TopPattern().transform.position.y;
+		Play.Do("wait 1");
+		Assert.Equal(cam, Camera.main.transform.position.y); // nothing moves before the first swipe
+
+		Play.Do(SwipeUp);
+		for (int i = 0; i < 6; i++)
+		{
+			Play.Do("wait 1");
+			if (Ball.instance.transform.position.y < Camera.main.transform.position.y) Play.Do("swipe 360 300 360 800");
+		}
+		Assert.True(GameManager.instance.isPlayerAlive);
+		Assert.Null(Play.Text("StartInstructionsText")); // faded out and gone
+		Assert.True(Camera.main.transform.position.y > cam + 8f);
+		int height = int.Parse(Play.Text("HeightText").Replace(" m", ""));
+		Assert.True(height > 5, "height " + height);
+		// the climb placed new patterns above the first ones, taken from the pattern pool
+		Assert.True(pm.instatiatedPatterns > 0);
+		Assert.True(TopPattern().transform.position.y > top);
+		Assert.Same(pm.patternPrefab.GetPooledInstance<Pattern>().Pool, TopPattern().Pool);
+	}
+
+	[Fact]
+	public void J05_CollectACoin()
+	{
+		Started();
+		Assert.Equal("x0", Play.Text("CoinsText"));
+		// a coin the patterns placed, away from other coins
+		GameObject[] coins = Tagged(Tags.Coin);
+		GameObject coin = coins.First(c => coins.All(o => o == c || (o.transform.position - c.transform.position).magnitude > 1.5f));
+		Ball.instance.transform.position = coin.transform.position;
+		Ball.instance.rb.velocity = Vector2.zero;
+		Play.Do("wait 0.05");
+		Assert.Equal("x1", Play.Text("CoinsText"));
+		Assert.False(coin.activeSelf); // back in its pool
+	}
+
+	[Fact]
+	public void J06_PowerUps()
+	{
+		GameManager gm = Started();
+		// score multiplier: the next coin counts twice
+		Put(PrefabEnum.pu_scoreMultiplier, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal(2, gm.scoreMultiplier);
+		Put(PrefabEnum.coin, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal("x2", Play.Text("CoinsText"));
+		// bottom bar: one more bar under the ball
+		int bars = ActiveBars();
+		Put(PrefabEnum.bottomBarPU, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal(bars + 1, ActiveBars());
+		// slow time: half speed for 3 s of game time
+		Put(PrefabEnum.pu_slowTime, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal(0.5f, Time.timeScale);
+		RunRuleTests.Ride(7f);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J07_ItemRankAndItsButton()
+	{
+		Started();
+		int ghost = (int)DoubleTapItem.Ghost;
+		Assert.Null(Play.Text("ItemButton1Label"));
+		Put(PrefabEnum.item_grabWalls, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal(1, FlowSingleton.instance.gameState.unlockedItemsRank[ghost]);
+		Assert.Equal("Ghost", Play.Text("ItemButton1Label"));
+		// the button makes the ball a ghost (passes obstacles) for a while
+		Play.Do("click ItemButton1", "wait 0.5");
+		Assert.Equal(Host.GhostBall, Ball.instance.gameObject.layer);
+		RunRuleTests.Ride(4f);
+		Assert.Equal(Host.PlayerLayer, Ball.instance.gameObject.layer);
+	}
+
+	// the next pattern the camera reaches is a reward pattern; the spawner gives the one reward kind left
+	static GameObject RewardFromSpawner(InGameRewardsType kind, string tag)
+	{
+		foreach (InGameReward r in Assets.inGameRewards) r.probability = r.type == kind ? 1f : 0f;
+		PatternManager pm = Play.Find<PatternManager>();
+		pm.selectedPatternsIds[pm.idsArrayIndex] = PatternManager.CodeReward;
+		for (int i = 0; i < 40 && Tagged(tag).Length == 0; i++) RunRuleTests.Ride(0.5f);
+		return Tagged(tag).Single();
+	}
+
+	[Fact]
+	public void J08_InRunRewards()
+	{
+		Started();
+		GameObject heart = RewardFromSpawner(InGameRewardsType.Heart, Tags.Heart);
+		Assert.Equal("x3", Play.Text("LivesText"));
+		PlaceBall();
+		Ball.instance.transform.position = heart.transform.position;
+		Play.Do("wait 0.1");
+		Assert.Equal("x4", Play.Text("LivesText"));
+
+		GameObject coins = RewardFromSpawner(InGameRewardsType.Coins, Tags.Reward);
+		PlaceBall();
+		Ball.instance.transform.position = coins.transform.position;
+		Play.Do("wait 0.1");
+		Assert.Equal("x" + RemoteSettingsManager.instance.baseCoinInGameReward, Play.Text("CoinsText"));
+		Assert.False(coins.activeSelf);
+	}
+
+	[Fact]
+	public void J09_Hazards()
+	{
+		Started();
+		// a freeze mine under the ball: the ball entering its trigger starts the countdown, the blast freezes it
+		Vector3 at = PlaceBall(0f, 2f);
+		GameElement mine = Put(PrefabEnum.proxFreezMine, at + new Vector3(0f, -0.75f, 0f));
+		Play.Do("wait 0.3");
+		Assert.True(mine.gameObject.activeSelf);
+		Assert.False(Ball.instance.freezeSprite.activeSelf);
+		Play.Do("wait 0.6");
+		Assert.False(mine.gameObject.activeSelf); // gone off, back in its pool
+		Assert.True(Ball.instance.freezeSprite.activeSelf);
+		Assert.Equal(13f, Ball.instance.rb.drag);
+
+		// a gun within reach fires at the ball
+		at = PlaceBall(0f, 2f);
+		Put(PrefabEnum.gun, at + new Vector3(3f, 3f, 0f));
+		Play.Do("wait 0.5");
+		Assert.Contains(Object.FindObjectsOfType<EnemyProjectile>(), p => p.gameObject.activeInHierarchy && p.GetComponent<PooledObject>().Pool);
+
+		// glass above the ball breaks when the ball hits it fast
+		RunRuleTests.Ride(2f);
+		at = PlaceBall(0f, -2f);
+		GameElement glass = Put(PrefabEnum.glass_bg_h, at + new Vector3(0f, 1.5f, 0f));
+		Play.Do("wait 0.1", "swipe 360 300 360 1000", "wait 0.5");
+		Assert.False(glass.gameObject.activeSelf);
+		Assert.Contains(Object.FindObjectsOfType<BrokenGlassSound>(), s => s.gameObject.activeInHierarchy);
+	}
+
+	// the ball falls far below the camera: the distance check kills it
+	static void Die()
+	{
+		Ball.instance.transform.position = Camera.main.transform.position + new Vector3(0f, -25f, 10f);
+		Play.Do("wait 3");
+	}
+
+	[Fact]
+	public void J10_DeathAndGameOver()
+	{
+		Started();
+		Die();
+		Assert.True(Play.Find<UIManager>().playerDeadPanel.activeInHierarchy);
+		Assert.False(Play.Find<UIManager>().gameOverPanel.activeSelf);
+		Assert.Equal(2, SaveLoadManager.Load(1).lives);
+		Play.Do("click ContinueButton", "wait 3");
+		Assert.Equal("Level 03", Play.Scene);
+		Assert.Equal("x2", Play.Text("LivesText"));
+		Assert.Equal("Stage 1", Play.Text("StageText"));
+
+		Play.Do(SwipeUp, "wait 0.5");
+		Die();
+		Assert.Equal(1, SaveLoadManager.Load(1).lives);
+		Play.Do("click ContinueButton", "wait 3", SwipeUp, "wait 0.5");
+		Put(PrefabEnum.coin, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal("x1", Play.Text("CoinsText"));
+		Die();
+		// the last death: game over, the slot is gone and the run's coins are banked
+		Assert.True(Play.Find<UIManager>().gameOverPanel.activeInHierarchy);
+		Assert.False(Play.Find<UIManager>().playerDeadPanel.activeSelf);
+		Assert.True(SaveLoadManager.SlotOneEmpty());
+		Assert.Equal(1, SaveLoadManager.LoadPlayerData().starCoin);
+		Play.Do("wait 5");
+		Assert.Equal("x1", Play.Text("TotalCoinsText"));
+	}
+
+	[Fact]
+	public void J11_Checkpoint()
+	{
+		Started();
+		Put(PrefabEnum.checkpoint, PlaceBall());
+		Play.Do("wait 2.5");
+		Assert.Equal("Stage 1\ncomplete", Play.Text("StageCompleteText"));
+		GameState saved = SaveLoadManager.Load(1);
+		Assert.Equal(1, saved.reachedCheckpoints);
+		Assert.Equal(3, saved.lives);
+		// the first stage also unlocks a colour theme; closing its panel goes on to the buffs
+		Play.Do("wait 2.5");
+		Assert.Equal(Assets.colorThemeDB.themes[1 + ColorThemeManager.instance.themeIndexOffset].ThemeName, Play.Text("ThemeNameText"));
+		Play.Do("click CloseThemeButton", "wait 3");
+		Assert.Equal("Buff Selection", Play.Scene);
+	}
+
+	[Fact]
+	public void J12_VideoCheckpoint()
+	{
+		Started();
+		foreach (string answer in new[] { "NotReady", "Skipped", "Failed", "Finished" })
+		{
+			Play.Do(SwipeUp, "ad " + answer, "wait 0.3");
+			Put(PrefabEnum.rewardCheckpoint, PlaceBall());
+			Play.Do("wait 1.5");
+			Assert.Equal(1f, Time.timeScale);
+			bool reward = Play.Find<RewardLauncher>() != null;
+			Assert.Equal(answer == "Finished", reward);
+			Assert.Equal(answer == "Finished", !string.IsNullOrEmpty(SaveLoadManager.LoadPlayerData().lastVideoAd));
+			if (answer != "Finished")
+				Assert.Equal(answer == "NotReady" ? "No Internet connection ??" : answer == "Failed" ? "Video failed to Show"
+					: "You need to watch the entire Ad to get a reward :(", Play.Text("AdsMessageText"));
+			Play.Do("wait 3"); // the message is gone again
+			Assert.True(GameManager.instance.playerHascontrol, answer);
+			Assert.Equal("Level 03", Play.Scene);
+		}
+	}
+
+	[Fact]
+	public void J18_PauseResumeAndQuit()
+	{
+		Started();
+		AudioSource music = MusicPlayer.instance.src;
+		Play.Do("focus");
+		Assert.True(Play.Find<UIManager>().pausePanel.activeInHierarchy);
+		Assert.Equal(0f, Time.timeScale);
+		Play.Do("click ResumeButton");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(1f, music.volume);
+
+		Play.Do("click PauseButton");
+		Assert.Equal("Paused", Play.Text("PauseTitle"));
+		Assert.Equal(AudioId.pauseClick.ToString(), AudioSoundManager.instance.src.lastOneShot.name);
+		Assert.True(music.volume < 1f);
+		float cam = Camera.main.transform.position.y;
+		Play.Do("wait 1");
+		Assert.Equal(cam, Camera.main.transform.position.y);
+		Play.Do("click PauseMenuButton", "wait 3");
+		Assert.Equal("_StartMenu", Play.Scene);
+		Assert.Equal(1f, music.volume);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Fact]
+	public void J19_RateUsOnAGoodDeath()
+	{
+		// a saved game in stage 2 at 250 m: dying there with a new best offers the rating
+		RunRuleTests.NewRun();
+		SaveLoadManager.Save(new GameState { saveId = 1, reachedCheckpoints = 1, height = 250 }, 1);
+		Play.Restart();
+		Play.Do("wait 3", "click PlayButton", "wait 3", SwipeUp, "wait 0.5");
+		Assert.Equal("Stage 2", Play.Text("StageText"));
+		Die();
+		Assert.True(Play.Find<UIManager>().rateusPanelDeadPlayer.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J22_BossTest()
+	{
+		RunRuleTests.NewRun();
+		Play.Restart();
+		Play.Do("wait 3", "click BossTestButton", "wait 3", SwipeUp);
+		Assert.Equal("Level 03", Play.Scene);
+		PatternManager pm = Play.Find<PatternManager>();
+		TestBoss boss = (TestBoss)BossManager.instance.bosses[0];
+		for (int i = 0; i < 60 && !boss.gameObject.activeSelf; i++) RunRuleTests.Ride(0.5f);
+		Assert.True(boss.gameObject.activeSelf, "the boss is called");
+		Assert.Same(boss, pm.boss);
+		// it comes on screen before its intro music ends, then fires in time with its first regular clip
+		AudioClip regular = boss.firstSection.regularClips[0];
+		for (int i = 0; i < 100 && boss.src.clip != regular; i++) RunRuleTests.Ride(0.1f, 0.1f);
+		Assert.InRange(boss.transform.position.y - Camera.main.transform.position.y, 3f, 5f);
+		var shots = new System.Collections.Generic.List<float>();
+		for (int i = 0; i < 60 && boss.src.clip == regular; i++)
+		{
+			if (Object.FindObjectsOfType<EnemyProjectile>().Any(p => Vector3.Distance(p.transform.position, boss.gun1.transform.position) < 1.5f
+				|| Vector3.Distance(p.transform.position, boss.gun2.transform.position) < 1.5f) && (shots.Count == 0 || boss.src.time > shots.Last() + 0.3f))
+				shots.Add(boss.src.time);
+			RunRuleTests.Ride(0.1f, 0.1f);
+		}
+		Assert.Equal(boss.firstSection.timeline.Select(t => t.time), shots, (a, b) => Mathf.Abs(a - b) < 0.15f);
+		int health = boss.health;
+		Play.Do("key K");
+		Assert.True(boss.health < health);
+		for (int i = 0; i < 20 && boss.isAlive; i++) Play.Do("key K");
+		Assert.False(boss.isAlive);
+		// then the run goes on with checkpoint patterns
+		int placed = pm.instatiatedPatterns;
+		for (int i = 0; i < 20 && pm.instatiatedPatterns == placed; i++) RunRuleTests.Ride(0.5f);
+		Pattern last = Object.FindObjectsOfType<Pattern>().Where(p => p.Pool).OrderBy(p => p.transform.position.y).Last();
+		Assert.Contains(pm.checkpointPatterns, c => c.id == last.id);
+	}
+
+	[Fact]
+	public void J25_TutorialOverlay()
+	{
+		RunRuleTests.NewRun();
+		Assert.True(Play.Find<UIManager>().tutorial.activeInHierarchy);
+		Play.Do(SwipeUp, "wait 0.3");
+		Assert.True(Play.Find<UIManager>().tutorial.activeInHierarchy); // fading
+		Play.Do("wait 1");
+		Assert.False(Play.Find<UIManager>().tutorial.activeInHierarchy);
+	}
+
+	[Fact]
+	public void J26_DevelopmentSettings()
+	{
+		RunRuleTests.NewRun();
+		BallInput input = Ball.instance.GetComponent<BallInput>();
+		float force = input.swipeForce;
+		Play.Do("click DevSettingsButton", "click DevForcePlusButton", "click DevForcePlusButton");
+		Assert.Equal("S Force: " + (force + 2), Play.Text("DevForceText"));
+		Assert.Equal(force, input.swipeForce);
+		Play.Do("click DevSaveButton");
+		Assert.Equal(force + 2, input.swipeForce);
+		Assert.Equal(force + 2, PlayerPrefs.GetFloat(DevelopmentSettingsManager.SwipeForceKey));
+		Assert.Null(Play.Text("DevForceText")); // the panel closed
+		Play.Do("click DevSettingsButton", "click AddCoinsButton", "click AddLivesButton");
+		Assert.Equal("x100", Play.Text("CoinsText"));
+		Assert.Equal("x4", Play.Text("LivesText"));
+		// the saved settings apply when the level loads again
+		Play.Do("key R", "wait 3");
+		Assert.Equal(force + 2, Ball.instance.GetComponent<BallInput>().swipeForce);
+	}
+
+	[Fact]
+	public void J27_DeveloperKeys()
+	{
+		Started();
+		RunRuleTests.Ride(2f);
+		// S stops the camera (it slows down to a halt), F lets it go again
+		Play.Do("key S");
+		RunRuleTests.Ride(4f);
+		float y = Camera.main.transform.position.y;
+		RunRuleTests.Ride(1f);
+		Assert.Equal(y, Camera.main.transform.position.y);
+		Play.Do("key F");
+		RunRuleTests.Ride(1f);
+		Assert.True(Camera.main.transform.position.y > y + 0.5f);
+		// N adds a bottom bar
+		int bars = ActiveBars();
+		Play.Do("key N");
+		Assert.Equal(bars + 1, ActiveBars());
+		// R reloads the level: a fresh start
+		Play.Do("key R", "wait 3");
+		Assert.Equal("Swipe to start", Play.Text("StartInstructionsText"));
+		Assert.Equal("0 m", Play.Text("HeightText"));
+		Assert.Equal(0, ActiveBars());
+	}
+}

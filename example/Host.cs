@@ -119,7 +119,9 @@ public static class Host
 				return true;
 			case "pause":
 				if (a.Length != 1) return false;
-				EngineHost.SendApplicationPause(true);
+				EngineHost.SendApplicationPause(true); // the app goes to the background, then comes back
+				EngineHost.Frame();
+				EngineHost.SendApplicationPause(false);
 				EngineHost.Frame();
 				return true;
 			case "focus":

@@ -87,9 +87,9 @@ public class RunJobTests
 	{
 		Started();
 		Assert.Equal("x0", Play.Text("CoinsText"));
-		// a coin the patterns placed, away from other coins
+		// a coin the patterns placed, the one farthest from the others
 		GameObject[] coins = Tagged(Tags.Coin);
-		GameObject coin = coins.First(c => coins.All(o => o == c || (o.transform.position - c.transform.position).magnitude > 1.5f));
+		GameObject coin = coins.OrderBy(c => coins.Where(o => o != c).Select(o => Vector3.Distance(o.transform.position, c.transform.position)).DefaultIfEmpty(99f).Min()).Last();
 		Ball.instance.transform.position = coin.transform.position;
 		Ball.instance.rb.velocity = Vector2.zero;
 		Play.Do("wait 0.05");
@@ -192,9 +192,19 @@ public class RunJobTests
 		RunRuleTests.Ride(2f);
 		at = PlaceBall(0f, -2f);
 		GameElement glass = Put(PrefabEnum.glass_bg_h, at + new Vector3(0f, 1.5f, 0f));
-		Play.Do("wait 0.1", "swipe 360 300 360 1000", "wait 0.5");
+		Play.Do("wait 0.1", "swipe 360 300 360 1000");
+		float shaken = 0f; // the hit shakes the camera off its rig
+		for (int i = 0; i < 30; i++)
+		{
+			Play.Do("wait 0.0167");
+			shaken = Mathf.Max(shaken, Camera.main.transform.localPosition.magnitude);
+		}
 		Assert.False(glass.gameObject.activeSelf);
 		Assert.Contains(Object.FindObjectsOfType<BrokenGlassSound>(), s => s.gameObject.activeInHierarchy);
+		Assert.True(shaken > 0f);
+		for (int i = 0; i < 180 && Object.FindObjectsOfType<Shaker>().Length > 0; i++)
+			Play.Do("wait 0.0167");
+		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition); // and comes back once its shakes end
 	}
 
 	// the ball falls far below the camera: the distance check kills it
@@ -328,14 +338,14 @@ public class RunJobTests
 		for (int i = 0; i < 100 && boss.src.clip != regular; i++) RunRuleTests.Ride(0.1f, 0.1f);
 		Assert.InRange(boss.transform.position.y - Camera.main.transform.position.y, 3f, 5f);
 		var shots = new System.Collections.Generic.List<float>();
-		for (int i = 0; i < 60 && boss.src.clip == regular; i++)
+		for (int i = 0; i < 300 && boss.src.clip == regular; i++)
 		{
-			if (Object.FindObjectsOfType<EnemyProjectile>().Any(p => Vector3.Distance(p.transform.position, boss.gun1.transform.position) < 1.5f
-				|| Vector3.Distance(p.transform.position, boss.gun2.transform.position) < 1.5f) && (shots.Count == 0 || boss.src.time > shots.Last() + 0.3f))
+			RunRuleTests.Ride(1f / 60f, 1f / 60f);
+			if (Object.FindObjectsOfType<EnemyProjectile>().Any(p => Vector3.Distance(p.transform.position, boss.gun1.transform.position) < 1.2f
+				|| Vector3.Distance(p.transform.position, boss.gun2.transform.position) < 1.2f) && (shots.Count == 0 || boss.src.time > shots.Last() + 0.3f))
 				shots.Add(boss.src.time);
-			RunRuleTests.Ride(0.1f, 0.1f);
 		}
-		Assert.Equal(boss.firstSection.timeline.Select(t => t.time), shots, (a, b) => Mathf.Abs(a - b) < 0.15f);
+		Assert.Equal(boss.firstSection.timeline.Select(t => t.time), shots, (a, b) => Mathf.Abs(a - b) < 0.05f);
 		int health = boss.health;
 		Play.Do("key K");
 		Assert.True(boss.health < health);

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -113,6 +112,13 @@ public class RunRuleTests
 		pm.noVideoWaitingTime = true;
 		pm.GenerateLevel();
 		Assert.Contains(PatternManager.CodeVideo, pm.selectedPatternsIds);
+		// one video a list, however long the stage
+		rs.checkpointProb = 0f;
+		pm.incrementalProbs = false;
+		pm.GenerateLevel();
+		Assert.Equal(1024, pm.selectedPatternsIds.Count);
+		Assert.Single(pm.selectedPatternsIds, id => id == PatternManager.CodeVideo);
+		rs.checkpointProb = 1f;
 
 		// in boss mode the stage ends with the boss instead
 		pm.checkpointMode = PatternManager.CheckpointMode.Boss;
@@ -136,10 +142,11 @@ public class RunRuleTests
 		RemoteSettingsManager rs = RemoteSettingsManager.instance;
 		GameManager.instance.firstBossTime = 20;
 		rs.timeEquationAFactor = 0f;
-		rs.checkpointProb = 0f;
+		rs.checkpointProb = rs.rewardProb = 0f;
 		rs.probDelta = 0.25f;
 		pm.incrementalProbs = true;
 		pm.GenerateLevel();
+		Assert.Contains(PatternManager.CodeReward, pm.selectedPatternsIds);
 		// the first roll at 0 fails; each failure (followed by a normal pattern) adds 0.25, so by the fifth roll it is sure
 		float[] h = HeightsBefore(pm);
 		List<int> ids = pm.selectedPatternsIds;
@@ -150,6 +157,7 @@ public class RunRuleTests
 		pm.GenerateLevel();
 		Assert.Equal(1024, pm.selectedPatternsIds.Count);
 		Assert.DoesNotContain(PatternManager.CodeCheckpoint, pm.selectedPatternsIds);
+		Assert.DoesNotContain(PatternManager.CodeReward, pm.selectedPatternsIds);
 	}
 
 	[Fact]
@@ -207,8 +215,7 @@ public class RunRuleTests
 	public void StageLivesAndCoinsArithmetic()
 	{
 		// a saved game in stage 3 with 2 lives, 40 coins at 150 m; 100 coins banked
-		Play.Start();
-		Play.Do("wait 3");
+		NewRun();
 		GameState saved = new GameState { saveId = 1, reachedCheckpoints = 2, lives = 2, coins = 40, height = 150, maxGameRunHeight = 150 };
 		SaveLoadManager.Save(saved, 1);
 		FlowSingleton.instance.playerData.starCoin = 100;
@@ -221,7 +228,7 @@ public class RunRuleTests
 		Assert.Equal("x40", Play.Text("CoinsText"));
 		Assert.Equal("150 m", Play.Text("StartingHeightText"));
 
-		// the stage ends: the next one starts from the run's height, coins and lives, one checkpoint more
+		// (each event's arithmetic on its own) the stage ends: the next one starts from the run's height, coins and lives, one checkpoint more
 		GameManager gm = GameManager.instance;
 		gm.coins += 7;
 		gm.height = 190;
@@ -255,7 +262,7 @@ public class RunRuleTests
 			Assert.Equal(2f, f(0f, 2f, 6f, 3f), 4);
 			Assert.Equal(8f, f(3f, 2f, 6f, 3f), 4);
 			Assert.Equal(8f, f(5f, 2f, 6f, 3f), 4);
-			Assert.Equal(8f, f(1f, 2f, 6f, 0f), 4);
+			Assert.Equal(8f, f(0f, 2f, 6f, 0f), 4);
 		}
 		Assert.Equal(2.1875f, Easing.QuintEaseIn(1.5f, 2f, 6f, 3f), 4);  // 2 + 6 * 0.5^5
 		Assert.Equal(5f, Easing.ExpoEaseInOut(1.5f, 2f, 6f, 3f), 4);

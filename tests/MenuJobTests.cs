@@ -305,6 +305,13 @@ public class MenuJobTests
 		Play.Do("click DeadMenuButton", "wait 0.5");
 		Assert.Equal("_StartMenu", Play.Scene);
 		Assert.Equal("best: " + height + " m", Play.Text("HighScoreText"));
+
+		// a game from 3 m: the high-score line stands where the height reads the best (3 + y - 8)
+		SaveSlot(2, 0, 3, 0);
+		Play.Do("click PlayButton", "wait 1.5");
+		HighScoreLine line = Play.Find<HighScoreLine>();
+		Assert.Equal(height - 3 + 8, line.transform.position.y);
+		Assert.Equal(height + " m", line.score.text);
 		NoFaults();
 	}
 

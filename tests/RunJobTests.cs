@@ -205,6 +205,23 @@ public class RunJobTests
 		for (int i = 0; i < 180 && Object.FindObjectsOfType<Shaker>().Length > 0; i++)
 			Play.Do("wait 0.0167");
 		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition); // and comes back once its shakes end
+
+		// a tracker within reach shakes, then sends its homing projectile after the ball
+		at = PlaceBall(0f, 2f);
+		GameElement tracker = Put(PrefabEnum.trackerProjectile, at + new Vector3(1.5f, 1.5f, 0f));
+		Play.Do("wait 0.8");
+		Vector3 ball = Ball.instance.transform.position;
+		Assert.Contains(Object.FindObjectsOfType<TrackerProjectile>(), p => p.gameObject.activeInHierarchy
+			&& Vector3.Distance(p.transform.position, ball) < Vector3.Distance(tracker.transform.position, ball) - 0.3f);
+
+		// the spike gun of a holder above the ball fires its fan of spikes out of the gun
+		SpikeProjectile[] before = Object.FindObjectsOfType<SpikeProjectile>();
+		at = PlaceBall(-2.5f, 2f);
+		Vector3 gun = Put(PrefabEnum.holders, at + new Vector3(0f, 2.5f, 0f)).GetComponentsInChildren<SpikeGun>()[0].transform.position;
+		Play.Do("wait 0.8");
+		SpikeProjectile[] spikes = Object.FindObjectsOfType<SpikeProjectile>().Except(before).ToArray();
+		Assert.Equal(5, spikes.Length);
+		Assert.All(spikes, sp => Assert.True(Vector3.Distance(sp.transform.position, gun) > 0.7f)); // made 0.6 from it
 	}
 
 	// the ball falls far below the camera: the distance check kills it
@@ -242,6 +259,7 @@ public class RunJobTests
 		Assert.Equal(1, SaveLoadManager.LoadPlayerData().starCoin);
 		Play.Do("wait 5");
 		Assert.Equal("x1", Play.Text("TotalCoinsText"));
+		MenuJobTests.NoFaults(); // the continues reloaded "Level 03"
 	}
 
 	[Fact]
@@ -259,6 +277,7 @@ public class RunJobTests
 		Assert.Equal(Assets.colorThemeDB.themes[1 + ColorThemeManager.instance.themeIndexOffset].ThemeName, Play.Text("ThemeNameText"));
 		Play.Do("click CloseThemeButton", "wait 3");
 		Assert.Equal("Buff Selection", Play.Scene);
+		MenuJobTests.NoFaults();
 	}
 
 	[Fact]
@@ -306,6 +325,7 @@ public class RunJobTests
 		Assert.Equal("_StartMenu", Play.Scene);
 		Assert.Equal(1f, music.volume);
 		Assert.Equal(1f, Time.timeScale);
+		MenuJobTests.NoFaults();
 	}
 
 	[Fact]

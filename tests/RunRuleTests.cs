@@ -318,6 +318,10 @@ public class RunRuleTests
 		Ride(30f);
 		Assert.True(pm.instatiatedPatterns > placed + 3, "placed " + placed + " then " + pm.instatiatedPatterns);
 		Assert.True(pool.FreeCount + pool.ActiveCount <= made + 1, "pool grew from " + made + " to " + (pool.FreeCount + pool.ActiveCount));
+		// the game's report prints the pool's real counts: its patterns out in the level and those back in it
+		Pattern[] mine = Resources.FindObjectsOfTypeAll<Pattern>().Where(p => p.Pool == pool).ToArray();
+		pm.PrintPoolsSizes();
+		Assert.Contains(pool.name + ": " + mine.Count(p => !p.gameObject.activeSelf) + " free, " + mine.Count(p => p.gameObject.activeSelf) + " active", Play.Output);
 
 		// after a reload the prefab gets a pool in the new scene and the run fills again
 		Play.Do("key R", "wait 3");

@@ -129,19 +129,16 @@ namespace UnityEngine
 			if (tmin > tmax || tmin < 0f)
 				return false;
 			t = tmin;
-			if (axis == 1)
-			{
-				float sign = ldx > 0f ? -1f : 1f;
-				nx = s.ux * sign;
-				ny = s.uy * sign;
-			}
-			else
-			{
-				float sign = ldy > 0f ? -1f : 1f;
-				nx = s.vx * sign;
-				ny = s.vy * sign;
-			}
+			FaceNormal(ref s, axis == 1, axis == 1 ? ldx : ldy, out nx, out ny);
 			return true;
+		}
+
+		/// <summary>The normal of the box face along its local x (or y) axis, pointing against the sign of v.</summary>
+		static void FaceNormal(ref Shape2D s, bool xAxis, float v, out float nx, out float ny)
+		{
+			float sign = v > 0f ? -1f : 1f;
+			nx = (xAxis ? s.ux : s.vx) * sign;
+			ny = (xAxis ? s.uy : s.vy) * sign;
 		}
 
 		static bool Slab(float o, float d, float h, ref float tmin, ref float tmax, ref int axis, int id)
@@ -494,18 +491,8 @@ namespace UnityEngine
 				return true;
 			}
 			depth = MathF.Min(b.hx - MathF.Abs(lx), b.hy - MathF.Abs(ly)) + c.r;
-			if (b.hx - MathF.Abs(lx) < b.hy - MathF.Abs(ly))
-			{
-				float sign = lx > 0f ? -1f : 1f;
-				nx = b.ux * sign;
-				ny = b.uy * sign;
-			}
-			else
-			{
-				float sign = ly > 0f ? -1f : 1f;
-				nx = b.vx * sign;
-				ny = b.vy * sign;
-			}
+			bool xFace = b.hx - MathF.Abs(lx) < b.hy - MathF.Abs(ly);
+			FaceNormal(ref b, xFace, xFace ? lx : ly, out nx, out ny);
 			return true;
 		}
 

@@ -234,12 +234,12 @@ public class BuffManager : MonoBehaviour
         {
             dto.buffRank = GetRank(availableBuffs[id].itemType);
         }
-        SetRejectedBuffs(dto, id);
+        SetRejectedBuffs(ref dto, id);
         CustomAnalyticsManager.BuffSelected(dto);
 
     }
 
-    private void SetRejectedBuffs(BuffSelectedDTO dto, int id)
+    private void SetRejectedBuffs(ref BuffSelectedDTO dto, int id)
     {
         if (id == 0)
         {

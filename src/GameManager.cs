@@ -546,7 +546,8 @@ public class GameManager : MonoBehaviour
 
 		if (startingGameState.isHeightNewRecord || IsNewHighScore(height))
 		{
-			StoreAndPostNewLocalHighScore();
+			if (IsNewHighScore(height))
+				StoreAndPostNewLocalHighScore();
 			ui.highscorePanel.SetActive(true);
 			ui.maxGameRunHeightNoHighScore.gameObject.SetActive(false);
 			ui.maxGameRunHeightWithHighScore.text = "Max: " + startingGameState.maxGameRunHeight + "m";

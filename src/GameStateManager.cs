@@ -25,11 +25,7 @@ public class GameStateManager : MonoBehaviour
 		gm.coins = gameState.coins;
 		gm.initialHeight = gameState.height;
 
-		// The skins' unlock state must exist, and match the catalogue, before its first reader.
-		if (SaveLoadManager.LoadUnlockableData() == null)
-			gm.skinDb.GenerateUnlockableData();
-		else
-			gm.skinDb.CheckSkinDbForUpdate();
+		gm.skinDb.GenerateOrUpdateUnlockableData();
 	}
 
 	void Start()

@@ -659,6 +659,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     {
         isCoinPicker = false;
         coinPicker.gameObject.SetActive(false);
+        SetCoinPickerByRank();
     }
 
 

@@ -36,7 +36,7 @@ public class ItemsManager : MonoBehaviour
 
     /// <summary>
     /// item is a (int)DoubleTapItem. The rank stops at 3; the item is added to the unlocked list
-    /// (padded with negative values) if it is not there yet, and the passive items are re-applied.
+    /// (padded with negative values) if it is not there yet, and a passive item is re-applied.
     /// </summary>
     public void IncreaseItemRank(int item)
     {
@@ -61,8 +61,10 @@ public class ItemsManager : MonoBehaviour
 
         RefreshButtons();
         ItemsAndPowerUpsController controller = Ball.instance.itemsAndPowerUpsController;
-        controller.SetCoinPickerByRank();
-        controller.SetForceFieldByRank();
+        if (item == (int)DoubleTapItem.CoinPicker)
+            controller.SetCoinPickerByRank();
+        if (item == (int)DoubleTapItem.ForceField)
+            controller.SetForceFieldByRank();
     }
 
     /// <summary>

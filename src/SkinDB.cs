@@ -62,6 +62,17 @@ public class SkinDB : ScriptableObject {
     }
 
     /// <summary>
+    /// The skins' unlock state must exist, and match the catalogue, before its first reader.
+    /// </summary>
+    public void GenerateOrUpdateUnlockableData()
+    {
+        if (SaveLoadManager.LoadUnlockableData() == null)
+            GenerateUnlockableData();
+        else
+            CheckSkinDbForUpdate();
+    }
+
+    /// <summary>
     /// Rebuilds all three saved categories from the catalogue's starting flags, replacing any
     /// unlock progress stored in them, while other fields of a loaded UnlockableData are kept
     /// because that object is reused rather than recreated.

@@ -71,6 +71,7 @@ public class SkinManager : MonoBehaviour
     {
         ColorThemeManager.instance.OnColorChange += UpdateColorTheme;
 
+        skins.GenerateOrUpdateUnlockableData();
         unlockableData = SaveLoadManager.LoadUnlockableData();
 
         totalSkinCount = 0;

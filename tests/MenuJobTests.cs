@@ -157,7 +157,9 @@ public class MenuJobTests
 		AvailableBuff chosen = offers[pick];
 		Assert.Equal(chosen.explanation, Play.Text("Buff" + (pick + 1) + "Text"));
 		Play.Do("click Buff" + (pick + 1) + "Button", "wait 1.5");
-		Assert.Contains("[analytics] Buff Selected {", Play.Output);
+		int[] rejected = Enumerable.Range(0, 3).Where(i => i != pick).ToArray();
+		Assert.Contains(string.Join(", ", rejected.Select((r, n) => "Rejected Buff " + (n + 1) + " Id=" + CustomAnalyticsManager.GetBuffType(offers[r])
+			+ ", Rejected Buff " + (n + 1) + " Rank=" + (offers[r].type == BuffType.Coin ? -1 : 0))) + "}", Play.Output);
 
 		Assert.Equal("Level 03", Play.Scene);
 		Assert.Equal("Stage 2", Play.Text("StageText"));
@@ -179,7 +181,9 @@ public class MenuJobTests
 	[Fact]
 	public void J14_ChangeSkin_BuyWithBankedCoins_SelectAndTheBallWearsIt()
 	{
-		FirstLaunch();
+		Play.Start();
+		Play.Do("wait 0.5", "key Escape", "wait 4"); // the splash left for the start menu: no game played yet
+		Assert.Equal("_StartMenu", Play.Scene);
 		SavePlayer(d => d.starCoin = 60);
 		Relaunch();
 		Play.Do("click SkinsButton", "wait 1.5");
@@ -307,11 +311,22 @@ public class MenuJobTests
 		Assert.Equal("best: " + height + " m", Play.Text("HighScoreText"));
 
 		// a game from 3 m: the high-score line stands where the height reads the best (3 + y - 8)
-		SaveSlot(2, 0, 3, 0);
+		GameState last = SaveSlot(1, 0, 3, 0);
+		last.isHeightNewRecord = true; // an earlier life of this game set the best
+		SaveLoadManager.Save(last, 1);
 		Play.Do("click PlayButton", "wait 1.5");
 		HighScoreLine line = Play.Find<HighScoreLine>();
 		Assert.Equal(height - 3 + 8, line.transform.position.y);
 		Assert.Equal(height + " m", line.score.text);
+
+		// its last life ends below that best: game over keeps the best
+		int best = FlowSingleton.instance.playerData.localHighScore = height + 50;
+		DieByFalling();
+		Assert.Equal("Game Over", Play.Text("GameOverTitle"));
+		Assert.Equal(best, SaveLoadManager.LoadPlayerData().localHighScore);
+		Assert.Equal(1, Count(Play.Output, "[leaderboard]"));
+		Play.Do("click GameOverMenuButton", "wait 1.5");
+		Assert.Equal("best: " + best + " m", Play.Text("HighScoreText"));
 		NoFaults();
 	}
 

@@ -209,6 +209,17 @@ public class RunRuleTests
 		Assert.True(cp.gameObject.activeSelf);
 		Assert.Equal(Assets.itemDB.data[picker].rankValues[2], cp.col.radius);
 		Assert.Equal(3f, ItemsAndPowerUpsController.GetItemValueByRank(new[] { 1f, 2f, 3f, 4f }, DoubleTapItem.CoinPicker));
+		// the coin-picker item, used and run out, leaves the ranked picker on
+		ItemsAndPowerUpsController controller = Ball.instance.itemsAndPowerUpsController;
+		Play.Do("click ItemButton" + picker);
+		Ride(controller.coinPickerTime + 1f);
+		Assert.True(cp.gameObject.activeSelf);
+		// another item's rank-up raises no ranked shield during its cooldown
+		ItemsManager.instance.IncreaseItemRank((int)DoubleTapItem.ForceField);
+		Assert.True(controller.rankedForceField.activeSelf);
+		Ball.instance.DestroyForceField();
+		ItemsManager.instance.IncreaseItemRank((int)DoubleTapItem.Ghost);
+		Assert.False(controller.rankedForceField.activeSelf);
 	}
 
 	[Fact]

@@ -2,7 +2,7 @@ using System.Reflection;
 using UnityEngine;
 
 // The game elements as plain prefabs (blank art, simple colliders): a GameElement for every PrefabEnum value
-// in a GameElementsDB, the projectiles, juices and pickups they use, and the scene's test boss.
+// in a GameElementsDB, the projectiles, juices and pickups they use, and the scene's bosses.
 // The pattern DB and the special patterns are in Patterns.cs.
 public static partial class Elements
 {
@@ -780,7 +780,59 @@ public static partial class Elements
 		boss.patterns = bossPatterns;
 		boss.introTriggerOffset = 0f;
 		go.SetActive(false);
-		bm.bosses = new Boss[] { boss };
+		bm.bosses = new Boss[] { boss, WheelBoss() };
 		return bm;
+	}
+
+	// ---------------------------------------------------------------- the wheel boss
+
+	// a wheel on the projectiles' layer (the element recycler leaves it alone), floating where it is thrown
+	static Wheel WheelPart(GameObject boss, float x)
+	{
+		GameObject go = Part(boss.transform, "Wheel", x, 0f, Projectile, Tags.Enemy);
+		go.AddComponent<SpriteRenderer>();
+		Circle(go, 0.6f);
+		Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
+		rb.gravityScale = 0f;
+		rb.drag = 1f;
+		rb.angularDrag = 5f;
+		Wheel w = go.AddComponent<Wheel>();
+		w.rb = rb;
+		w.ps = go.AddComponent<ParticleSystem>();
+		w.throwExp = explosion;
+		w.exp = explosion;
+		w.missedExplosion = missed;
+		w.predictionTarget = Assets.Juice("WheelTarget");
+		w.maxVelocity = 8f;
+		w.throwForce = 2f;
+		w.minThrowMag = 1f;
+		w.maxThrowMag = 4f;
+		w.throwTorque = 1f;
+		w.forceLittle = 4f;
+		w.forceBig = 8f;
+		w.ballPredictionFactor = 0.3f;
+		w.rotationDuration = 0.5f;
+		w.rotationEase = Easing.EaseMode.QuadInOut;
+		w.kThrowMode = Easing.EaseMode.QuadOut;
+		w.kThrowDuration = 0.5f;
+		return w;
+	}
+
+	static DeathWheel WheelBoss()
+	{
+		GameObject go = Kit.Obj("DeathWheel");
+		go.transform.position = new Vector3(4.5f, 0f, 0f);
+		go.AddComponent<SpriteRenderer>();
+		DeathWheel boss = go.AddComponent<DeathWheel>();
+		boss.src = go.AddComponent<AudioSource>();
+		boss.maxHealth = boss.health = 100;
+		boss.introSection = Section("Wheel Boss");
+		boss.firstSection = Section("Wheel Boss First", new BossBehaviourTime(0.5f, DeathWheel.THROW),
+			new BossBehaviourTime(1.5f, DeathWheel.ROTATE_CW), new BossBehaviourTime(2.5f, DeathWheel.KINEMATIC_THROW), new BossBehaviourTime(3.2f, DeathWheel.ROTATE_CCW));
+		boss.wheels = new[] { WheelPart(go, -3f), WheelPart(go, 0f), WheelPart(go, 3f) };
+		boss.firstPattern = bossFirstPattern;
+		boss.patterns = bossPatterns;
+		go.SetActive(false);
+		return boss;
 	}
 }

@@ -226,7 +226,7 @@ public static class GameScene
 
 		BuildDevelopment(ball, camMove, pm, gm, safetyBar, hud);
 
-		// boss: the BossManager and its test boss, with a health bar that shows while the boss is on
+		// boss: the BossManager and its bosses, with a health bar that shows while the boss is on
 		BossManager bm = Elements.BuildBoss();
 		foreach (Boss boss in bm.bosses)
 		{

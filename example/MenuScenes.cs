@@ -1,7 +1,7 @@
 /*
  * Builders of every scene but "Level 03" (GameScene.cs). Button names per scene (for `click NAME`):
- *   _StartMenu:     PlayButton, SkinsButton, LoadMenuButton, BossTestButton, VersionButton, ConsoleButton,
- *                   TestAdButton, QuitButton
+ *   _StartMenu:     PlayButton, SkinsButton, LoadMenuButton, BossTestButton, WheelBossTestButton, VersionButton,
+ *                   ConsoleButton, TestAdButton, QuitButton
  *   Load Menu:      Slot1Button (continue slot 1), DeleteSlot1Button, NewGameSlot1Button (shown when the
  *                   slot is empty), NewGameButton
  *   Load Out:       StartButton
@@ -84,6 +84,7 @@ public static class MenuScenes
 
 		Kit.Button("LoadMenuButton", c, () => lm.LoadLevel("Load Menu"));
 		Kit.Button("BossTestButton", c, () => lm.LoadBossButton(0));
+		Kit.Button("WheelBossTestButton", c, () => lm.LoadBossButton(1));
 		Kit.Button("QuitButton", c, lm.QuitGame);
 
 		Button version = Kit.Button("VersionButton", c, null);

@@ -341,18 +341,26 @@ public class RunJobTests
 		Assert.True(Play.Find<UIManager>().rateusPanelDeadPlayer.activeInHierarchy);
 	}
 
-	[Fact]
-	public void J22_BossTest()
+	// from the start menu's boss test button to the boss called, the ball riding with the camera
+	static PatternManager BossCalled(string button, int id)
 	{
 		RunRuleTests.NewRun();
 		Play.Restart();
-		Play.Do("wait 3", "click BossTestButton", "wait 3", SwipeUp);
+		Play.Do("wait 3", "click " + button, "wait 3", SwipeUp);
 		Assert.Equal("Level 03", Play.Scene);
 		PatternManager pm = Play.Find<PatternManager>();
-		TestBoss boss = (TestBoss)BossManager.instance.bosses[0];
+		Boss boss = BossManager.instance.bosses[id];
 		for (int i = 0; i < 60 && !boss.gameObject.activeSelf; i++) RunRuleTests.Ride(0.5f);
 		Assert.True(boss.gameObject.activeSelf, "the boss is called");
 		Assert.Same(boss, pm.boss);
+		return pm;
+	}
+
+	[Fact]
+	public void J22_BossTest()
+	{
+		PatternManager pm = BossCalled("BossTestButton", 0);
+		TestBoss boss = (TestBoss)pm.boss;
 		// it comes on screen before its intro music ends, then fires in time with its first regular clip
 		AudioClip regular = boss.firstSection.regularClips[0];
 		for (int i = 0; i < 100 && boss.src.clip != regular; i++) RunRuleTests.Ride(0.1f, 0.1f);
@@ -376,6 +384,47 @@ public class RunJobTests
 		for (int i = 0; i < 20 && pm.instatiatedPatterns == placed; i++) RunRuleTests.Ride(0.5f);
 		Pattern last = Object.FindObjectsOfType<Pattern>().Where(p => p.Pool).OrderBy(p => p.transform.position.y).Last();
 		Assert.Contains(pm.checkpointPatterns, c => c.id == last.id);
+	}
+
+	[Fact]
+	public void J22_WheelBossTest()
+	{
+		DeathWheel boss = (DeathWheel)BossCalled("WheelBossTestButton", 1).boss;
+		Wheel[] w = boss.wheels;
+		AudioClip regular = boss.firstSection.regularClips[0];
+		for (int i = 0; i < 100 && boss.src.clip != regular; i++) RunRuleTests.Ride(0.1f, 0.1f);
+		void To(float t) { while (boss.src.time < t) RunRuleTests.Ride(1f / 60f, 1f / 60f); }
+		// at its timeline's times the wheels in turn: one thrown at the ball, one turned clockwise,
+		// one thrown to the ball's place, then the first turned counter-clockwise
+		To(0.45f);
+		Assert.True(w[0].rb.velocity.magnitude < 1f);
+		Ball.instance.rb.velocity = Vector2.zero; // the throw leads a moving ball
+		To(0.52f);
+		Vector3 ball = Ball.instance.transform.position;
+		Assert.True(Vector2.Dot(w[0].rb.velocity.normalized, (ball - w[0].transform.position).normalized) > 0.9f, "thrown at the ball");
+		float z = w[1].transform.eulerAngles.z;
+		To(2.1f);
+		Assert.Equal(270f, Mathf.Repeat(w[1].transform.eulerAngles.z - z, 360f), 1f);
+		To(2.52f);
+		ball = Ball.instance.transform.position;
+		To(2.52f + w[2].kThrowDuration);
+		Assert.True(Vector3.Distance(ball, w[2].transform.position) < 0.3f, "thrown to the ball's place");
+		z = w[0].transform.eulerAngles.z;
+		To(3.8f);
+		Assert.Equal(90f, Mathf.Repeat(w[0].transform.eulerAngles.z - z, 360f), 1f);
+		// a wheel that meets the ball knocks it away
+		w[1].transform.position = PlaceBall(-2f) + Vector3.left;
+		w[1].rb.velocity = Vector2.right * 5f;
+		Play.Do("wait 0.2");
+		Assert.True(Ball.instance.rb.velocity.x > 2f);
+		for (int i = 0; i < 10; i++) Play.Do("key K");
+		Assert.False(boss.isAlive);
+		// the run goes on to the checkpoint it serves, then to the buffs
+		Checkpoint cp = null;
+		for (int i = 0; i < 20 && cp == null; i++) { RunRuleTests.Ride(0.5f); cp = Play.Find<Checkpoint>(); }
+		PlaceBall(0f, cp.transform.position.y - Camera.main.transform.position.y);
+		Play.Do("wait 5", "click CloseThemeButton", "wait 3");
+		Assert.Equal("Buff Selection", Play.Scene);
 	}
 
 	[Fact]

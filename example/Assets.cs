@@ -133,6 +133,7 @@ public static class Assets
 			float v = 1f - i * 0.1f;
 			t.background = new Color(v, v * 0.9f, 1f - v * 0.5f);
 			t.obstacle = t.obstacle2 = new Color(1f - v, 0.3f, v);
+			t.borders = new Color(0.2f, v * 0.8f, 1f - v);
 			t.locked = new Color(1f, 0.6f, 0.2f);
 			t.unlocked = new Color(0.3f, 0.9f, 0.4f);
 			t.disabled = new Color(0.5f, 0.5f, 0.5f);

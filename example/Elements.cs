@@ -9,9 +9,8 @@ public static partial class Elements
 	public static GameElementsDB db;
 	public static TALPatternDB patternDB;
 
-	// layer numbers of src/Layers.cs
-	const int Default = 0, Glass = 9, Obstacles = 12, Collectables = 13, BallOnly = 15, Enemy = 17, Projectile = 18,
-		TinyBallsLayer = 21, DeathZone = 23, Spikes = 26, StarLayer = 29;
+	// Unity's built-in layer; the game's own layers are in src/Layers.cs
+	const int Default = 0;
 
 	static StandardJuice fire, explosion, missed, glassJuice, timerJuice;
 	static PooledObject shards;
@@ -33,7 +32,7 @@ public static partial class Elements
 		shards.gameObject.AddComponent<BrokenGlassSound>().source = shards.gameObject.AddComponent<AudioSource>();
 		for (int i = 0; i < 4; i++)
 		{
-			GameObject s = Part(shards.transform, "Shard" + i, -0.75f + i * 0.5f, 0f, Glass);
+			GameObject s = Part(shards.transform, "Shard" + i, -0.75f + i * 0.5f, 0f, Layers.Glass);
 			s.AddComponent<Rigidbody2D>();
 			s.AddComponent<SpriteRenderer>();
 		}
@@ -80,7 +79,7 @@ public static partial class Elements
 	}
 
 	// a solid part of an element: a child with a box (or, with h = 0, a circle of radius w)
-	static GameObject Solid(GameObject parent, string name, float x, float y, float w, float h, float rot = 0f, int layer = Obstacles, string tag = "Obstacle")
+	static GameObject Solid(GameObject parent, string name, float x, float y, float w, float h, float rot = 0f, int layer = Layers.Obstacles, string tag = "Obstacle")
 	{
 		GameObject go = Part(parent.transform, name, x, y, layer, tag, rot);
 		if (h > 0f) Box(go, w, h); else Circle(go, w);
@@ -89,7 +88,7 @@ public static partial class Elements
 	}
 
 	// the prefab root of an element, registered in the DB under its PrefabEnum name
-	static GameElement El(PrefabEnum type, int layer = Obstacles, string tag = "Obstacle", bool register = true)
+	static GameElement El(PrefabEnum type, int layer = Layers.Obstacles, string tag = "Obstacle", bool register = true)
 	{
 		GameObject go = Kit.Prefab(type.ToString());
 		go.layer = layer;
@@ -104,13 +103,13 @@ public static partial class Elements
 	// a small trigger on the obstacles layer, so the RePooler meets elements whose own colliders it cannot
 	static void Marker(GameObject go)
 	{
-		Circle(Part(go.transform, "Marker", 0f, 0f, Obstacles), 0.2f, true);
+		Circle(Part(go.transform, "Marker", 0f, 0f, Layers.Obstacles), 0.2f, true);
 	}
 
 	// a trigger that only the ball meets, setting off its target
 	static ExternalTrigger Trigger(GameObject parent, float x, float y, float r, MonoBehaviour target)
 	{
-		GameObject go = Part(parent.transform, "ExternalTrigger", x, y, BallOnly);
+		GameObject go = Part(parent.transform, "ExternalTrigger", x, y, Layers.BallOnly);
 		Circle(go, r, true);
 		ExternalTrigger et = go.AddComponent<ExternalTrigger>();
 		et.targets = new MonoBehaviour[] { target };
@@ -126,7 +125,7 @@ public static partial class Elements
 
 	static GameElement GlassEl(PrefabEnum t, float w, bool register = true)
 	{
-		GameElement ge = El(t, Glass, "Glass", register);
+		GameElement ge = El(t, Layers.Glass, "Glass", register);
 		UnbrokenGlass g = ge.gameObject.AddComponent<UnbrokenGlass>();
 		g.collider = Box(ge.gameObject, w, 0.2f);
 		g.brokenGlassPrefabs = new PooledObject[] { shards };
@@ -145,10 +144,10 @@ public static partial class Elements
 		Circle(El(PrefabEnum.bouncer_circle).gameObject, 0.6f);
 		Solid(El(PrefabEnum.bouncer_triangle).gameObject, "Triangle", 0f, 0f, 1f, 1f, 45f);
 		Solid(El(PrefabEnum.diamond_sm).gameObject, "Diamond", 0f, 0f, 0.6f, 0.6f, 45f);
-		GameObject sm = El(PrefabEnum.ballOnlyBarSm, BallOnly).gameObject;
+		GameObject sm = El(PrefabEnum.ballOnlyBarSm, Layers.BallOnly).gameObject;
 		Box(sm, 2f, 0.3f);
 		Marker(sm);
-		GameObject bg = El(PrefabEnum.ballOnlyBarBg, BallOnly).gameObject;
+		GameObject bg = El(PrefabEnum.ballOnlyBarBg, Layers.BallOnly).gameObject;
 		Box(bg, 5f, 0.3f);
 		Marker(bg);
 
@@ -166,7 +165,7 @@ public static partial class Elements
 		Solid(h, "HolderL", -1.2f, 0.5f, 0.6f, 0.6f);
 		Solid(h, "HolderR", 1.2f, 0.5f, 0.6f, 0.6f);
 		GameObject spike = Kit.Prefab("Spike");
-		spike.layer = Spikes;
+		spike.layer = Layers.Spikes;
 		Rigidbody2D srb = spike.AddComponent<Rigidbody2D>();
 		srb.gravityScale = 0f;
 		Box(spike, 0.4f, 0.1f, true);
@@ -175,11 +174,11 @@ public static partial class Elements
 		sp.noContactTime = 0.5f;
 		sp.contactTime = 1f;
 		sp.grabBallBreakForce = 50f;
-		GameObject grab = Part(spike.transform, "BallTrigger", 0f, 0f, BallOnly);
+		GameObject grab = Part(spike.transform, "BallTrigger", 0f, 0f, Layers.BallOnly);
 		Circle(grab, 0.15f, true);
 		sp.ballTrigger = grab.AddComponent<SpikePrjectileBallTrigger>();
 		sp.ballTrigger.spike = sp;
-		SpikeGun sg = Part(h.transform, "SpikeGun", 0f, 0f, Obstacles).AddComponent<SpikeGun>();
+		SpikeGun sg = Part(h.transform, "SpikeGun", 0f, 0f, Layers.Obstacles).AddComponent<SpikeGun>();
 		sg.minAngle = 220f;
 		sg.maxAngle = 320f;
 		sg.spikes = 5;
@@ -192,7 +191,7 @@ public static partial class Elements
 
 	static GameElement Pickup(PrefabEnum t, string tag, float r = 0.35f, bool register = true)
 	{
-		GameElement ge = El(t, Collectables, tag, register);
+		GameElement ge = El(t, Layers.Collectables, tag, register);
 		Circle(ge.gameObject, r, true);
 		return ge;
 	}
@@ -207,7 +206,7 @@ public static partial class Elements
 
 	static GameObject FaderChild(GameObject parent, string name)
 	{
-		GameObject go = Part(parent.transform, name, 0f, 0f, Collectables);
+		GameObject go = Part(parent.transform, name, 0f, 0f, Layers.Collectables);
 		go.AddComponent<SpriteRenderer>();
 		go.AddComponent<Fader>();
 		return go;
@@ -220,8 +219,8 @@ public static partial class Elements
 		it.anim = go.AddComponent<Animator>();
 		it.doubleTapItem = kind;
 		it.itemData = Assets.itemDB.data[(int)kind];
-		it.particles = Part(go.transform, "Particles", 0f, 0f, Collectables);
-		it.playerParticles = Part(go.transform, "PlayerParticles", 0f, 0f, Collectables);
+		it.particles = Part(go.transform, "Particles", 0f, 0f, Layers.Collectables);
+		it.playerParticles = Part(go.transform, "PlayerParticles", 0f, 0f, Layers.Collectables);
 		Kit.Fill(it);
 		it.UpdateItemProperties();
 		return it;
@@ -229,7 +228,7 @@ public static partial class Elements
 
 	static void PowerUpEl(PrefabEnum t, PowerUpType type, bool square)
 	{
-		GameElement ge = El(t, Collectables, "PowerUp");
+		GameElement ge = El(t, Layers.Collectables, "PowerUp");
 		GameObject go = ge.gameObject;
 		PowerUp p = go.AddComponent<PowerUp>();
 		p.anim = go.AddComponent<Animator>();
@@ -250,7 +249,7 @@ public static partial class Elements
 
 	static Checkpoint CheckpointEl(PrefabEnum t, CheckpointType type, RewardLauncher launcher)
 	{
-		GameObject go = El(t, Collectables, Tags.Checkpoint).gameObject;
+		GameObject go = El(t, Layers.Collectables, Tags.Checkpoint).gameObject;
 		Box(go, 9f, 1f, true); // across the pattern, as the ball may pass on either side
 		Checkpoint cp = go.AddComponent<Checkpoint>();
 		cp.type = type;
@@ -278,7 +277,7 @@ public static partial class Elements
 		crb.drag = 1f;
 
 		// on the star generator repooler's layer: that repooler handles nothing else
-		GameObject sg = El(PrefabEnum.starGenerator, StarLayer, "Untagged").gameObject;
+		GameObject sg = El(PrefabEnum.starGenerator, Layers.StarGeneratorRepooler, "Untagged").gameObject;
 		Circle(sg, 0.3f, true);
 		StarGenerator gen = sg.AddComponent<StarGenerator>();
 		gen.movement = sg.AddComponent<MovingBar>();
@@ -336,12 +335,12 @@ public static partial class Elements
 		rs.prefabs = new GameObject[rs.rewards.Length];
 		for (int i = 0; i < rs.rewards.Length; i++) rs.prefabs[i] = byType[(int)rs.rewards[i].type];
 
-		GameElement zone = El(PrefabEnum.speedZone, Collectables, "Untagged");
+		GameElement zone = El(PrefabEnum.speedZone, Layers.Collectables, "Untagged");
 		Box(zone.gameObject, 2f, 3f, true);
 		Kit.Add<SpeedZone>(zone.gameObject);
 		foreach (var (t, f) in new[] { (PrefabEnum.blackHole, -20f), (PrefabEnum.repulsor, 20f) })
 		{
-			GameObject hole = El(t, Obstacles, "Untagged").gameObject;
+			GameObject hole = El(t, Layers.Obstacles, "Untagged").gameObject;
 			Circle(hole, 1.5f, true);
 			hole.AddComponent<PointEffector2D>().forceMagnitude = f;
 		}
@@ -352,7 +351,7 @@ public static partial class Elements
 	static EnemyProjectile Proj(string name, string tag = Tags.Projectile, bool body = true, bool trigger = false)
 	{
 		GameObject go = Kit.Prefab(name);
-		go.layer = Projectile;
+		go.layer = Layers.Projectile;
 		go.tag = tag;
 		Circle(go, 0.15f, trigger);
 		if (body) go.AddComponent<Rigidbody2D>().gravityScale = 0f;
@@ -367,7 +366,7 @@ public static partial class Elements
 	static CageProjectile CageProj(string name, bool body)
 	{
 		GameObject go = Kit.Prefab(name);
-		go.layer = Projectile;
+		go.layer = Layers.Projectile;
 		Circle(go, 0.15f);
 		go.AddComponent<SpriteRenderer>();
 		CageProjectile p = go.AddComponent<CageProjectile>();
@@ -425,12 +424,12 @@ public static partial class Elements
 		PrefabEnum[] fixedGuns = { PrefabEnum.staticGun, PrefabEnum.staticFreezGun, PrefabEnum.staticDarknessGun, PrefabEnum.staticDebounceGun, PrefabEnum.staticCageGun, PrefabEnum.staticTeleportingGun };
 		for (int i = 0; i < aimed.Length; i++)
 		{
-			GameObject go = El(aimed[i], Enemy, Tags.Enemy).gameObject;
+			GameObject go = El(aimed[i], Layers.Enemy, Tags.Enemy).gameObject;
 			Circle(go, 0.4f);
 			AimGun<Gun>(go, shots[i], null);
 
 			// static guns fire along their up axis; a flipped pattern mirrors them
-			GameElement ge = El(fixedGuns[i], Enemy, Tags.Enemy);
+			GameElement ge = El(fixedGuns[i], Layers.Enemy, Tags.Enemy);
 			ge.xSymmetry = XSymmetry.Rotate;
 			ge.ySymmetry = YSymmetry.Rotate;
 			Circle(ge.gameObject, 0.4f);
@@ -444,12 +443,12 @@ public static partial class Elements
 			sg.firingRate = 1.2f;
 			sg.fireJuicePrefab = fire;
 		}
-		GameObject cg = El(PrefabEnum.cageGun, Enemy, Tags.Enemy).gameObject;
+		GameObject cg = El(PrefabEnum.cageGun, Layers.Enemy, Tags.Enemy).gameObject;
 		Circle(cg, 0.4f);
 		AimGun<CageGun>(cg, shots[0], cage);
 
 		// laser gun: aims a thin ray once the ball enters its circle, then fires a wide beam every firingRate
-		GameObject lg = El(PrefabEnum.gun_laser, Enemy, Tags.Enemy).gameObject;
+		GameObject lg = El(PrefabEnum.gun_laser, Layers.Enemy, Tags.Enemy).gameObject;
 		Circle(lg, 1f, true);
 		LaserGun laser = Kit.Add<LaserGun>(lg);
 		laser.lineRendererObject = laser.lineRenderer.gameObject;
@@ -467,14 +466,14 @@ public static partial class Elements
 		laser.firingRate = 2f;
 		laser.laserTime = 0.6f;
 		laser.laserForce = 0.002f;
-		laser.AimMask = (1 << 16) | (1 << Obstacles);
+		laser.AimMask = (1 << 16) | (1 << Layers.Obstacles);
 		laser.FireMask = laser.AimMask;
 
 		// tiny-ball gun: a stream of small balls upwards
-		GameObject tg = El(PrefabEnum.gun_tinyballs, Enemy, Tags.Enemy).gameObject;
+		GameObject tg = El(PrefabEnum.gun_tinyballs, Layers.Enemy, Tags.Enemy).gameObject;
 		Circle(tg, 0.3f, true);
 		GameObject tb = Kit.Prefab("TinyBall");
-		tb.layer = TinyBallsLayer;
+		tb.layer = Layers.TinyBalls;
 		Circle(tb, 0.1f);
 		tb.AddComponent<SpriteRenderer>();
 		TinyBall tiny = tb.AddComponent<TinyBall>();
@@ -501,7 +500,7 @@ public static partial class Elements
 		ls.missileStartPosition = new Vector2(4f, 3f);
 		ls.missileTime = 1.2f;
 		Marker(sight);
-		GameObject band = El(PrefabEnum.lockedSight, BallOnly, "Untagged").gameObject;
+		GameObject band = El(PrefabEnum.lockedSight, Layers.BallOnly, "Untagged").gameObject;
 		Box(band, 8f, 2f, true);
 		LockedSightTrigger lst = Kit.Add<LockedSightTrigger>(band);
 		lst.sightPrefab = ls;
@@ -516,7 +515,7 @@ public static partial class Elements
 	{
 		for (int a = 0; a < (cross ? 2 : 1); a++)
 		{
-			Transform arm = Part(go.transform, "Arm" + a, 0f, 0f, Obstacles, Tags.Obstacle, a * 90f).transform;
+			Transform arm = Part(go.transform, "Arm" + a, 0f, 0f, Layers.Obstacles, Tags.Obstacle, a * 90f).transform;
 			if (holes)
 			{
 				foreach (float side in new[] { -1f, 1f })
@@ -534,11 +533,11 @@ public static partial class Elements
 		GameObject root = El(t).gameObject, go = root;
 		if (moving)
 		{
-			GameObject mover = Part(root.transform, "Mover", 0f, 0f, Obstacles);
+			GameObject mover = Part(root.transform, "Mover", 0f, 0f, Layers.Obstacles);
 			MovingBar mb = mover.AddComponent<MovingBar>();
 			mb.span = 1.5f;
 			mb.speed = 1f;
-			go = Part(mover.transform, "Mill", 0f, 0f, Obstacles);
+			go = Part(mover.transform, "Mill", 0f, 0f, Layers.Obstacles);
 		}
 		Mill m = holes ? go.AddComponent<MillWithHoles>() : go.AddComponent<Mill>();
 		m.speed = 50f;
@@ -549,7 +548,7 @@ public static partial class Elements
 
 	static void MillGun(GameObject mill, float x)
 	{
-		GameObject g = Solid(mill, "Gun", x, 0f, 0.3f, 0f, 0f, Enemy, Tags.Enemy);
+		GameObject g = Solid(mill, "Gun", x, 0f, 0.3f, 0f, 0f, Layers.Enemy, Tags.Enemy);
 		AimGun<Gun>(g, plainShot, null);
 	}
 
@@ -568,9 +567,9 @@ public static partial class Elements
 
 		// the double mill with holes carries a laser: a rotating ray whose beam collider kills
 		GameObject dbl = MillEl(PrefabEnum.millHolesDouble, 5f, true, false, true);
-		GameObject lz = Part(dbl.transform, "LaserMill", 0f, 0f, Obstacles);
+		GameObject lz = Part(dbl.transform, "LaserMill", 0f, 0f, Layers.Obstacles);
 		LaserMill lm = Kit.Add<LaserMill>(lz);
-		GameObject beam = Part(lz.transform, "Beam", 0f, 2.7f, DeathZone, Tags.DeathZone);
+		GameObject beam = Part(lz.transform, "Beam", 0f, 2.7f, Layers.DeathZone, Tags.DeathZone);
 		lm.colTrans = beam.transform;
 		lm.col = Box(beam, 0.8f, 0.1f, true);
 		lm.laserPointer = Part(lz.transform, "LaserPointer", 0f, 0f, Default);
@@ -578,7 +577,7 @@ public static partial class Elements
 		lm.rotationSpeed = 30f;
 		lm.distanceToInstantiate = 2.7f;
 		lm.laserRange = 6f;
-		lm.laserHitMask = (1 << 16) | (1 << Obstacles);
+		lm.laserHitMask = (1 << 16) | (1 << Layers.Obstacles);
 		lm.colors = new[] { Color.red, Color.white, Color.red };
 	}
 
@@ -594,7 +593,7 @@ public static partial class Elements
 		sb.spearSticks = new SpearStick[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject s = Part(go.transform, "Stick" + i, 0f, (i - 1) * 0.7f, glass ? Glass : DeathZone, glass ? Tags.Glass : Tags.DeathZone);
+			GameObject s = Part(go.transform, "Stick" + i, 0f, (i - 1) * 0.7f, glass ? Layers.Glass : Layers.DeathZone, glass ? Tags.Glass : Tags.DeathZone);
 			Box(s, 2.5f, 0.2f, !glass);
 			s.AddComponent<SpriteRenderer>();
 			sb.spearSticks[i] = s.AddComponent<SpearStick>();
@@ -602,7 +601,7 @@ public static partial class Elements
 		sb.span = 2.5f;
 		sb.throwDuration = 0.6f;
 		sb.spearThrowRate = 0.2f;
-		Box(Part(go.transform, "SpearTrigger", 0f, -2f, BallOnly), 6f, 1f, true).gameObject.AddComponent<SpearTrigger>();
+		Box(Part(go.transform, "SpearTrigger", 0f, -2f, Layers.BallOnly), 6f, 1f, true).gameObject.AddComponent<SpearTrigger>();
 	}
 
 	static void CreateTraps()
@@ -617,7 +616,7 @@ public static partial class Elements
 		gate.doors = new[] { Solid(g, "DoorL", -1.1f, 0f, 2f, 0.3f).transform, Solid(g, "DoorR", 1.1f, 0f, 2f, 0.3f).transform };
 		gate.buttons = new GateButton[2];
 		for (int i = 0; i < 2; i++)
-			gate.buttons[i] = Kit.Add<GateButton>(Solid(g, "Button" + i, i == 0 ? -3f : 3f, -1.5f, 0.8f, 0.3f, 0f, Obstacles, Tags.GateButton));
+			gate.buttons[i] = Kit.Add<GateButton>(Solid(g, "Button" + i, i == 0 ? -3f : 3f, -1.5f, 0.8f, 0.3f, 0f, Layers.Obstacles, Tags.GateButton));
 		gate.openActionDuration = 1f;
 		gate.span = 2f;
 		GameObject gap = El(PrefabEnum.gap).gameObject;
@@ -625,7 +624,7 @@ public static partial class Elements
 		Solid(gap, "BarR", 2.75f, 0f, 3.5f, 0.3f);
 
 		// trap platform: the ball entering the trigger drops the platform while the supports shrink
-		GameObject ij = El(PrefabEnum.indianaJones, BallOnly, "Untagged").gameObject;
+		GameObject ij = El(PrefabEnum.indianaJones, Layers.BallOnly, "Untagged").gameObject;
 		Box(ij, 3f, 0.8f, true);
 		Shaker(ij, 0.5f);
 		IndianaJones trap = ij.AddComponent<IndianaJones>();
@@ -636,7 +635,7 @@ public static partial class Elements
 		trap.targetSupportScale = 0.2f;
 
 		// teleporters: the sender moves the ball to the nearest receiver above it
-		GameObject ts = El(PrefabEnum.teleporterSender, BallOnly, Tags.TeleporterS).gameObject;
+		GameObject ts = El(PrefabEnum.teleporterSender, Layers.BallOnly, Tags.TeleporterS).gameObject;
 		Circle(ts, 0.5f, true);
 		TeleporterSender sender = Kit.Add<TeleporterSender>(ts);
 		sender.activeMask = Part(ts.transform, "ActiveMask", 0f, 0f, Default);
@@ -644,17 +643,17 @@ public static partial class Elements
 		sender.useDelay = true;
 		sender.delayTime = 0.5f;
 		Marker(ts);
-		GameObject tr = El(PrefabEnum.teleporterReceiver, Obstacles, Tags.TeleporterR).gameObject;
+		GameObject tr = El(PrefabEnum.teleporterReceiver, Layers.Obstacles, Tags.TeleporterR).gameObject;
 		Circle(tr, 0.3f, true);
 		Kit.Add<TelerporterReceiver>(tr).receiverExplosion = explosion;
 
 		// swinging mace: the ball below sets it free; its spikes are enemy projectiles riding its body
-		GameObject sm = El(PrefabEnum.swingingMace, Enemy, Tags.Enemy).gameObject;
+		GameObject sm = El(PrefabEnum.swingingMace, Layers.Enemy, Tags.Enemy).gameObject;
 		SwingingMace mace = sm.AddComponent<SwingingMace>();
 		mace.drawRadius = 3f;
 		mace.force = 25f;
 		Solid(sm, "Pivot", 0f, 0f, 0.3f, 0.3f);
-		GameObject ball = Solid(sm, "Mace", 0f, -2.5f, 0.5f, 0f, 0f, Enemy, Tags.Enemy);
+		GameObject ball = Solid(sm, "Mace", 0f, -2.5f, 0.5f, 0f, 0f, Layers.Enemy, Tags.Enemy);
 		MaceSpikeBall msb = ball.AddComponent<MaceSpikeBall>();
 		msb.rb = ball.AddComponent<Rigidbody2D>();
 		msb.rb.gravityScale = 0f;
@@ -673,7 +672,7 @@ public static partial class Elements
 
 	static GameObject Armed(PrefabEnum t, out SelfShaker shaker, out GameObject body)
 	{
-		GameObject go = El(t, Enemy, Tags.Enemy).gameObject;
+		GameObject go = El(t, Layers.Enemy, Tags.Enemy).gameObject;
 		Circle(go, 0.35f);
 		shaker = Shaker(go, 0.6f);
 		body = Part(go.transform, "Body", 0f, 0f, Default);
@@ -743,7 +742,7 @@ public static partial class Elements
 
 	static BossFakeGun FakeGun(GameObject boss, float x)
 	{
-		BossFakeGun g = Part(boss.transform, "FakeGun", x, -0.5f, Enemy, Tags.Enemy).AddComponent<BossFakeGun>();
+		BossFakeGun g = Part(boss.transform, "FakeGun", x, -0.5f, Layers.Enemy, Tags.Enemy).AddComponent<BossFakeGun>();
 		g.projectilePrefab = plainShot;
 		g.firePrefab = fire;
 		g.projectileForce = 5f;
@@ -756,7 +755,7 @@ public static partial class Elements
 	{
 		BossManager bm = Kit.Obj("BossManager").AddComponent<BossManager>();
 		GameObject go = Kit.Obj("TestBoss");
-		go.layer = Enemy;
+		go.layer = Layers.Enemy;
 		go.tag = Tags.Enemy;
 		go.transform.position = new Vector3(4.5f, 0f, 0f);
 		go.AddComponent<SpriteRenderer>();
@@ -774,7 +773,7 @@ public static partial class Elements
 			new BossBehaviourTime(1.2f, TestBoss.LEFT_GUN), new BossBehaviourTime(1.9f, TestBoss.RIGHT_GUN), new BossBehaviourTime(2.6f, TestBoss.BOTH_GUNS));
 		boss.gun1 = FakeGun(go, -2f);
 		boss.gun2 = FakeGun(go, 2f);
-		boss.centerDamageShaker = Shaker(Part(go.transform, "Center", 0f, 0f, Enemy), 0.3f);
+		boss.centerDamageShaker = Shaker(Part(go.transform, "Center", 0f, 0f, Layers.Enemy), 0.3f);
 		boss.damageTrigger = Trigger(go, 0f, -1.3f, 0.8f, boss);
 		boss.firstPattern = bossFirstPattern;
 		boss.patterns = bossPatterns;
@@ -789,7 +788,7 @@ public static partial class Elements
 	// a wheel on the projectiles' layer (the element recycler leaves it alone), floating where it is thrown
 	static Wheel WheelPart(GameObject boss, float x)
 	{
-		GameObject go = Part(boss.transform, "Wheel", x, 0f, Projectile, Tags.Enemy);
+		GameObject go = Part(boss.transform, "Wheel", x, 0f, Layers.Projectile, Tags.Enemy);
 		go.AddComponent<SpriteRenderer>();
 		Circle(go, 0.6f);
 		Rigidbody2D rb = go.AddComponent<Rigidbody2D>();

@@ -20,13 +20,6 @@ using UnityEngine.UI;
 
 public static class GameScene
 {
-	// layer numbers of src/Layers.cs (internal to the game assembly)
-	static class L
-	{
-		public const int Glass = 9, BottomBars = 11, Obstacles = 12, Collectables = 13, ScreenWalls = 14, Player = 16,
-			Enemy = 17, Projectile = 18, PlayerItems = 22, TopWall = 27, RePooler = 28, StarGeneratorRepooler = 29;
-	}
-
 	// creation order is Awake/Start order (gaps.md §7): managers and GameStateManager before GameManager,
 	// GameManager before PatternManager, the ball's SkinRenderer before any ColorElement
 	public static void Build()
@@ -60,24 +53,24 @@ public static class GameScene
 
 		// walls (left, right, top) and the recycling triggers follow the camera
 		var walls = new BoxCollider2D[3];
-		walls[0] = Box("LeftWall", rig.transform, -5f, 0f, 1f, 40f, L.ScreenWalls);
-		walls[1] = Box("RightWall", rig.transform, 5f, 0f, 1f, 40f, L.ScreenWalls);
-		walls[2] = Box("TopWall", rig.transform, 0f, 8.5f, 11f, 1f, L.TopWall);
+		walls[0] = Box("LeftWall", rig.transform, -5f, 0f, 1f, 40f, Layers.ScreenWalls);
+		walls[1] = Box("RightWall", rig.transform, 5f, 0f, 1f, 40f, Layers.ScreenWalls);
+		walls[2] = Box("TopWall", rig.transform, 0f, 8.5f, 11f, 1f, Layers.TopWall);
 		walls[0].tag = walls[1].tag = "Wall";
 		walls[2].tag = "TopWall";
 		Box("PatternManagerTrigger", rig.transform, 0f, -10f, 20f, 1f, 0, true).gameObject.AddComponent<PatternManagerTrigger>();
-		Box("RePooler", rig.transform, 0f, -12f, 20f, 1f, L.RePooler, true).gameObject.AddComponent<RePooler>();
-		Box("StarGeneratorRepooler", rig.transform, 0f, -12f, 20f, 1f, L.StarGeneratorRepooler, true).gameObject.AddComponent<StarGeneratorRepooler>();
-		GameObject safetyBar = Box("SafetyBar", rig.transform, 0f, -7.9f, 9f, 0.2f, L.BottomBars).gameObject;
+		Box("RePooler", rig.transform, 0f, -12f, 20f, 1f, Layers.RePooler, true).gameObject.AddComponent<RePooler>();
+		Box("StarGeneratorRepooler", rig.transform, 0f, -12f, 20f, 1f, Layers.StarGeneratorRepooler, true).gameObject.AddComponent<StarGeneratorRepooler>();
+		GameObject safetyBar = Box("SafetyBar", rig.transform, 0f, -7.9f, 9f, 0.2f, Layers.BottomBars).gameObject;
 		safetyBar.SetActive(false);
-		Box("StartFloor", null, 4.5f, 0.6f, 9f, 4f, L.ScreenWalls); // the ball rests here until the first swipe
+		Box("StartFloor", null, 4.5f, 0.6f, 9f, 4f, Layers.ScreenWalls); // the ball rests here until the first swipe
 
 		// 15 bottom bars, 5 rows x 3 columns; row 4 is the lowest (filled first)
 		BottomBarManager bars = Kit.Obj("BottomBarManager").AddComponent<BottomBarManager>();
 		bars.bottomBarPlusExplosion = Juice("BottomBarPlusExplosion");
 		for (int i = 0; i < 15; i++)
 		{
-			BoxCollider2D bar = Box("BottomBar" + i, rig.transform, (i % 3 - 1) * 3f, -7.6f + (4 - i / 3) * 0.4f, 2.9f, 0.3f, L.BottomBars);
+			BoxCollider2D bar = Box("BottomBar" + i, rig.transform, (i % 3 - 1) * 3f, -7.6f + (4 - i / 3) * 0.4f, 2.9f, 0.3f, Layers.BottomBars);
 			bar.tag = "BottomBar";
 			bar.gameObject.AddComponent<SpriteRenderer>();
 			bar.gameObject.SetActive(false);
@@ -250,7 +243,7 @@ public static class GameScene
 	{
 		GameObject go = Kit.Obj("Ball");
 		go.tag = "Player";
-		go.layer = L.Player;
+		go.layer = Layers.Player;
 		go.transform.position = new Vector3(4.5f, 3f, 0f);
 		Rigidbody2D rb = go.AddComponent<Rigidbody2D>();
 		rb.gravityScale = 2f;
@@ -269,6 +262,7 @@ public static class GameScene
 		ball.rb = rb;
 		ball.circleCol = col;
 		ball.radius = col.radius;
+		ball.currentPatternName = ""; // a serialized string field: Unity gives "" until the ball enters a pattern
 		ball.rend = sr.rend;
 		ball.force = 25f;
 		ball.topVelocity = 25f;
@@ -340,26 +334,26 @@ public static class GameScene
 		ipc.forceFieldExplosion = Juice("ForceFieldExplosion");
 
 		GameObject picker = Kit.Obj("CoinPicker", go.transform);
-		picker.layer = L.PlayerItems;
+		picker.layer = Layers.PlayerItems;
 		CoinPicker cp = picker.AddComponent<CoinPicker>();
 		cp.col = picker.AddComponent<CircleCollider2D>();
 		cp.col.isTrigger = true;
 		cp.col.radius = 1.5f;
 		PointEffector2D pull = picker.AddComponent<PointEffector2D>();
 		pull.forceMagnitude = -30f;
-		pull.colliderMask = 1 << L.Collectables;
+		pull.colliderMask = 1 << Layers.Collectables;
 		picker.SetActive(false);
 		ipc.coinPicker = cp;
 
 		GameObject field = Kit.Obj("ForceField", go.transform);
-		field.layer = L.PlayerItems;
+		field.layer = Layers.PlayerItems;
 		CircleCollider2D fieldCol = field.AddComponent<CircleCollider2D>();
 		fieldCol.isTrigger = true;
 		field.AddComponent<PointEffector2D>().forceMagnitude = 40f;
 		BallPointEffector bpe = field.AddComponent<BallPointEffector>();
 		bpe.type = BallPointEffectorType.forceField;
 		bpe.forceFieldRadius = 2f;
-		bpe.forceFieldMask = (1 << L.Obstacles) | (1 << L.Projectile) | (1 << L.Enemy);
+		bpe.forceFieldMask = (1 << Layers.Obstacles) | (1 << Layers.Projectile) | (1 << Layers.Enemy);
 		field.AddComponent<SpriteRenderer>();
 		field.SetActive(false);
 		ipc.forceField = field;
@@ -436,7 +430,7 @@ public static class GameScene
 	{
 		GameObject go = Kit.Prefab("HighScoreLine");
 		HighScoreLine line = Kit.Add<HighScoreLine>(go);
-		BoxCollider2D glassCol = Box("ScoreLineGlass", go.transform, 0f, 0f, 9f, 0.2f, L.Glass, true);
+		BoxCollider2D glassCol = Box("ScoreLineGlass", go.transform, 0f, 0f, 9f, 0.2f, Layers.Glass, true);
 		glassCol.tag = "ScoreLineGlass";
 		ScoreLineGlass glass = glassCol.gameObject.AddComponent<ScoreLineGlass>();
 		glass.force = 4f;
@@ -445,7 +439,7 @@ public static class GameScene
 		glass.brokenGlassPrefab.AddComponent<TimedDestruction>().timeToDestroy = 3f;
 		for (int i = 0; i < 4; i++)
 		{
-			BoxCollider2D piece = Box("GlassPiece" + i, glass.brokenGlassPrefab.transform, -3.4f + i * 2.25f, 0f, 2f, 0.2f, L.Glass);
+			BoxCollider2D piece = Box("GlassPiece" + i, glass.brokenGlassPrefab.transform, -3.4f + i * 2.25f, 0f, 2f, 0.2f, Layers.Glass);
 			piece.gameObject.AddComponent<Rigidbody2D>();
 			piece.gameObject.AddComponent<SpriteRenderer>();
 		}

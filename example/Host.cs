@@ -28,30 +28,24 @@ public static class Host
 		EngineHost.Start();
 	}
 
-	// layer numbers of src/Layers.cs (internal there)
-	public const int DefaultLayer = 0, Glass = 9, BottomBars = 11, Obstacles = 12, ScreenWalls = 14, BallOnly = 15,
-		PlayerLayer = 16, Enemy = 17, Projectile = 18, Patterns = 19, PatternDisplay = 20, TinyBalls = 21,
-		PlayerItems = 22, GhostBall = 24, PlayerOnlyObstacles = 25, Spikes = 26, TopWall = 27, RePooler = 28,
-		StarGeneratorRepooler = 29;
-
 	// The project's layer collision matrix, as far as the game's layers need it.
 	static void SetLayerMatrix()
 	{
 		// the ghost ball passes through obstacles, glass, enemies, projectiles, spikes and tiny balls
-		foreach (int l in new[] { Obstacles, Glass, Enemy, Projectile, Spikes, TinyBalls })
-			Physics2D.IgnoreLayerCollision(GhostBall, l);
+		foreach (int l in new[] { Layers.Obstacles, Layers.Glass, Layers.Enemy, Layers.Projectile, Layers.Spikes, Layers.TinyBalls })
+			Physics2D.IgnoreLayerCollision(Layers.GhostBall, l);
 		// layers that meet only a few others
-		Only(BallOnly, PlayerLayer, GhostBall);
-		Only(PlayerOnlyObstacles, PlayerLayer);
-		Only(PatternDisplay, PlayerLayer, GhostBall);         // the pattern's ball trigger
-		Only(Patterns, DefaultLayer);                         // pattern tops and the boss intro trigger meet the camera's PatternManagerTrigger
-		Only(StarGeneratorRepooler, StarGeneratorRepooler);   // its repooler meets star generators only
+		Only(Layers.BallOnly, Layers.Player, Layers.GhostBall);
+		Only(Layers.PlayerOnlyObstacles, Layers.Player);
+		Only(Layers.PatternDisplay, Layers.Player, Layers.GhostBall); // the pattern's ball trigger
+		Only(Layers.Patterns, 0); // pattern tops and the boss intro trigger meet the camera's PatternManagerTrigger (Default layer)
+		Only(Layers.StarGeneratorRepooler, Layers.StarGeneratorRepooler); // its repooler meets star generators only
 		// the element recycler meets pooled elements only: not the ball, its items, the walls, bars, pattern
 		// triggers, or the projectiles, spikes and tiny balls (pooled by their guns, it would destroy their pools)
-		foreach (int l in new[] { PlayerLayer, GhostBall, PlayerItems, ScreenWalls, TopWall, BottomBars, RePooler, Projectile, Spikes, TinyBalls })
-			Physics2D.IgnoreLayerCollision(RePooler, l);
-		foreach (int l in new[] { BottomBars, ScreenWalls, TopWall })
-			Physics2D.IgnoreLayerCollision(PlayerItems, l);
+		foreach (int l in new[] { Layers.Player, Layers.GhostBall, Layers.PlayerItems, Layers.ScreenWalls, Layers.TopWall, Layers.BottomBars, Layers.RePooler, Layers.Projectile, Layers.Spikes, Layers.TinyBalls })
+			Physics2D.IgnoreLayerCollision(Layers.RePooler, l);
+		foreach (int l in new[] { Layers.BottomBars, Layers.ScreenWalls, Layers.TopWall })
+			Physics2D.IgnoreLayerCollision(Layers.PlayerItems, l);
 	}
 
 	static void Only(int layer, params int[] others)
@@ -179,7 +173,15 @@ public static class Host
 		else if (!found.interactable || !found.enabled)
 			Print(name + " is not interactable");
 		else
+		{
+			// as on a device, the touch that presses the button reaches the game too: the press comes as it ends
+			Vector2 at = found.transform.position;
+			EngineHost.SetTouch(at, TouchPhase.Began);
+			EngineHost.Frame();
 			found.onClick.Invoke();
+			EngineHost.SetTouch(at, TouchPhase.Ended);
+			EngineHost.Frame();
+		}
 	}
 
 	static void Show()

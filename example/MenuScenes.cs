@@ -190,7 +190,7 @@ public static class MenuScenes
 		// the bouncing preview ball, in a box
 		Box(4f, 3f);
 		GameObject dummyObj = Kit.Obj("SkinDummy");
-		dummyObj.layer = Host.PlayerLayer;
+		dummyObj.layer = Layers.Player;
 		SkinDisplayDummy dummy = dummyObj.AddComponent<SkinDisplayDummy>();
 		dummy.spriteRend = Kit.Obj("DummySprite", dummyObj.transform).AddComponent<SpriteRenderer>();
 		dummy.rb = dummyObj.AddComponent<Rigidbody2D>();
@@ -297,7 +297,7 @@ public static class MenuScenes
 		// larger trigger grabs the reward
 		GameObject ball = Kit.Obj("Ball");
 		ball.tag = "Player";
-		ball.layer = Host.PlayerLayer;
+		ball.layer = Layers.Player;
 		ball.transform.position = new Vector3(-1.5f, -3.5f, 0f);
 		Kit.Obj("BallSprite", ball.transform).AddComponent<SpriteRenderer>();
 		SimpleBallControl sbc = ball.AddComponent<SimpleBallControl>();

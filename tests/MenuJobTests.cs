@@ -78,7 +78,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J2_NewGame_FromPlayWithAnEmptySlot_AndAfterGameOver()
+	public void J2_NewGame_FromPlayWithAnEmptySlot()
 	{
 		FirstLaunch();
 		Relaunch();
@@ -89,23 +89,6 @@ public class MenuJobTests
 		Assert.Equal("Stage 1", Play.Text("StageText"));
 		Assert.Equal("x3", Play.Text("LivesText"));
 		Assert.Equal("x0", Play.Text("CoinsText"));
-
-		// a run on its last life, continued from the menu, ends in game over; New Game starts afresh
-		SaveSlot(1, 30, 80, 2);
-		Relaunch();
-		Play.Do("click PlayButton", "wait 1.5");
-		Assert.Equal("x1", Play.Text("LivesText"));
-		Assert.Equal("Stage 3", Play.Text("StageText"));
-		DieByFalling();
-		Assert.Equal("Game Over", Play.Text("GameOverTitle"));
-		Assert.True(SaveLoadManager.SlotOneEmpty());
-		Play.Do("click NewGameButton", "wait 1.5");
-		Assert.Equal("Level 03", Play.Scene);
-		Assert.Equal(1f, Time.timeScale);
-		Assert.Equal("Stage 1", Play.Text("StageText"));
-		Assert.Equal("x3", Play.Text("LivesText"));
-		Assert.Equal("x0", Play.Text("CoinsText"));
-		Assert.Equal("0 m", Play.Text("HeightText"));
 		NoFaults();
 	}
 
@@ -239,6 +222,7 @@ public class MenuJobTests
 
 		Play.Do("click MenuButton", "wait 1.5", "click SkinsButton", "wait 1.5");
 		Assert.Null(Play.Text("MoreCoinsText"));
+		NoFaults();
 	}
 
 	[Fact]
@@ -253,9 +237,13 @@ public class MenuJobTests
 		Assert.Equal("Lava", Play.Text("ThemeNameText")); // stage 1 + themeIndexOffset 4
 		Assert.Equal(1, SaveLoadManager.LoadPlayerData().maxStage);
 		Assert.Equal(before, Camera.main.backgroundColor);
+		SpriteRenderer wall = UnityEngine.Object.FindObjectsOfType<ColorElement>().First(e => e.themeElement == ThemeElement.borders).spriteRend;
+		Color wallBefore = wall.color;
 
 		Play.Do("click TryThemeButton", "wait 0.1");
 		Assert.Equal(Assets.colorThemeDB.themes[5].background, Camera.main.backgroundColor);
+		Assert.Equal(Assets.colorThemeDB.themes[5].borders, wall.color);
+		Assert.NotEqual(wallBefore, wall.color);
 		Assert.Equal(0, SaveLoadManager.LoadPlayerData().colorThemId);
 
 		Play.Do("click CloseThemeButton", "wait 1.5");
@@ -311,22 +299,11 @@ public class MenuJobTests
 		Assert.Equal("best: " + height + " m", Play.Text("HighScoreText"));
 
 		// a game from 3 m: the high-score line stands where the height reads the best (3 + y - 8)
-		GameState last = SaveSlot(1, 0, 3, 0);
-		last.isHeightNewRecord = true; // an earlier life of this game set the best
-		SaveLoadManager.Save(last, 1);
+		SaveSlot(2, 0, 3, 0);
 		Play.Do("click PlayButton", "wait 1.5");
 		HighScoreLine line = Play.Find<HighScoreLine>();
 		Assert.Equal(height - 3 + 8, line.transform.position.y);
 		Assert.Equal(height + " m", line.score.text);
-
-		// its last life ends below that best: game over keeps the best
-		int best = FlowSingleton.instance.playerData.localHighScore = height + 50;
-		DieByFalling();
-		Assert.Equal("Game Over", Play.Text("GameOverTitle"));
-		Assert.Equal(best, SaveLoadManager.LoadPlayerData().localHighScore);
-		Assert.Equal(1, Count(Play.Output, "[leaderboard]"));
-		Play.Do("click GameOverMenuButton", "wait 1.5");
-		Assert.Equal("best: " + best + " m", Play.Text("HighScoreText"));
 		NoFaults();
 	}
 

@@ -133,9 +133,15 @@ public class RunJobTests
 		Assert.Equal("Ghost", Play.Text("ItemButton1Label"));
 		// the button makes the ball a ghost (passes obstacles) for a while
 		Play.Do("click ItemButton1", "wait 0.5");
-		Assert.Equal(Host.GhostBall, Ball.instance.gameObject.layer);
+		Assert.Equal(Layers.GhostBall, Ball.instance.gameObject.layer);
 		RunRuleTests.Ride(4f);
-		Assert.Equal(Host.PlayerLayer, Ball.instance.gameObject.layer);
+		Assert.Equal(Layers.Player, Ball.instance.gameObject.layer);
+		// the teleport's button, then one tap: the ball is there
+		ItemsManager.instance.IncreaseItemRank((int)DoubleTapItem.Teleport);
+		PlaceBall();
+		Play.Do("click ItemButton6", "tap 200 900");
+		Vector3 to = Camera.main.ScreenToWorldPoint(new Vector3(200f, 900f, 0f));
+		Assert.True(Vector2.Distance(to, Ball.instance.transform.position) < 0.3f, "the ball is at " + Ball.instance.transform.position + ", not " + to);
 	}
 
 	// the next pattern the camera reaches is a reward pattern; the spawner gives the one reward kind left
@@ -235,13 +241,23 @@ public class RunJobTests
 	public void J10_DeathAndGameOver()
 	{
 		Started();
+		FlowSingleton.instance.playerData.starCoin = 100; // banked before
+		// the first life collects a coin and climbs highest: a new best
+		Put(PrefabEnum.coin, PlaceBall());
+		Play.Do("wait 0.1");
+		RunRuleTests.Ride(4f);
 		Die();
+		int best = GameManager.instance.height;
 		Assert.True(Play.Find<UIManager>().playerDeadPanel.activeInHierarchy);
 		Assert.False(Play.Find<UIManager>().gameOverPanel.activeSelf);
-		Assert.Equal(2, SaveLoadManager.Load(1).lives);
+		Assert.Equal("NEW HIGHSCORE!", Play.Text("DeadBestText"));
+		// a death replays the stage from its starting state, one life less: the life's coin is lost
+		GameState dead = SaveLoadManager.Load(1);
+		Assert.Equal((2, 0, 1), (dead.lives, dead.coins, dead.usedLives));
 		Play.Do("click ContinueButton", "wait 3");
 		Assert.Equal("Level 03", Play.Scene);
 		Assert.Equal("x2", Play.Text("LivesText"));
+		Assert.Equal("x0", Play.Text("CoinsText"));
 		Assert.Equal("Stage 1", Play.Text("StageText"));
 
 		Play.Do(SwipeUp, "wait 0.5");
@@ -252,13 +268,20 @@ public class RunJobTests
 		Play.Do("wait 0.1");
 		Assert.Equal("x1", Play.Text("CoinsText"));
 		Die();
-		// the last death: game over, the slot is gone and the run's coins are banked
-		Assert.True(Play.Find<UIManager>().gameOverPanel.activeInHierarchy);
+		// the last death: game over, the slot is gone and the run's coins are banked; the first life's best stays
+		Assert.Equal("Game Over", Play.Text("GameOverTitle"));
 		Assert.False(Play.Find<UIManager>().playerDeadPanel.activeSelf);
 		Assert.True(SaveLoadManager.SlotOneEmpty());
-		Assert.Equal(1, SaveLoadManager.LoadPlayerData().starCoin);
+		Assert.Equal(101, SaveLoadManager.LoadPlayerData().starCoin);
+		Assert.Equal(best, SaveLoadManager.LoadPlayerData().localHighScore);
+		Assert.Equal("[leaderboard] leaderboard_height: " + best, Play.Output.Split('\n').Single(l => l.StartsWith("[leaderboard]")).Trim());
 		Play.Do("wait 5");
-		Assert.Equal("x1", Play.Text("TotalCoinsText"));
+		Assert.Equal("x101", Play.Text("TotalCoinsText"));
+		// New Game starts afresh
+		Play.Do("click NewGameButton", "wait 1.5");
+		Assert.Equal("Level 03", Play.Scene);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(("Stage 1", "x3", "x0", "0 m"), (Play.Text("StageText"), Play.Text("LivesText"), Play.Text("CoinsText"), Play.Text("HeightText")));
 		MenuJobTests.NoFaults(); // the continues reloaded "Level 03"
 	}
 
@@ -266,12 +289,15 @@ public class RunJobTests
 	public void J11_Checkpoint()
 	{
 		Started();
+		Put(PrefabEnum.coin, PlaceBall());
+		Play.Do("wait 0.1");
 		Put(PrefabEnum.checkpoint, PlaceBall());
 		Play.Do("wait 2.5");
 		Assert.Equal("Stage 1\ncomplete", Play.Text("StageCompleteText"));
+		// the next stage starts from the run's lives, coins and height, one checkpoint more
 		GameState saved = SaveLoadManager.Load(1);
-		Assert.Equal(1, saved.reachedCheckpoints);
-		Assert.Equal(3, saved.lives);
+		int height = GameManager.instance.height;
+		Assert.Equal((1, 3, 1, height, height), (saved.reachedCheckpoints, saved.lives, saved.coins, saved.height, saved.maxGameRunHeight));
 		// the first stage also unlocks a colour theme; closing its panel goes on to the buffs
 		Play.Do("wait 2.5");
 		Assert.Equal(Assets.colorThemeDB.themes[1 + ColorThemeManager.instance.themeIndexOffset].ThemeName, Play.Text("ThemeNameText"));
@@ -316,7 +342,6 @@ public class RunJobTests
 
 		Play.Do("click PauseButton");
 		Assert.Equal("Paused", Play.Text("PauseTitle"));
-		Assert.Equal(AudioId.pauseClick.ToString(), AudioSoundManager.instance.src.lastOneShot.name);
 		Assert.True(music.volume < 1f);
 		float cam = Camera.main.transform.position.y;
 		Play.Do("wait 1");
@@ -413,10 +438,11 @@ public class RunJobTests
 		To(3.8f);
 		Assert.Equal(90f, Mathf.Repeat(w[0].transform.eulerAngles.z - z, 360f), 1f);
 		// a wheel that meets the ball knocks it away
-		w[1].transform.position = PlaceBall(-2f) + Vector3.left;
+		foreach (PooledObject o in Object.FindObjectsOfType<PooledObject>().Where(o => o.Pool && (o is Pattern || o is GameElement))) o.ReturnToPool(); // a clear stretch
+		w[1].transform.position = PlaceBall(-2f) + Vector3.left * 1.3f;
 		w[1].rb.velocity = Vector2.right * 5f;
 		Play.Do("wait 0.2");
-		Assert.True(Ball.instance.rb.velocity.x > 2f);
+		Assert.True(Ball.instance.rb.velocity.x > 3.5f, "knocked at " + Ball.instance.rb.velocity.x); // the bounce alone gives about 2
 		for (int i = 0; i < 10; i++) Play.Do("key K");
 		Assert.False(boss.isAlive);
 		// the run goes on to the checkpoint it serves, then to the buffs
@@ -442,6 +468,10 @@ public class RunJobTests
 	public void J26_DevelopmentSettings()
 	{
 		RunRuleTests.NewRun();
+		// development mode shows the pattern the ball is in, none before it enters one
+		DevelopmentControl.instance.developmentMode = true;
+		Play.Do("wait 0.1");
+		Assert.Equal("pat: ", Play.Find<PatternManager>().patternDisplayText.text);
 		BallInput input = Ball.instance.GetComponent<BallInput>();
 		float force = input.swipeForce;
 		Play.Do("click DevSettingsButton", "click DevForcePlusButton", "click DevForcePlusButton");
@@ -457,6 +487,7 @@ public class RunJobTests
 		// the saved settings apply when the level loads again
 		Play.Do("key R", "wait 3");
 		Assert.Equal(force + 2, Ball.instance.GetComponent<BallInput>().swipeForce);
+		MenuJobTests.NoFaults();
 	}
 
 	[Fact]

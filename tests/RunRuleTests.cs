@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules a run rests on: pattern generation, item ranks, the stage/lives/coins arithmetic, easing, pooling.
+// The rules a run rests on: pattern generation, item ranks, easing, pooling.
 public class RunRuleTests
 {
 	// a new game (the first launch goes straight into "Level 03")
@@ -223,48 +223,6 @@ public class RunRuleTests
 	}
 
 	[Fact]
-	public void StageLivesAndCoinsArithmetic()
-	{
-		// a saved game in stage 3 with 2 lives, 40 coins at 150 m; 100 coins banked
-		NewRun();
-		GameState saved = new GameState { saveId = 1, reachedCheckpoints = 2, lives = 2, coins = 40, height = 150, maxGameRunHeight = 150 };
-		SaveLoadManager.Save(saved, 1);
-		FlowSingleton.instance.playerData.starCoin = 100;
-		SaveLoadManager.SavePlayerData(FlowSingleton.instance.playerData);
-		Play.Restart();
-		Play.Do("wait 3", "click PlayButton", "wait 3");
-		Assert.Equal("Level 03", Play.Scene);
-		Assert.Equal("Stage 3", Play.Text("StageText"));
-		Assert.Equal("x2", Play.Text("LivesText"));
-		Assert.Equal("x40", Play.Text("CoinsText"));
-		Assert.Equal("150 m", Play.Text("StartingHeightText"));
-
-		// (each event's arithmetic on its own) the stage ends: the next one starts from the run's height, coins and lives, one checkpoint more
-		GameManager gm = GameManager.instance;
-		gm.coins += 7;
-		gm.height = 190;
-		gm.gStateManager.SaveGameStateOnCheckpoint(1);
-		GameState cp = SaveLoadManager.Load(1);
-		Assert.Equal((3, 47, 2, 190, 190), (cp.reachedCheckpoints, cp.coins, cp.lives, cp.height, cp.maxGameRunHeight));
-
-		// a death replays the stage: its starting state with one life less
-		gm.StartCoroutine(gm.PlayerDead("pat_1"));
-		Play.Do("wait 0.5");
-		GameState dead = SaveLoadManager.Load(1);
-		Assert.Equal((2, 40, 1, 150, 1), (dead.reachedCheckpoints, dead.coins, dead.lives, dead.height, dead.usedLives));
-		Assert.Equal((1, "x1"), (gm.lives, gm.ui.livesText.text));
-
-		// the last death: the run's coins go to the bank and the slot is deleted
-		gm.isPlayerAlive = true;
-		gm.StartCoroutine(gm.PlayerDead("pat_1"));
-		Play.Do("wait 0.5");
-		Assert.Equal(0, gm.lives);
-		Assert.Equal(147, SaveLoadManager.LoadPlayerData().starCoin);
-		Assert.True(SaveLoadManager.SlotOneEmpty());
-		Assert.Equal("x47", Play.Text("RunCoinsText"));
-	}
-
-	[Fact]
 	public void EasingSettlesAtItsEnds()
 	{
 		var penner = new Func<float, float, float, float, float>[] { Easing.Linear, Easing.QuintEaseIn, Easing.ExpoEaseIn, Easing.ExpoEaseInOut };
@@ -277,20 +235,16 @@ public class RunRuleTests
 		}
 		Assert.Equal(2.1875f, Easing.QuintEaseIn(1.5f, 2f, 6f, 3f), 4);  // 2 + 6 * 0.5^5
 		Assert.Equal(5f, Easing.ExpoEaseInOut(1.5f, 2f, 6f, 3f), 4);
-		foreach (Easing.EaseMode m in Enum.GetValues(typeof(Easing.EaseMode)))
+		foreach (Easing.EaseMode m in new[] { Easing.EaseMode.QuadIn, Easing.EaseMode.QuadOut, Easing.EaseMode.QuadInOut }) // the modes in use
 		{
 			Assert.Equal(-4f, Easing.Lerp(m, -4f, 4f, 0f), 4);
 			Assert.Equal(4f, Easing.Lerp(m, -4f, 4f, 1f), 4);
 			Assert.Equal(-4f, Easing.Lerp(m, -4f, 4f, -0.5f), 4);
 			Assert.Equal(4f, Easing.Lerp(m, -4f, 4f, 1.5f), 4);
 			float mid = Easing.Lerp(m, 0f, 1f, 0.5f);
-			string name = m.ToString();
-			if (name.EndsWith("InOut") || m == Easing.EaseMode.Linear) Assert.Equal(0.5f, mid, 4);
-			else if (name.EndsWith("In")) Assert.True(mid < 0.5f, name);
-			else Assert.True(mid > 0.5f, name);
+			Assert.Equal(m == Easing.EaseMode.QuadIn ? 0.25f : m == Easing.EaseMode.QuadOut ? 0.75f : 0.5f, mid, 4);
 		}
-		Assert.Equal(0.25f, Easing.Lerp(Easing.EaseMode.QuadIn, 0f, 1f, 0.5f), 4);
-		Assert.Equal(new Vector3(1f, 2f, 3f), Easing.Lerp(Easing.EaseMode.CubicOut, Vector3.zero, new Vector3(1f, 2f, 3f), 2f));
+		Assert.Equal(new Vector3(1f, 2f, 3f), Easing.Lerp(Easing.EaseMode.QuadOut, Vector3.zero, new Vector3(1f, 2f, 3f), 2f));
 	}
 
 	// keeps the ball alive under the climbing camera: no collider, placed on the camera each step

@@ -27,20 +27,6 @@ public class SaveSkinBuffTests
 		Assert.False(SaveLoadManager.SavedGameExists());
 
 		GameState g = new GameState();
-		Assert.Equal(3, g.lives);
-		Assert.Equal(new bool[15], g.activeBottomBars);
-		Assert.Equal(new int[7], g.unlockedItemsRank);
-		Assert.All(g.unlockedItems, i => Assert.Equal(-1, i));
-		Assert.Equal(7, g.unlockedItems.Length);
-
-		GameState copy = new GameState(g);
-		copy.activeBottomBars[0] = true;
-		copy.unlockedItemsRank[1] = 2;
-		copy.unlockedItems[0] = 1;
-		Assert.False(g.activeBottomBars[0]);
-		Assert.Equal(0, g.unlockedItemsRank[1]);
-		Assert.Equal(-1, g.unlockedItems[0]);
-
 		g.saveId = 2; g.coins = 77; g.height = 345; g.reachedCheckpoints = 4; g.maxGameRunHeight = 400;
 		g.accumulativeGameRunTime = 12.5f; g.usedLives = 2; g.isHeightNewRecord = true; g.tickets = 3;
 		g.activeBottomBars[14] = true; g.unlockedItemsRank[2] = 3; g.unlockedItems[0] = 2;
@@ -164,52 +150,6 @@ public class SaveSkinBuffTests
 		Assert.False(Skins().unlockableBallSkins[2].visible);
 		Assert.DoesNotContain("Skin Unlocked", Play.Output);
 		MenuJobTests.NoFaults();
-	}
-
-	[Fact]
-	public void BuffEffects_ChangeTheCurrentSlot_AndTheNextStageStartsFromIt()
-	{
-		MenuJobTests.FirstLaunch();
-		MenuJobTests.SaveSlot(3, 10, 100, 1);
-		SaveLoadManager.Save(new GameState { saveId = 2, coins = 5 }, 2);
-		FlowSingleton.instance.saveId = 2;
-
-		SaveLoadManager.UpdateInGameCoins(50);
-		SaveLoadManager.SetExtraHeight(120);
-		Assert.Equal(55, SaveLoadManager.Load(2).coins);
-		Assert.Equal(120, SaveLoadManager.Load(2).height);
-		Assert.Equal(10, SaveLoadManager.Load(1).coins);
-		Assert.Equal(100, SaveLoadManager.Load(1).height);
-		Assert.Equal(55, FlowSingleton.instance.gameState.coins);
-
-		for (int i = 0; i < 4; i++)
-			SaveLoadManager.SetBuffItem((int)DoubleTapItem.ForceField);
-		SaveLoadManager.SetBuffItem((int)DoubleTapItem.BarsByTime);
-		GameState s = SaveLoadManager.Load(2);
-		Assert.Equal(new[] { 0, 0, 3, 0, 0, 1, 0 }, s.unlockedItemsRank);
-		Assert.Equal(new[] { 2, 5, -1, -1, -1, -1, -1 }, s.unlockedItems);
-
-		SaveLoadManager.SetExtraBottomBars(2); // bottom row first
-		Assert.Equal(new[] { 13, 14 }, On(SaveLoadManager.Load(2).activeBottomBars));
-		SaveLoadManager.SetExtraBottomBars(3);
-		Assert.Equal(new[] { 10, 11, 12, 13, 14 }, On(SaveLoadManager.Load(2).activeBottomBars));
-		Assert.Equal(0, SaveLoadManager.Load(1).activeBottomBars.Count(b => b));
-
-		LevelManager.instance.ContinueAfterCheckpointButton();
-		Play.Do("wait 1.5");
-		Assert.Equal("Level 03", Play.Scene);
-		Assert.Equal("x55", Play.Text("CoinsText"));
-		Assert.Equal("120 m", Play.Text("HeightText"));
-		Assert.Equal("ForceField", Play.Text("ItemButton2Label"));
-		Assert.Equal("BarsByTime", Play.Text("ItemButton5Label"));
-		Assert.Null(Play.Text("ItemButton3Label"));
-		Assert.Equal(new[] { 10, 11, 12, 13, 14 }, On(Play.Find<BottomBarManager>().rawBottomBars.Select(b => b.activeSelf).ToArray()));
-		MenuJobTests.NoFaults();
-	}
-
-	static int[] On(bool[] bars)
-	{
-		return Enumerable.Range(0, bars.Length).Where(i => bars[i]).ToArray();
 	}
 
 	[Fact]

@@ -34,7 +34,6 @@ namespace UnityEngine
 		bool started;
 		float startedAt;
 		float startOffset;
-		AudioClip oneShot;
 
 		public AudioClip clip { get { return audioClip; } set { audioClip = value; } }
 		public float volume { get { return audioVolume; } set { audioVolume = Mathf.Clamp01(value); } }
@@ -76,9 +75,6 @@ namespace UnityEngine
 		public void Stop() { started = false; Rebase(0f); }
 
 		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) oneShot = clip; }
-
-		/// <summary>Stand-in only: the clip most recently given to PlayOneShot.</summary>
-		public AudioClip lastOneShot { get { return oneShot; } }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { }
 	}
 }

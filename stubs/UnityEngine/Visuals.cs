@@ -102,19 +102,10 @@ namespace UnityEngine
 		public RenderMode renderMode { get { return mode; } set { mode = value; } }
 	}
 
-	/// <summary>Plays nothing; remembers the triggers set on it (last one, and every one in order).</summary>
+	/// <summary>Plays nothing.</summary>
 	public class Animator : Behaviour
 	{
-		System.Collections.Generic.List<string> triggers = new System.Collections.Generic.List<string>();
-
-		public void SetTrigger(string name) { triggers.Add(name); }
-
-		/// <summary>Stand-in only: the last trigger set, or null.</summary>
-		public string lastTrigger { get { return triggers.Count == 0 ? null : triggers[triggers.Count - 1]; } }
-		/// <summary>Stand-in only: every trigger set so far, in order.</summary>
-		public System.Collections.Generic.IReadOnlyList<string> triggersSet { get { return triggers; } }
-		/// <summary>Stand-in only: how many triggers were set.</summary>
-		public int triggerCount { get { return triggers.Count; } }
+		public void SetTrigger(string name) { }
 	}
 
 	/// <summary>Editor drawing; outside the editor nothing is drawn.</summary>

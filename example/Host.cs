@@ -31,7 +31,7 @@ public static class Host
 	// layer numbers of src/Layers.cs (internal there)
 	public const int DefaultLayer = 0, Glass = 9, BottomBars = 11, Obstacles = 12, ScreenWalls = 14, BallOnly = 15,
 		PlayerLayer = 16, Enemy = 17, Projectile = 18, Patterns = 19, PatternDisplay = 20, TinyBalls = 21,
-		PlayerItems = 22, GhostBall = 24, PlayerOnlyObstacles = 25, Spikes = 26, TopWall = 27, RePooler = 28,
+		PlayerItems = 22, DeathZone = 23, GhostBall = 24, PlayerOnlyObstacles = 25, Spikes = 26, TopWall = 27, RePooler = 28,
 		StarGeneratorRepooler = 29;
 
 	// The project's layer collision matrix, as far as the game's layers need it.
@@ -50,7 +50,8 @@ public static class Host
 		// triggers, or the projectiles, spikes and tiny balls (pooled by their guns, it would destroy their pools)
 		foreach (int l in new[] { PlayerLayer, GhostBall, PlayerItems, ScreenWalls, TopWall, BottomBars, RePooler, Projectile, Spikes, TinyBalls })
 			Physics2D.IgnoreLayerCollision(RePooler, l);
-		foreach (int l in new[] { BottomBars, ScreenWalls, TopWall })
+		// the ball's coin picker and force field, whose trigger messages reach the ball too: not the walls and bars, death zones or glass
+		foreach (int l in new[] { BottomBars, ScreenWalls, TopWall, DeathZone, Glass })
 			Physics2D.IgnoreLayerCollision(PlayerItems, l);
 	}
 

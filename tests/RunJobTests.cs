@@ -136,6 +136,14 @@ public class RunJobTests
 		Assert.Equal(Host.GhostBall, Ball.instance.gameObject.layer);
 		RunRuleTests.Ride(4f);
 		Assert.Equal(Host.PlayerLayer, Ball.instance.gameObject.layer);
+		// the coin picker item turns the picker on: it collects a coin the ball itself does not touch
+		Put(PrefabEnum.item_coinPicker, PlaceBall());
+		Play.Do("wait 0.1");
+		string coins = Play.Text("CoinsText");
+		GameElement coin = Put(PrefabEnum.coin, PlaceBall() + new Vector3(1.3f, 0f, 0f));
+		Play.Do("wait 0.05");
+		Assert.False(coin.gameObject.activeSelf);
+		Assert.Equal("x" + (int.Parse(coins.Substring(1)) + 1), Play.Text("CoinsText"));
 	}
 
 	// the next pattern the camera reaches is a reward pattern; the spawner gives the one reward kind left
@@ -206,14 +214,6 @@ public class RunJobTests
 			Play.Do("wait 0.0167");
 		Assert.Equal(Vector3.zero, Camera.main.transform.localPosition); // and comes back once its shakes end
 
-		// a tracker within reach shakes, then sends its homing projectile after the ball
-		at = PlaceBall(0f, 2f);
-		GameElement tracker = Put(PrefabEnum.trackerProjectile, at + new Vector3(1.5f, 1.5f, 0f));
-		Play.Do("wait 0.8");
-		Vector3 ball = Ball.instance.transform.position;
-		Assert.Contains(Object.FindObjectsOfType<TrackerProjectile>(), p => p.gameObject.activeInHierarchy
-			&& Vector3.Distance(p.transform.position, ball) < Vector3.Distance(tracker.transform.position, ball) - 0.3f);
-
 		// the spike gun of a holder above the ball fires its fan of spikes out of the gun
 		SpikeProjectile[] before = Object.FindObjectsOfType<SpikeProjectile>();
 		at = PlaceBall(-2.5f, 2f);
@@ -222,6 +222,33 @@ public class RunJobTests
 		SpikeProjectile[] spikes = Object.FindObjectsOfType<SpikeProjectile>().Except(before).ToArray();
 		Assert.Equal(5, spikes.Length);
 		Assert.All(spikes, sp => Assert.True(Vector3.Distance(sp.transform.position, gun) > 0.7f)); // made 0.6 from it
+
+		// the middle spike, still flying down, holds the ball put in its way still for the contact time, then lets it go
+		SpikeProjectile middle = spikes.OrderBy(sp => Mathf.Abs(sp.transform.position.x - gun.x)).First();
+		PlaceBall();
+		Ball.instance.transform.position = middle.transform.position + new Vector3(0f, -0.6f, 0f);
+		Play.Do("wait 0.3");
+		Vector3 held = Ball.instance.transform.position;
+		Assert.False(GameManager.instance.playerHascontrol);
+		Play.Do("wait 0.3");
+		Assert.Equal(held, Ball.instance.transform.position);
+		Play.Do("wait 1");
+		Assert.True(GameManager.instance.playerHascontrol);
+		Assert.True(Ball.instance.transform.position.y < held.y - 0.5f);
+
+		// a tracker within reach shakes, then sends its homing projectile after the ball
+		at = PlaceBall(0f, 2f);
+		GameElement tracker = Put(PrefabEnum.trackerProjectile, at + new Vector3(1.5f, 1.5f, 0f));
+		Play.Do("wait 0.8");
+		Vector3 ball = Ball.instance.transform.position;
+		Assert.Contains(Object.FindObjectsOfType<TrackerProjectile>(), p => p.gameObject.activeInHierarchy
+			&& Vector3.Distance(p.transform.position, ball) < Vector3.Distance(tracker.transform.position, ball) - 0.3f);
+
+		// a swinging mace put above the screen hangs there while the camera's top wall passes it
+		Transform mace = Put(PrefabEnum.swingingMace, Camera.main.transform.position + new Vector3(0f, 14f, 10f)).GetComponentsInChildren<MaceSpikeBall>()[0].transform;
+		Vector3 hung = mace.position;
+		RunRuleTests.Ride(4f);
+		Assert.Equal(hung, mace.position);
 	}
 
 	// the ball falls far below the camera: the distance check kills it

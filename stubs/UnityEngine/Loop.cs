@@ -307,7 +307,7 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>The object's active-in-hierarchy state changed: wake or put to sleep the scripts of its active part.</summary>
+		/// <summary>The object's active-in-hierarchy state changed: wake or put to sleep the scripts of its active part; its joints take hold anew.</summary>
 		internal static void ActivationChanged(GameObject go, bool active)
 		{
 			if (go.isAsset)
@@ -319,6 +319,8 @@ namespace UnityEngine
 					Wake(b);
 				else
 					Sleep(b);
+			foreach (Joint2D j in go.GetComponentsInChildren<Joint2D>(true))
+				j.held = false;
 		}
 
 		static void CollectScripts(GameObject go, List<MonoBehaviour> into, bool isRoot)

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: 2D physics world (gravity, plain integration, solid contacts resolved plainly: push-out and bounce, no friction, no rotation; overlap messages, raycasts, layer matrix).
+// Stand-in for the Unity engine: 2D physics world (gravity, plain integration, solid contacts resolved plainly: push-out and bounce, no friction, no rotation; point effector forces, fixed joints; overlap messages, raycasts, layer matrix).
 using System;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -172,6 +172,7 @@ namespace UnityEngine
 			public int layer;
 			public bool trigger;
 			public bool dynamic;
+			public PointEffector2D effector;
 		}
 
 		/// <summary>An unordered pair of colliders, compared by reference.</summary>
@@ -234,8 +235,8 @@ namespace UnityEngine
 		static int stamp;
 
 		/// <summary>One fixed step, run by the player loop after FixedUpdate: integrate bodies, then find the
-		/// pairs that start, keep or stop overlapping (pushing solid contacts apart and bouncing them) and send the
-		/// trigger/collision messages to both objects.</summary>
+		/// pairs that start, keep or stop overlapping (pushing solid contacts apart and bouncing them, adding effector
+		/// forces for the next step), hold the joints and send the trigger/collision messages.</summary>
 		internal static void Step(float dt)
 		{
 			stamp++;
@@ -248,6 +249,11 @@ namespace UnityEngine
 
 			int count = Collect();
 			FindOverlaps(count);
+			foreach (Joint2D j in Engine.FindLive<Joint2D>(false))
+			{
+				if (j != null && j.enabled)
+					j.Hold(dt);
+			}
 			foreach (KeyValuePair<PairKey, PairState> kv in pairs)
 			{
 				if (kv.Value.stamp == stamp)
@@ -293,6 +299,7 @@ namespace UnityEngine
 				e.layer = go.layer & 31;
 				e.trigger = c.isTrigger;
 				e.dynamic = e.body != null && !e.body.isKinematic;
+				e.effector = c.GetComponent<PointEffector2D>();
 				n++;
 			}
 			Array.Sort(entries, 0, n, byMinY);
@@ -339,8 +346,29 @@ namespace UnityEngine
 					}
 					if (!trigger)
 						Resolve(ref a, ref b, nx, ny, depth);
+					else
+					{
+						Push(ref a, ref b);
+						Push(ref b, ref a);
+					}
 				}
 			}
+		}
+
+		/// <summary>An enabled point effector on fx's trigger collider adds its force to the other's body, when the other's
+		/// layer is in its mask, along the line from fx's centre to that body (negative: towards the centre).</summary>
+		static void Push(ref Entry fx, ref Entry other)
+		{
+			PointEffector2D pe = fx.effector;
+			if (pe == null || !pe.enabled || !fx.trigger || !other.dynamic || (pe.colliderMask & (1 << other.layer)) == 0)
+				return;
+			Vector3 p = other.body.transform.position;
+			float dx = p.x - fx.s.cx, dy = p.y - fx.s.cy;
+			float d = MathF.Sqrt(dx * dx + dy * dy);
+			if (d < 1e-6f)
+				return;
+			float f = pe.forceMagnitude / d;
+			other.body.AddForce(new Vector2(dx * f, dy * f));
 		}
 
 		static void Dispatch(Event e)
@@ -348,12 +376,13 @@ namespace UnityEngine
 			switch (e.kind)
 			{
 				case Kind.TriggerEnter:
-					Send(e.a, "OnTriggerEnter2D", e.b);
-					Send(e.b, "OnTriggerEnter2D", e.a);
-					break;
 				case Kind.TriggerStay:
-					Send(e.a, "OnTriggerStay2D", e.b);
-					Send(e.b, "OnTriggerStay2D", e.a);
+					// a collider put away by an earlier message of this step (a collected coin) meets nothing more
+					if (!Touching(e.a) || !Touching(e.b))
+						break;
+					string message = e.kind == Kind.TriggerEnter ? "OnTriggerEnter2D" : "OnTriggerStay2D";
+					Send(e.a, message, e.b);
+					Send(e.b, message, e.a);
 					break;
 				case Kind.TriggerExit:
 					Send(e.a, "OnTriggerExit2D", e.b);
@@ -423,10 +452,21 @@ namespace UnityEngine
 			return c != null && c.gameObject.activeInHierarchy;
 		}
 
+		static bool Touching(Collider2D c)
+		{
+			return Receives(c) && c.enabled;
+		}
+
+		/// <summary>A trigger message goes to the collider's object and, when it is another, to its body's object.</summary>
 		static void Send(Collider2D self, string message, Collider2D other)
 		{
-			if (Receives(self))
-				self.gameObject.SendToScripts(message, other);
+			if (!Receives(self))
+				return;
+			GameObject go = self.gameObject;
+			go.SendToScripts(message, other);
+			Rigidbody2D rb = self.attachedRigidbody;
+			if (rb != null && !ReferenceEquals(rb.gameObject, go))
+				rb.gameObject.SendToScripts(message, other);
 		}
 
 		// ---------------------------------------------------------------- narrow phase

@@ -1,4 +1,6 @@
-// Stand-in for the Unity engine: 2D rigid bodies, force modes, and the joints and effectors that only hold their fields.
+// Stand-in for the Unity engine: 2D rigid bodies, force modes, fixed joints (hold and break) and point effectors (their fields; Physics2D.Step applies the force).
+using System;
+
 namespace UnityEngine
 {
 	public enum ForceMode2D
@@ -95,23 +97,76 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Holds its fields only: no joint is simulated.</summary>
+	/// <summary>Keeps its body (the Rigidbody2D on its own object) where it was against connectedBody, from the step it
+	/// takes hold; a side without a body (no Rigidbody2D on the joint's object, connectedBody null) is the world. Switched
+	/// off, or its object made inactive, it takes hold anew. Past breakForce it is destroyed. No rotation is held.</summary>
 	public class Joint2D : Behaviour
 	{
+		internal bool held;
+		Rigidbody2D heldTo;
+		Vector2 offset;
+
 		public Rigidbody2D connectedBody { get; set; }
 		public float breakForce { get; set; } = float.PositiveInfinity;
+
+		internal override void EnabledChanged()
+		{
+			held = false;
+		}
+
+		/// <summary>One fixed step, after contacts: moves the dynamic side(s) back to the held offset, shared by inverse mass,
+		/// and removes their relative velocity; that impulse over the step is the reaction force checked against breakForce.</summary>
+		internal void Hold(float dt)
+		{
+			Rigidbody2D a = GetComponent<Rigidbody2D>();
+			Rigidbody2D b = connectedBody ? connectedBody : null;
+			if (ReferenceEquals(a, b))
+				return;
+			Vector3 pa = a != null ? a.transform.position : new Vector3(0f, 0f, 0f);
+			Vector3 pb = b != null ? b.transform.position : new Vector3(0f, 0f, 0f);
+			if (!held || !ReferenceEquals(b, heldTo))
+			{
+				held = true;
+				heldTo = b;
+				offset = new Vector2(pa.x - pb.x, pa.y - pb.y);
+			}
+			float ia = a != null && !a.isKinematic ? a.InverseMass : 0f, ib = b != null && !b.isKinematic ? b.InverseMass : 0f;
+			if (ia + ib <= 0f)
+				return;
+			float ex = (pa.x - pb.x - offset.x) / (ia + ib), ey = (pa.y - pb.y - offset.y) / (ia + ib);
+			Shift(a, -ex * ia, -ey * ia);
+			Shift(b, ex * ib, ey * ib);
+			Vector2 va = a != null ? a.velocity : new Vector2(0f, 0f), vb = b != null ? b.velocity : new Vector2(0f, 0f);
+			float jx = (va.x - vb.x) / (ia + ib), jy = (va.y - vb.y) / (ia + ib);
+			if (ia > 0f)
+				a.velocity = new Vector2(va.x - jx * ia, va.y - jy * ia);
+			if (ib > 0f)
+				b.velocity = new Vector2(vb.x + jx * ib, vb.y + jy * ib);
+			if (MathF.Sqrt(jx * jx + jy * jy) / dt > breakForce)
+				Engine.DestroyNow(this);
+		}
+
+		static void Shift(Rigidbody2D rb, float dx, float dy)
+		{
+			if (dx == 0f && dy == 0f)
+				return;
+			Transform t = rb.transform;
+			Vector3 p = t.position;
+			t.position = new Vector3(p.x + dx, p.y + dy, p.z);
+		}
 	}
 
 	public sealed class FixedJoint2D : Joint2D
 	{
 	}
 
-	/// <summary>Holds its fields only: no force is applied by effectors.</summary>
+	/// <summary>Physics2D.Step applies the force of an enabled effector to the bodies of the colliders touching its object's trigger collider.</summary>
 	public class Effector2D : Behaviour
 	{
 		public int colliderMask { get; set; } = -1;
 	}
 
+	/// <summary>Each step pushes (positive forceMagnitude) or pulls (negative) a touching body along the line from the effector's collider centre to the body.</summary>
 	public sealed class PointEffector2D : Effector2D
 	{
 		public float forceMagnitude { get; set; }

@@ -44,7 +44,8 @@ public static class Host
 		// triggers, or the projectiles, spikes and tiny balls (pooled by their guns, it would destroy their pools)
 		foreach (int l in new[] { Layers.Player, Layers.GhostBall, Layers.PlayerItems, Layers.ScreenWalls, Layers.TopWall, Layers.BottomBars, Layers.RePooler, Layers.Projectile, Layers.Spikes, Layers.TinyBalls })
 			Physics2D.IgnoreLayerCollision(Layers.RePooler, l);
-		foreach (int l in new[] { Layers.BottomBars, Layers.ScreenWalls, Layers.TopWall })
+		// the ball's coin picker and force field, whose trigger messages reach the ball too: not the walls and bars, death zones or glass
+		foreach (int l in new[] { Layers.BottomBars, Layers.ScreenWalls, Layers.TopWall, Layers.DeathZone, Layers.Glass })
 			Physics2D.IgnoreLayerCollision(Layers.PlayerItems, l);
 	}
 

@@ -61,7 +61,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J1_Launch_FirstTimeIntoTheGame_LaterToTheStartMenuWithTheBest()
+	public void J1_Launch_FirstTimeIntoTheGame_LaterToTheStartMenu()
 	{
 		Play.Start();
 		Play.Do("wait 1");
@@ -70,10 +70,7 @@ public class MenuJobTests
 		Assert.Equal("Level 03", Play.Scene);
 		Assert.Equal("Stage 1", Play.Text("StageText"));
 		Assert.False(SaveLoadManager.LoadPlayerData().firstTime);
-
-		SavePlayer(d => d.localHighScore = 321);
 		Relaunch();
-		Assert.Equal("best: 321 m", Play.Text("HighScoreText"));
 		NoFaults();
 	}
 

@@ -59,11 +59,11 @@ public class RunRuleTests
 	}
 
 	// the code comes at the first entry after the placed height passed `at`
-	static void AssertComesAfter(PatternManager pm, int code, float at)
+	static void AssertComesAfter(PatternManager pm, int code, float at, int from = 0)
 	{
 		List<int> ids = pm.selectedPatternsIds;
 		float[] h = HeightsBefore(pm);
-		int i = ids.IndexOf(code);
+		int i = ids.IndexOf(code, from);
 		Assert.True(i > 0, "code " + code + " missing");
 		Assert.True(h[i] > at, "code " + code + " at height " + h[i] + ", due after " + at);
 		int lastNormal = ids.FindLastIndex(i, id => id >= 0);
@@ -94,7 +94,7 @@ public class RunRuleTests
 		float next = ((int)(10f + 0.1f * (int)h1) + (int)(h1 / 3.2f)) * 3.2f + h1;
 		int second = ids.IndexOf(PatternManager.CodeReward, first + 1);
 		Assert.True(second > 0 && next < 160f);
-		if (second > 0) AssertComesAfter2(pm, second, next);
+		if (second > 0) AssertComesAfter(pm, PatternManager.CodeReward, next, first + 1);
 		// the list ends with the one checkpoint; no video before the first stage is done
 		Assert.Equal(PatternManager.CodeCheckpoint, ids[ids.Count - 1]);
 		Assert.Single(ids, id => id == PatternManager.CodeCheckpoint);
@@ -126,13 +126,6 @@ public class RunRuleTests
 		Assert.Equal(PatternManager.CodeBoss, pm.selectedPatternsIds.Last());
 		Assert.DoesNotContain(PatternManager.CodeCheckpoint, pm.selectedPatternsIds);
 		AssertComesAfter(pm, PatternManager.CodeBoss, 160f);
-	}
-
-	static void AssertComesAfter2(PatternManager pm, int index, float at)
-	{
-		float[] h = HeightsBefore(pm);
-		int lastNormal = pm.selectedPatternsIds.FindLastIndex(index, id => id >= 0);
-		Assert.True(h[index] > at && h[lastNormal] <= at, "second reward at " + h[index] + ", due after " + at);
 	}
 
 	[Fact]

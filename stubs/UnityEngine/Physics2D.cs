@@ -299,7 +299,7 @@ namespace UnityEngine
 				e.layer = go.layer & 31;
 				e.trigger = c.isTrigger;
 				e.dynamic = e.body != null && !e.body.isKinematic;
-				e.effector = c.GetComponent<PointEffector2D>();
+				e.effector = c.isTrigger ? c.GetComponent<PointEffector2D>() : null; // an effector acts through its trigger only
 				n++;
 			}
 			Array.Sort(entries, 0, n, byMinY);
@@ -360,7 +360,7 @@ namespace UnityEngine
 		static void Push(ref Entry fx, ref Entry other)
 		{
 			PointEffector2D pe = fx.effector;
-			if (pe == null || !pe.enabled || !fx.trigger || !other.dynamic || (pe.colliderMask & (1 << other.layer)) == 0)
+			if (pe == null || !pe.enabled || !other.dynamic || (pe.colliderMask & (1 << other.layer)) == 0)
 				return;
 			Vector3 p = other.body.transform.position;
 			float dx = p.x - fx.s.cx, dy = p.y - fx.s.cy;

@@ -786,7 +786,7 @@ public static partial class Elements
 	// ---------------------------------------------------------------- the wheel boss
 
 	// a wheel on the projectiles' layer (the element recycler leaves it alone), floating where it is thrown
-	static Wheel WheelPart(GameObject boss, float x)
+	static Wheel WheelPart(GameObject boss, float x, StandardJuice target)
 	{
 		GameObject go = Part(boss.transform, "Wheel", x, 0f, Layers.Projectile, Tags.Enemy);
 		go.AddComponent<SpriteRenderer>();
@@ -801,7 +801,7 @@ public static partial class Elements
 		w.throwExp = explosion;
 		w.exp = explosion;
 		w.missedExplosion = missed;
-		w.predictionTarget = Assets.Juice("WheelTarget");
+		w.predictionTarget = target;
 		w.maxVelocity = 8f;
 		w.throwForce = 2f;
 		w.minThrowMag = 1f;
@@ -828,7 +828,8 @@ public static partial class Elements
 		boss.introSection = Section("Wheel Boss");
 		boss.firstSection = Section("Wheel Boss First", new BossBehaviourTime(0.5f, DeathWheel.THROW),
 			new BossBehaviourTime(1.5f, DeathWheel.ROTATE_CW), new BossBehaviourTime(2.5f, DeathWheel.KINEMATIC_THROW), new BossBehaviourTime(3.2f, DeathWheel.ROTATE_CCW));
-		boss.wheels = new[] { WheelPart(go, -3f), WheelPart(go, 0f), WheelPart(go, 3f) };
+		StandardJuice target = Assets.Juice("WheelTarget");
+		boss.wheels = new[] { WheelPart(go, -3f, target), WheelPart(go, 0f, target), WheelPart(go, 3f, target) };
 		boss.firstPattern = bossFirstPattern;
 		boss.patterns = bossPatterns;
 		go.SetActive(false);

@@ -52,6 +52,11 @@ public class BallInput : MonoBehaviour
         tapSkills.GetComponent<ItemsAndPowerUpsController>();
     }
 
+    void OnDisable()
+    {
+        returnedFromPause = gm.pause;
+    }
+
     void Update()
     {
         if (!gm.playerHascontrol)
@@ -63,7 +68,7 @@ public class BallInput : MonoBehaviour
         {
             returnedFromPause = true;
         }
-        if (!gm.pause && returnedFromPause)
+        if (!gm.pause && returnedFromPause && Input.touchCount == 0)
         {
             returnedFromPause = false;
         }

@@ -366,6 +366,9 @@ public class RunJobTests
 		Play.Do("click ResumeButton");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.Equal(1f, music.volume);
+		Assert.True(Ball.instance.rb.velocity.magnitude < 1f); // the touch that resumed throws nothing
+		Play.Do(SwipeUp);
+		Assert.True(Ball.instance.rb.velocity.y > 10f); // the next swipe does
 
 		Play.Do("click PauseButton");
 		Assert.Equal("Paused", Play.Text("PauseTitle"));

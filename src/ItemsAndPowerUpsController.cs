@@ -529,7 +529,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
 
             case PowerUpType.ReverseGravity:
             {
-                DoReverseGravity();
+                DoReverseGravity(true);
                 break;
             }
 

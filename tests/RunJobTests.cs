@@ -113,6 +113,11 @@ public class RunJobTests
 		Put(PrefabEnum.bottomBarPU, PlaceBall());
 		Play.Do("wait 0.1");
 		Assert.Equal(bars + 1, ActiveBars());
+		// reverse gravity: the ball's gravity turns upwards
+		float gravity = Ball.instance.rb.gravityScale;
+		Put(PrefabEnum.pu_reverseGravity, PlaceBall());
+		Play.Do("wait 0.1");
+		Assert.Equal(-gravity, Ball.instance.rb.gravityScale);
 		// slow time: half speed for 3 s of game time
 		Put(PrefabEnum.pu_slowTime, PlaceBall());
 		Play.Do("wait 0.1");

@@ -331,7 +331,7 @@ public class LaserGun : MonoBehaviour
     {
         if (hit.transform == ballTarget)
         {
-            ballRB.AddForceAtPosition((ballRB.centerOfMass - hit.point) * laserForce, hit.point , ForceMode2D.Impulse);
+            ballRB.AddForceAtPosition((ballRB.worldCenterOfMass - hit.point) * laserForce, hit.point , ForceMode2D.Impulse);
             if (!isShaking)
             {
                 ballCamShake.DoShake(deviation, 0.03f);

@@ -247,6 +247,16 @@ public class RunJobTests
 		Assert.True(GameManager.instance.playerHascontrol);
 		Assert.True(Ball.instance.transform.position.y < held.y - 0.5f);
 
+		// a laser gun beside the ball aims at it, then its beam pushes the ball away from the gun
+		at = PlaceBall(2f, 2f);
+		float gravity = Ball.instance.rb.gravityScale;
+		Ball.instance.rb.gravityScale = 0f; // the ball stays in the beam
+		LaserGun laser = Put(PrefabEnum.gun_laser, at + new Vector3(-3.5f, 0f, 0f)).GetComponent<LaserGun>();
+		Play.Do("wait 2.3");
+		Assert.True(laser.laserIsFiring);
+		Assert.True(Ball.instance.rb.velocity.x > 0f);
+		Ball.instance.rb.gravityScale = gravity;
+
 		// a tracker within reach shakes, then sends its homing projectile after the ball
 		at = PlaceBall(0f, 2f);
 		GameElement tracker = Put(PrefabEnum.trackerProjectile, at + new Vector3(1.5f, 1.5f, 0f));

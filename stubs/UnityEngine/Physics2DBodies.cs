@@ -28,6 +28,8 @@ namespace UnityEngine
 		public float mass { get; set; } = 1f;
 		/// <summary>Local centre of mass (relative to the body's transform).</summary>
 		public Vector2 centerOfMass { get; set; }
+		/// <summary>The centre of mass in world space.</summary>
+		public Vector2 worldCenterOfMass { get { return transform.TransformPoint(centerOfMass); } }
 
 		internal float InverseMass { get { return mass > 0f ? 1f / mass : 1f; } }
 

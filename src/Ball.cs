@@ -676,6 +676,7 @@ public class Ball : MonoBehaviour
         if (darknessOn)
         {
             darknessOn = false;
+            darknessMask.SetActive(false);
         }
 
         var e = deadExplosion.GetPooledInstance<StandardJuice>();

@@ -26,6 +26,8 @@ public class HealthBar : MonoBehaviour {
             reachingTarget = true;
             target = targetHealth;
         }
+        else
+            reachingTarget = false;
     }
 
     void Update()

@@ -72,6 +72,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     float teleportStartTime;
 
     public float ballSizeTime;
+    Coroutine originalScaleRoutine;
 
     /// <summary>
     /// These tell Update which timed effects are running; each Do method sets one and the matching
@@ -689,6 +690,8 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     /// </summary>
     void DoSmallSize()
     {
+        if (originalScaleRoutine != null)
+            StopCoroutine(originalScaleRoutine);
         isSmallSize = true;
         smallSizeStartTime = Time.timeSinceLevelLoad;
         transform.localScale = new Vector3(smallSizeScale, smallSizeScale, 1f);
@@ -749,7 +752,9 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     void DoBigSize()
     {
         transform.localScale = new Vector3(bigSizeScale, bigSizeScale, 1f);
-        StartCoroutine(SetOriginalScale());
+        if (originalScaleRoutine != null)
+            StopCoroutine(originalScaleRoutine);
+        originalScaleRoutine = StartCoroutine(SetOriginalScale());
     }
 
     IEnumerator SetOriginalScale()

@@ -169,6 +169,8 @@ public class LaserGun : MonoBehaviour
             if (ballTarget.transform.position.y > transform.position.y + triggerRadius)
             {
                 CancelInvoke("Fire");
+                JuiceAim();
+                lineRendererObject.SetActive(false);
                 enabled = false;
             }
         }

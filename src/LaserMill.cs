@@ -74,7 +74,7 @@ public class LaserMill : MonoBehaviour
 	void PositionCollider(float yOffset)
 	{
 		col.offset = new Vector2 (0f, yOffset/transform.localScale.y);
-		col.size = new Vector2 (0.8f, yOffset * 2f);
+		col.size = new Vector2 (0.8f, yOffset * 2f/transform.localScale.y);
 	}
 
 	void DrawRay(Vector3 origin)

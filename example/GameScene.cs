@@ -353,6 +353,7 @@ public static class GameScene
 		BallPointEffector bpe = field.AddComponent<BallPointEffector>();
 		bpe.type = BallPointEffectorType.forceField;
 		bpe.forceFieldRadius = 2f;
+		bpe.forceFieldForce = 40f;
 		bpe.forceFieldMask = (1 << Layers.Obstacles) | (1 << Layers.Projectile) | (1 << Layers.Enemy);
 		field.AddComponent<SpriteRenderer>();
 		field.SetActive(false);

@@ -30,11 +30,13 @@ public class BallPointEffector : MonoBehaviour {
             case BallPointEffectorType.forceField:
             effector.colliderMask = forceFieldMask;
             collider.radius = forceFieldRadius;
+            effector.forceMagnitude = forceFieldForce;
             break;
 
             case BallPointEffectorType.coinPicker:
             effector.colliderMask = coinPickerMask;
             collider.radius = coinPickerRadius;
+            effector.forceMagnitude = coinPickerForce;
             break;
 
             default:

@@ -169,6 +169,8 @@ public class LaserGun : MonoBehaviour
             if (ballTarget.transform.position.y > transform.position.y + triggerRadius)
             {
                 CancelInvoke("Fire");
+                JuiceAim();
+                lineRendererObject.SetActive(false);
                 enabled = false;
             }
         }
@@ -331,7 +333,7 @@ public class LaserGun : MonoBehaviour
     {
         if (hit.transform == ballTarget)
         {
-            ballRB.AddForceAtPosition((ballRB.centerOfMass - hit.point) * laserForce, hit.point , ForceMode2D.Impulse);
+            ballRB.AddForceAtPosition((ballRB.worldCenterOfMass - hit.point) * laserForce, hit.point , ForceMode2D.Impulse);
             if (!isShaking)
             {
                 ballCamShake.DoShake(deviation, 0.03f);

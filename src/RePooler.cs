@@ -25,7 +25,7 @@ public class RePooler : MonoBehaviour
             if (gameElement.type == PrefabEnum.starGenerator)
             {
                 gameElement.GetComponent<StarGenerator>().ReleaseStars();
-                gameElement = obj.GetComponent<GameElement>();
+                gameElement = obj.GetComponentInParent<GameElement>();
             }       
             else if (gameElement.type == PrefabEnum.coin)
             {

@@ -95,6 +95,18 @@ public class RunJobTests
 		Play.Do("wait 0.05");
 		Assert.Equal("x1", Play.Text("CoinsText"));
 		Assert.False(coin.activeSelf); // back in its pool
+
+		// a star generator placed still, whose collider sits on a child, goes back to its pool at the element recycler
+		StarGenerator gen = Put(PrefabEnum.starGenerator, PlaceBall(-2f, 3f)).GetComponent<StarGenerator>();
+		gen.SineX = gen.SineY = false;
+		gen.OnEnableByPosition();
+		GameObject part = Kit.Obj("Part", gen.transform);
+		part.layer = Layers.Obstacles;
+		part.AddComponent<CircleCollider2D>().isTrigger = true;
+		part.transform.position = gen.transform.position + new Vector3(0f, -15f, 0f);
+		Play.Do("wait 0.1");
+		Assert.False(gen.gameObject.activeSelf);
+		part.SetActive(false);
 	}
 
 	[Fact]

@@ -52,6 +52,7 @@ public class StarGenerator : MonoBehaviour {
         if (!SineX && !SineY) {
             movement.enabled = false;
         } else {
+            movement.enabled = true;
             movement.xMovement = SineX;
             movement.yMovement = SineY;
         }

@@ -107,6 +107,14 @@ public class RunJobTests
 		Play.Do("wait 0.1");
 		Assert.False(gen.gameObject.activeSelf);
 		part.SetActive(false);
+		// placed again by a spot with a sine along x, it moves
+		StarGeneratorPosition spot = Elements.patternDB.patterns[1].GetComponentsInChildren<StarGeneratorPosition>()[0];
+		spot.SineX = true;
+		spot.InstatntiateGameObjectPrefab(Camera.main.transform.position.y + 3f, true);
+		Assert.True(gen.gameObject.activeSelf);
+		float x = gen.transform.position.x;
+		Play.Do("wait 0.5");
+		Assert.NotEqual(x, gen.transform.position.x);
 	}
 
 	[Fact]

@@ -13,7 +13,7 @@ public class StarGenerator : MonoBehaviour {
     public int height;
     public float circleRadius;
     public int starsInCircle;
-    public const int numberOfPatternsToChooseFrom = 6;
+    public const int numberOfPatternsToChooseFrom = 8;
 
     //MOVEMENT
     [Header("Movement")]

@@ -32,6 +32,7 @@ public class IndianaJones : MonoBehaviour
         {
             firstTime = false;
             InitializeValues();
+            MovingPartsRotation(false);
             // Turns targetSupportScale into a difference from the starting Y scale, as it is
             // passed to Easing.Linear beside originalSupportYScale. For example, a start scale of
             // 3 gives 9.1 - 3 = 6.1. This runs only once, so the field keeps the difference on

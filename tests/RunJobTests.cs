@@ -275,6 +275,17 @@ public class RunJobTests
 		Vector3 hung = mace.position;
 		RunRuleTests.Ride(4f);
 		Assert.Equal(hung, mace.position);
+
+		// a trap platform above the ball stands still, its gears too, until the ball enters it
+		at = PlaceBall(0f, -2f);
+		GameElement trap = Put(PrefabEnum.indianaJones, at + new Vector3(0f, 4f, 0f));
+		Transform gear = trap.GetComponent<IndianaJones>().supportJuice[0].transform;
+		Play.Do("wait 0.3");
+		Assert.Equal(Quaternion.identity, gear.localRotation);
+		PlaceBall();
+		Ball.instance.transform.position = trap.transform.position + new Vector3(0.6f, -0.3f, 0f);
+		Play.Do("wait 0.3");
+		Assert.NotEqual(Quaternion.identity, gear.localRotation);
 	}
 
 	// the ball falls far below the camera: the distance check kills it

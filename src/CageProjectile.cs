@@ -89,6 +89,7 @@ public class CageProjectile : PooledObject {
 
     internal void SetSelfDisable(float projecitleLifeTime)
     {
+        lifeTime = projecitleLifeTime;
         selfDisableCoroutine = StartCoroutine(SelfDisable());
     }
 

@@ -59,6 +59,7 @@ public class EnemyProjectile : PooledObject {
 
     internal void SetSelfDisable(float projecitleLifeTime)
     {
+        lifeTime = projecitleLifeTime;
         selfDisableCoroutine = StartCoroutine(SelfDisable());
     }
 }

@@ -23,7 +23,7 @@ using System.Collections;
 
 		private void OnEnable()
 		{
-			StartCoroutine(FireOnFireRate());
+			StartCoroutine(FireAfterRandomDelay());
 		}
 
 		IEnumerator FireAfterRandomDelay()

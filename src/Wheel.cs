@@ -32,7 +32,7 @@ public class Wheel : MonoBehaviour
     public StandardJuice missedExplosion;
     public ParticleSystem ps;
     Quaternion targetRotation;
-    RotationState rotationState;
+    RotationState rotationState = RotationState.None;
     Quaternion startRotation;
     float startRotationTime;
     public Easing.EaseMode rotationEase;

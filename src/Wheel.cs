@@ -114,7 +114,7 @@ public class Wheel : MonoBehaviour
 
         Vector3 adaptedTarget = target;
         if (targetIsBall)
-            adaptedTarget += new Vector3(ballVelocity.x, ballVelocity.y, target.z);
+            adaptedTarget += new Vector3(ballVelocity.x, ballVelocity.y, 0f);
 
         StandardJuice juice = predictionTarget.GetPooledInstance<StandardJuice>();
         juice.transform.position = adaptedTarget;

@@ -13,7 +13,7 @@ public class StarGenerator : MonoBehaviour {
     public int height;
     public float circleRadius;
     public int starsInCircle;
-    public const int numberOfPatternsToChooseFrom = 6;
+    public const int numberOfPatternsToChooseFrom = 8;
 
     //MOVEMENT
     [Header("Movement")]
@@ -52,6 +52,7 @@ public class StarGenerator : MonoBehaviour {
         if (!SineX && !SineY) {
             movement.enabled = false;
         } else {
+            movement.enabled = true;
             movement.xMovement = SineX;
             movement.yMovement = SineY;
         }

@@ -32,7 +32,7 @@ public class Wheel : MonoBehaviour
     public StandardJuice missedExplosion;
     public ParticleSystem ps;
     Quaternion targetRotation;
-    RotationState rotationState;
+    RotationState rotationState = RotationState.None;
     Quaternion startRotation;
     float startRotationTime;
     public Easing.EaseMode rotationEase;
@@ -114,7 +114,7 @@ public class Wheel : MonoBehaviour
 
         Vector3 adaptedTarget = target;
         if (targetIsBall)
-            adaptedTarget += new Vector3(ballVelocity.x, ballVelocity.y, target.z);
+            adaptedTarget += new Vector3(ballVelocity.x, ballVelocity.y, 0f);
 
         StandardJuice juice = predictionTarget.GetPooledInstance<StandardJuice>();
         juice.transform.position = adaptedTarget;

@@ -95,6 +95,26 @@ public class RunJobTests
 		Play.Do("wait 0.05");
 		Assert.Equal("x1", Play.Text("CoinsText"));
 		Assert.False(coin.activeSelf); // back in its pool
+
+		// a star generator placed still, whose collider sits on a child, goes back to its pool at the element recycler
+		StarGenerator gen = Put(PrefabEnum.starGenerator, PlaceBall(-2f, 3f)).GetComponent<StarGenerator>();
+		gen.SineX = gen.SineY = false;
+		gen.OnEnableByPosition();
+		GameObject part = Kit.Obj("Part", gen.transform);
+		part.layer = Layers.Obstacles;
+		part.AddComponent<CircleCollider2D>().isTrigger = true;
+		part.transform.position = gen.transform.position + new Vector3(0f, -15f, 0f);
+		Play.Do("wait 0.1");
+		Assert.False(gen.gameObject.activeSelf);
+		part.SetActive(false);
+		// placed again by a spot with a sine along x, it moves
+		StarGeneratorPosition spot = Elements.patternDB.patterns[1].GetComponentsInChildren<StarGeneratorPosition>()[0];
+		spot.SineX = true;
+		spot.InstatntiateGameObjectPrefab(Camera.main.transform.position.y + 3f, true);
+		Assert.True(gen.gameObject.activeSelf);
+		float x = gen.transform.position.x;
+		Play.Do("wait 0.5");
+		Assert.NotEqual(x, gen.transform.position.x);
 	}
 
 	[Fact]
@@ -270,6 +290,17 @@ public class RunJobTests
 		Vector3 hung = mace.position;
 		RunRuleTests.Ride(4f);
 		Assert.Equal(hung, mace.position);
+
+		// a trap platform above the ball stands still, its gears too, until the ball enters it
+		at = PlaceBall(0f, -2f);
+		GameElement trap = Put(PrefabEnum.indianaJones, at + new Vector3(0f, 4f, 0f));
+		Transform gear = trap.GetComponent<IndianaJones>().supportJuice[0].transform;
+		Play.Do("wait 0.3");
+		Assert.Equal(Quaternion.identity, gear.localRotation);
+		PlaceBall();
+		Ball.instance.transform.position = trap.transform.position + new Vector3(0.6f, -0.3f, 0f);
+		Play.Do("wait 0.3");
+		Assert.NotEqual(Quaternion.identity, gear.localRotation);
 	}
 
 	// the ball falls far below the camera: the distance check kills it

@@ -106,8 +106,7 @@ public static class MenuScenes
 		ad.onClick.AddListener(uab.ShowTestAd);
 	}
 
-	// One slot: every path of the game saves to slot 1 (LoadNewGameButton/LoadOnlyGame set saveId = 1),
-	// and SavedGameExists() has no slot argument, so a second slot's button would load a missing save.
+	// One slot: every path of the game saves to slot 1 (LoadNewGameButton/LoadOnlyGame set saveId = 1).
 	public static void LoadMenu()
 	{
 		Transform c = Kit.Canvas().transform;

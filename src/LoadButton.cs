@@ -51,7 +51,7 @@ public class LoadButton : MonoBehaviour
     public void SetButtonEnabled()
     {
         button = GetComponent<Button>();
-        button.interactable = SaveLoadManager.SavedGameExists();
+        button.interactable = SaveLoadManager.Load(SaveID) != null;
     }
 
     public void DeleteSavedGame()

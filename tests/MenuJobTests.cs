@@ -336,6 +336,13 @@ public class MenuJobTests
 		Assert.Equal("Load Menu", Play.Scene);
 		Play.Do("click NewGameSlot1Button", "wait 1.5");
 		Assert.Equal("Load Out", Play.Scene);
+
+		// a game in another slot leaves this one empty
+		SaveLoadManager.Save(new GameState { saveId = 2 }, 2);
+		Relaunch();
+		Play.Do("click LoadMenuButton", "wait 1.5");
+		Assert.False(Play.Find<LoadButton>().button.interactable);
+		Assert.Equal("empty slot: new game", Play.Text("NewGameSlot1Text"));
 		NoFaults();
 	}
 

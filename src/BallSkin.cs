@@ -39,14 +39,14 @@ public class BallSkin : ScriptableObject
     {
       if(dummy.ballPSystem1)
       {
-        Destroy(dummy.ballPSystem1);
+        Destroy(dummy.ballPSystem1.gameObject);
       }
       dummy.ballPSystem1 = GameObject.Instantiate(pSystem1, dummy.transform);
       dummy.ballPSystem1.transform.localPosition = new Vector3(0,0,0);
     }
     else if (dummy.ballPSystem1)
     {
-      Destroy(dummy.ballPSystem1);
+      Destroy(dummy.ballPSystem1.gameObject);
     }
   }
 
@@ -62,14 +62,14 @@ public class BallSkin : ScriptableObject
     {
       if(skinRend.ballPSystem1)
       {
-        Destroy(skinRend.ballPSystem1);
+        Destroy(skinRend.ballPSystem1.gameObject);
       }
       skinRend.ballPSystem1 = GameObject.Instantiate(pSystem1, skinRend.transform );
       skinRend.ballPSystem1.transform.localPosition = new Vector3(0,0,0);
     }
     else if (skinRend.ballPSystem1)
     {
-      Destroy(skinRend.ballPSystem1);
+      Destroy(skinRend.ballPSystem1.gameObject);
     }
   }
 
@@ -81,6 +81,7 @@ public class BallSkin : ScriptableObject
 
      do
      {
+       unique = true;
        newId = Random.Range(1, int.MaxValue);
        for (int i = 0; i < skinsCount; i++) 
        {

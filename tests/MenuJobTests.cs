@@ -166,6 +166,9 @@ public class MenuJobTests
 		Assert.Equal("_StartMenu", Play.Scene);
 		SavePlayer(d => d.starCoin = 60);
 		Relaunch();
+		ParticleSystem glow = Kit.Prefab("Glow").AddComponent<ParticleSystem>();
+		Assets.skinDB.ballSkins[0].pSystem1 = glow;
+		Assets.skinDB.ballSkins[1].pSystem1 = glow;
 		Play.Do("click SkinsButton", "wait 1.5");
 		Assert.Equal("Change Skin", Play.Scene);
 		Assert.Equal("60", Play.Text("CoinsText"));
@@ -173,6 +176,9 @@ public class MenuJobTests
 
 		Play.Do("click NextBallButton");
 		Assert.Equal("2/4", Play.Text("BallIndexText"));
+		// the preview ball keeps one particle object, the new skin's
+		Transform dummy = Play.Find<SkinDisplayDummy>().transform;
+		Assert.Single(Enumerable.Range(0, dummy.childCount), i => dummy.GetChild(i).name.StartsWith("Glow"));
 		Assert.Equal("50", Play.Text("BallPriceText"));
 		Assert.NotNull(Play.Text("SelectLockedText"));
 		Play.Do("click BuyBallButton");

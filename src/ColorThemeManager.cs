@@ -44,6 +44,6 @@ public class ColorThemeManager : MonoBehaviour
     public void ChangeColor(int id)
     {
         SetTheme(id);
-        OnColorChange.Invoke();
+        OnColorChange?.Invoke();
     }
 }

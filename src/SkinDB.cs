@@ -1,8 +1,8 @@
 /*
  * Holds the ball, trail and sparks catalogues and keeps the player's saved unlock state in step
  * with them through SaveLoadManager. GenerateUnlockableData builds fresh saved state from each
- * skin's starting flags. CheckSkinDbForUpdate rebuilds any saved category whose length no longer
- * matches its catalogue, carrying entries over by skinId. During play, the public update methods
+ * skin's starting flags. CheckSkinDbForUpdate rebuilds any saved category whose length or ids no
+ * longer match its catalogue, carrying entries over by skinId. During play, the public update methods
  * each load the saved state, reveal skins whose minHeight lies below a new height and/or unlock
  * random revealed skins, then save it back. Each change runs as its own load, modify and save
  * cycle, so no player state is held here between calls.
@@ -124,8 +124,8 @@ public class SkinDB : ScriptableObject {
     }
 
     /// <summary>
-    /// Brings saved state in line with a catalogue whose skin counts have changed, then saves;
-    /// nothing is written when all three counts already match.
+    /// Brings saved state in line with a catalogue whose skins have changed, then saves;
+    /// nothing is written when all three categories already match.
     /// </summary>
     public void CheckSkinDbForUpdate()
     {
@@ -135,8 +135,8 @@ public class SkinDB : ScriptableObject {
         int trailSkinsTotal = trailSkins.Length;
         int sparksSkinsTotal = sparksSkin.Length;
 
-        // Only lengths are compared, so a catalogue that swaps one skin for another without
-        // changing the count leaves that saved category as it is.
+        // Lengths and saved ids are checked, so a catalogue that swaps one skin for another
+        // without changing the count is rebuilt as well.
         if (BallUnlockablesUpToDate(storedData, ballSkinsTotal) &&
             TrailUnlockablesUpToDate(storedData, trailSkinsTotal) &&
             SparksUnlockablesUpToDate(storedData, sparksSkinsTotal))
@@ -245,20 +245,20 @@ public class SkinDB : ScriptableObject {
 
 
     /// <summary>
-    /// Staleness tests used both for the early exit and for each category's rebuild; they look at
-    /// counts only.
+    /// Staleness tests used both for the early exit and for each category's rebuild; they check
+    /// the count and that every saved id is still in the catalogue.
     /// </summary>
     private bool BallUnlockablesUpToDate(UnlockableData unlockableData, int ballSkinCount)
     {
-        return unlockableData.unlockableBallSkins.Length == ballSkinCount;
+        return unlockableData.unlockableBallSkins.Length == ballSkinCount && unlockableData.unlockableBallSkins.All(x => GetBallSkinById(x.skinId) != null);
     }
     private bool TrailUnlockablesUpToDate(UnlockableData unlockableData, int ballSkinCount)
     {
-        return unlockableData.unlockableTrailSkins.Length == ballSkinCount;
+        return unlockableData.unlockableTrailSkins.Length == ballSkinCount && unlockableData.unlockableTrailSkins.All(x => GetTrailSkinById(x.skinId) != null);
     }
     private bool SparksUnlockablesUpToDate(UnlockableData unlockableData, int ballSkinCount)
     {
-        return unlockableData.unlockableSparksSkins.Length == ballSkinCount;
+        return unlockableData.unlockableSparksSkins.Length == ballSkinCount && unlockableData.unlockableSparksSkins.All(x => GetSparksSkinById(x.skinId) != null);
     }
 
 

@@ -455,6 +455,13 @@ public class MenuJobTests
 		data = SaveLoadManager.LoadUnlockableData();
 		Assert.Equal(new[] { 5, 2, 1, 3, 4 }, data.unlockableBallSkins.Select(s => s.skinId));
 		Assert.Equal(new[] { false }.Concat(unlocked), data.unlockableBallSkins.Select(s => s.unlocked));
+		// one that swaps a skin for another keeps the count: the stale id goes, and a new height finds every skin
+		BallSkin swapped = UnityEngine.Object.Instantiate(skins.ballSkins[3]);
+		swapped.skinId = 6;
+		skins.ballSkins[0] = swapped;
+		skins.CheckSkinDbForUpdate();
+		skins.OnlySetSkinsVisibleByHeight(1000);
+		Assert.Equal(new[] { 6, 2, 1, 3, 4 }, SaveLoadManager.LoadUnlockableData().unlockableBallSkins.Select(s => s.skinId));
 
 		ItemData item = ScriptableObject.CreateInstance<ItemData>();
 		item.mainColor = new Color(1f, 0.5f, 0.25f);

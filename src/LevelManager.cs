@@ -251,7 +251,7 @@ public class LevelManager : MonoBehaviour
         // if level03 invoke on exit delegate to stop menu
         if (SceneManager.GetActiveScene().name == "Level 03")
         {
-            OnSceneExit();
+            OnSceneExit?.Invoke();
         }
         
         SceneManager.LoadScene(level);
@@ -286,7 +286,7 @@ public class LevelManager : MonoBehaviour
     public void ReloadLevel()
     {
         // invoke the OnSceneExit event
-         OnSceneExit();
+         OnSceneExit?.Invoke();
 
         // reload level
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
@@ -428,7 +428,7 @@ public class LevelManager : MonoBehaviour
         Time.timeScale = 1;
 
         // invoke event to stop main menu
-        OnSceneExit();
+        OnSceneExit?.Invoke();
 
         SceneManager.LoadScene("_StartMenu");
     }

@@ -148,7 +148,8 @@ public class SkinManager : MonoBehaviour
             {
                 t = newSkins.Pop();
 
-            } while (t.seenByPlayer);
+            } while (t.seenByPlayer && newSkins.Count > 0);
+            if (t.seenByPlayer) return;
 
             switch (t.type)
             {

@@ -118,6 +118,13 @@ public class SaveSkinBuffTests
 		SaveLoadManager.SavePlayerData(p);
 		MenuJobTests.Relaunch();
 		Assert.Equal("new skin!", Play.Text("NewSkinBadgeText"));
+
+		// every new skin seen by browsing: the new-skin button has none left to show
+		Play.Do("click SkinsButton", "wait 1.5");
+		for (int i = 0; i < 4; i++)
+			Play.Do("click NextBallButton", "click NextTrailButton", "click NextSparksButton");
+		Play.Do("click NewSkinButton");
+		Assert.Equal("1/4", Play.Text("BallIndexText"));
 		MenuJobTests.NoFaults();
 	}
 
@@ -141,13 +148,15 @@ public class SaveSkinBuffTests
 		Assert.False(Skins().unlockableBallSkins[1].unlocked);
 		Assert.DoesNotContain("Skin Unlocked", Play.Output);
 
-		// enough coins, but the blue ball shows from 100 m and the best is 0 m
+		// enough coins, but the blue ball shows from 100 m, the wide trail from 150 m, the big sparks from 50 m, and the best is 0 m
 		MenuJobTests.SavePlayer(d => d.starCoin = 500);
 		MenuJobTests.Relaunch();
 		Play.Do("click SkinsButton", "wait 1.5", "click NextBallButton", "click NextBallButton", "click BuyBallButton", "wait 0.5");
+		Play.Do("click NextTrailButton", "click NextTrailButton", "click BuyTrailButton", "click NextSparksButton", "click BuySparksButton");
 		Assert.Equal(500, SaveLoadManager.LoadPlayerData().starCoin);
 		Assert.False(Skins().unlockableBallSkins[2].unlocked);
 		Assert.False(Skins().unlockableBallSkins[2].visible);
+		Assert.False(Skins().unlockableTrailSkins[2].unlocked || Skins().unlockableSparksSkins[1].unlocked);
 		Assert.DoesNotContain("Skin Unlocked", Play.Output);
 		MenuJobTests.NoFaults();
 	}

@@ -37,14 +37,14 @@ public class TrailSkin : ScriptableObject
         {
             if(dummy.trailRend != null)
             {
-                Destroy(dummy.trailRend);
+                Destroy(dummy.trailRend.gameObject);
             }
             dummy.trailRend = Instantiate(trail, dummy.transform);
             dummy.trailRend.transform.localPosition = new Vector3(0, 0, 0);
         }
         else if (dummy.trailRend != null)
         {
-            Destroy(dummy.trailRend);
+            Destroy(dummy.trailRend.gameObject);
         }
 
         //PSYS1
@@ -52,14 +52,14 @@ public class TrailSkin : ScriptableObject
         {
             if (dummy.trailPSystem1 != null)
             {
-                Destroy(dummy.trailPSystem1);
+                Destroy(dummy.trailPSystem1.gameObject);
             }
             dummy.trailPSystem1 = Instantiate(pSystem1, dummy.transform);
             dummy.trailPSystem1.transform.localPosition = new Vector3(0, 0, 0);
         }
         else if (dummy.trailPSystem1 != null)
         {
-            Destroy(dummy.trailPSystem1);
+            Destroy(dummy.trailPSystem1.gameObject);
         }
     }
 
@@ -70,14 +70,14 @@ public class TrailSkin : ScriptableObject
         {
             if (skinRend.trailRend != null)
             {
-                Destroy(skinRend.trailRend);
+                Destroy(skinRend.trailRend.gameObject);
             }
             skinRend.trailRend = Instantiate(trail, skinRend.transform);
             skinRend.trailRend.transform.localPosition = new Vector3(0, 0, 0);
         }
         else if (skinRend.trailRend != null)
         {
-            Destroy(skinRend.trailRend);
+            Destroy(skinRend.trailRend.gameObject);
         }
 
         //PSYS1
@@ -85,14 +85,14 @@ public class TrailSkin : ScriptableObject
         {
             if (skinRend.trailPSystem1 != null)
             {
-                Destroy(skinRend.trailPSystem1);
+                Destroy(skinRend.trailPSystem1.gameObject);
             }
             skinRend.trailPSystem1 = Instantiate(pSystem1, skinRend.transform);
             skinRend.trailPSystem1.transform.localPosition = new Vector3(0, 0, 0);
         }
         else if (skinRend.trailPSystem1 != null)
         {
-            Destroy(skinRend.trailPSystem1);
+            Destroy(skinRend.trailPSystem1.gameObject);
         }
     }
 
@@ -104,6 +104,7 @@ public class TrailSkin : ScriptableObject
         int newId;
         do
         {
+            notRepeated = true;
             newId = Random.Range(1, int.MaxValue);
 
             for (int i = 0; i < arrayLength; i++)

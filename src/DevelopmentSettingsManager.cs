@@ -148,7 +148,7 @@ public class DevelopmentSettingsManager : MonoBehaviour
         patternCustomArray = PlayerPrefs.GetInt(PatternCustomArrayKey) > 0;
 
         // set fake init height before ajusting on GameManager
-        initialHeight = DevelopmentControl.instance.fakeStartingHeight;
+        initialHeight = PlayerPrefs.GetInt(InitialHeightKey);
         patternRangeSelector = PlayerPrefs.GetInt(PatternRangeSelectorKey);
 
         frameRate = PlayerPrefs.GetInt(FrameRateKey);
@@ -208,6 +208,8 @@ public class DevelopmentSettingsManager : MonoBehaviour
 
         // save to player prefs
         SavePlayerPrefs();
+
+        UpdateDisplay();
     }
     void GetSettingsFromControllers()
     {

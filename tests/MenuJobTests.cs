@@ -166,6 +166,9 @@ public class MenuJobTests
 		Assert.Equal("_StartMenu", Play.Scene);
 		SavePlayer(d => d.starCoin = 60);
 		Relaunch();
+		ParticleSystem glow = Kit.Prefab("Glow").AddComponent<ParticleSystem>();
+		Assets.skinDB.ballSkins[0].pSystem1 = glow;
+		Assets.skinDB.ballSkins[1].pSystem1 = glow;
 		Play.Do("click SkinsButton", "wait 1.5");
 		Assert.Equal("Change Skin", Play.Scene);
 		Assert.Equal("60", Play.Text("CoinsText"));
@@ -173,6 +176,9 @@ public class MenuJobTests
 
 		Play.Do("click NextBallButton");
 		Assert.Equal("2/4", Play.Text("BallIndexText"));
+		// the preview ball keeps one particle object, the new skin's
+		Transform dummy = Play.Find<SkinDisplayDummy>().transform;
+		Assert.Single(Enumerable.Range(0, dummy.childCount), i => dummy.GetChild(i).name.StartsWith("Glow"));
 		Assert.Equal("50", Play.Text("BallPriceText"));
 		Assert.NotNull(Play.Text("SelectLockedText"));
 		Play.Do("click BuyBallButton");
@@ -242,6 +248,10 @@ public class MenuJobTests
 		Assert.Equal(Assets.colorThemeDB.themes[5].borders, wall.color);
 		Assert.NotEqual(wallBefore, wall.color);
 		Assert.Equal(0, SaveLoadManager.LoadPlayerData().colorThemId);
+		// with nothing coloured listening, trying the theme does not fail
+		foreach (ColorElement e in UnityEngine.Object.FindObjectsOfType<ColorElement>())
+			UnityEngine.Object.Destroy(e);
+		Play.Do("wait 0.1", "click TryThemeButton");
 
 		Play.Do("click CloseThemeButton", "wait 1.5");
 		Assert.Equal("Buff Selection", Play.Scene);
@@ -336,6 +346,13 @@ public class MenuJobTests
 		Assert.Equal("Load Menu", Play.Scene);
 		Play.Do("click NewGameSlot1Button", "wait 1.5");
 		Assert.Equal("Load Out", Play.Scene);
+
+		// a game in another slot leaves this one empty
+		SaveLoadManager.Save(new GameState { saveId = 2 }, 2);
+		Relaunch();
+		Play.Do("click LoadMenuButton", "wait 1.5");
+		Assert.False(Play.Find<LoadButton>().button.interactable);
+		Assert.Equal("empty slot: new game", Play.Text("NewGameSlot1Text"));
 		NoFaults();
 	}
 
@@ -438,6 +455,13 @@ public class MenuJobTests
 		data = SaveLoadManager.LoadUnlockableData();
 		Assert.Equal(new[] { 5, 2, 1, 3, 4 }, data.unlockableBallSkins.Select(s => s.skinId));
 		Assert.Equal(new[] { false }.Concat(unlocked), data.unlockableBallSkins.Select(s => s.unlocked));
+		// one that swaps a skin for another keeps the count: the stale id goes, and a new height finds every skin
+		BallSkin swapped = UnityEngine.Object.Instantiate(skins.ballSkins[3]);
+		swapped.skinId = 6;
+		skins.ballSkins[0] = swapped;
+		skins.CheckSkinDbForUpdate();
+		skins.OnlySetSkinsVisibleByHeight(1000);
+		Assert.Equal(new[] { 6, 2, 1, 3, 4 }, SaveLoadManager.LoadUnlockableData().unlockableBallSkins.Select(s => s.skinId));
 
 		ItemData item = ScriptableObject.CreateInstance<ItemData>();
 		item.mainColor = new Color(1f, 0.5f, 0.25f);

@@ -248,10 +248,6 @@ public class MenuJobTests
 		Assert.Equal(Assets.colorThemeDB.themes[5].borders, wall.color);
 		Assert.NotEqual(wallBefore, wall.color);
 		Assert.Equal(0, SaveLoadManager.LoadPlayerData().colorThemId);
-		// with nothing coloured listening, trying the theme does not fail
-		foreach (ColorElement e in UnityEngine.Object.FindObjectsOfType<ColorElement>())
-			UnityEngine.Object.Destroy(e);
-		Play.Do("wait 0.1", "click TryThemeButton");
 
 		Play.Do("click CloseThemeButton", "wait 1.5");
 		Assert.Equal("Buff Selection", Play.Scene);

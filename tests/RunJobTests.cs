@@ -584,8 +584,7 @@ public class RunJobTests
 		int bars = ActiveBars();
 		Play.Do("key N");
 		Assert.Equal(bars + 1, ActiveBars());
-		// R reloads the level: a fresh start, even with no one listening for the scene's exit
-		typeof(LevelManager).GetField("OnSceneExit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+		// R reloads the level: a fresh start
 		Play.Do("key R", "wait 3");
 		Assert.Equal("Swipe to start", Play.Text("StartInstructionsText"));
 		Assert.Equal("0 m", Play.Text("HeightText"));

@@ -69,17 +69,11 @@ public class BuffManager : MonoBehaviour
         {
             availableBuffs[i] = new AvailableBuff();
             SetButtonProperties(i);
-            if (allBuffsRandom)
-            {
-                availableBuffs[i].type = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? BuffType.Coin : BuffType.RandomItem;
-            }
+            availableBuffs[i].type = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? BuffType.Coin : allBuffsRandom ? BuffType.RandomItem : BuffType.Item;
             availableBuffs[i].quantity = SetQuantitiesByHeight(availableBuffs[i].type);
 
-            if (allBuffsRandom)
-            {
-                availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[2].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
-                QuantitiesInExplanations(availableBuffs[i]);
-            }
+            availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[2].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
+            QuantitiesInExplanations(availableBuffs[i]);
 
             FlowSingleton.instance.computedBuffs[i] = availableBuffs[i];
         }
@@ -349,7 +343,7 @@ public class BuffManager : MonoBehaviour
             selectedBuffTypes[i] = ChooseFromTotalBuffsOptions();
             for (int u = 0; u < i; u++)
             {
-                if (selectedBuffTypes[i] == selectedBuffTypes[u])
+                if (selectedBuffTypes[i] == selectedBuffTypes[u] && i < availableBuffProbs.Count)
                 {
                     i--;
                 }
@@ -398,7 +392,7 @@ public class BuffManager : MonoBehaviour
             rv -= availableBuffProbs[i].prob;
         }
 
-        return count;
+        return count - 1;
     }
 
     public static string QuantityString(int quantity)

@@ -184,6 +184,14 @@ public class SaveSkinBuffTests
 		Assert.Equal(100, next.coins);
 		Assert.Equal(s.unlockedItemsRank, next.unlockedItemsRank);
 		Assert.False(FlowSingleton.instance.buffsComputed);
+
+		// with only the coins and one item left, both are offered and one of them again
+		FlowSingleton.instance.gameState.unlockedItemsRank[(int)DoubleTapItem.BarsByCoins] = 3;
+		LevelManager.instance.LoadLevel("Buff Selection");
+		Play.Do("wait 1.5");
+		Assert.Equal("Buff Selection", Play.Scene);
+		Assert.Equal(new[] { "100 free coins", items[(int)DoubleTapItem.BarsByTime].explanation }.OrderBy(t => t),
+			new[] { Play.Text("Buff1Text"), Play.Text("Buff2Text"), Play.Text("Buff3Text") }.Distinct().OrderBy(t => t));
 		MenuJobTests.NoFaults();
 	}
 }

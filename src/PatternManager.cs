@@ -226,8 +226,8 @@ public class CustomArrayState : IPatternManagerState
     }
 
     /// <summary>
-    /// Consumes one id per call like the database state; reward, boss and video codes are handled
-    /// here, and any other value indexes patternDB.patterns.
+    /// Consumes one id per call like the database state; reward, boss, video and checkpoint codes are
+    /// handled here, and any other value indexes patternDB.patterns.
     /// </summary>
     public Pattern GetNextPattern()
     {
@@ -249,6 +249,11 @@ public class CustomArrayState : IPatternManagerState
         if (nextPatternId == PatternManager.CodeVideo)
         {
             return pm.checkpointVideoPatterns[UnityEngine.Random.Range(0, pm.checkpointVideoPatterns.Length)];
+        }
+        if (nextPatternId == PatternManager.CodeCheckpoint)
+        {
+            pm.checkpointCalled = true;
+            return pm.checkpointPatterns[UnityEngine.Random.Range(0, pm.checkpointPatterns.Length)];
         }
         else
         {
@@ -483,8 +488,9 @@ public class PatternManager : MonoBehaviour
     
     /// <summary>
     /// Fills in bursts: once the placed top falls below the camera height plus 30, it places
-    /// patterns until the top passes that line again, then waits a second before checking. With the
-    /// camera at 200 and the top at 225, a fill runs until the first top above 230.
+    /// patterns until the top passes that line again or the checkpoint is placed, then waits a
+    /// second before checking. With the camera at 200 and the top at 225, a fill runs until the
+    /// first top above 230.
     /// </summary>
     void Update()
     {
@@ -499,7 +505,7 @@ public class PatternManager : MonoBehaviour
         {
             checkTime = Time.timeSinceLevelLoad + 1f;
             dateTimeNow = dateTimeNow.AddSeconds(1);
-            while (totalPatternHeight < (camTransform.position.y + patternHeightOffset))
+            while (!checkpointCalled && totalPatternHeight < (camTransform.position.y + patternHeightOffset))
             {
                 instatiatedPatterns++;
                 CallPatternFromIdList();
@@ -689,14 +695,14 @@ public class PatternManager : MonoBehaviour
     }
     /// <summary>
     /// Places up to maxPatterns patterns at start, stopping early once their top is more than 30
-    /// units above the camera.
+    /// units above the camera or the checkpoint is placed.
     /// </summary>
     void InstantiateInitialPatterns()
     {
         activePatterns = new Pattern[maxPatterns];
         for (int i = 0; i < maxPatterns; i++)
         {
-            if (totalPatternHeight > camTransform.position.y + patternHeightOffset)
+            if (checkpointCalled || totalPatternHeight > camTransform.position.y + patternHeightOffset)
             {
                 return;
             }
@@ -804,7 +810,7 @@ public class PatternManager : MonoBehaviour
 
     /// <summary>
     /// Draws a random index below the count; when the last pick was not repeatable and there is
-    /// more than one candidate, it redraws until the index differs from lastPatternId.
+    /// more than one candidate, it redraws until the candidate's id differs from lastPatternId.
     /// </summary>
     private int GetIndexByRepeatability(int numberOfPatternsInisideExp)
     {
@@ -814,7 +820,7 @@ public class PatternManager : MonoBehaviour
             do
             {
                 i = UnityEngine.Random.Range(0, numberOfPatternsInisideExp);
-            } while (this.lastPatternId == i);
+            } while (this.lastPatternId == this.selectablePatterns[i].id);
         }
         return i;
     }

@@ -120,6 +120,25 @@ public class RunRuleTests
 		Assert.Single(pm.selectedPatternsIds, id => id == PatternManager.CodeVideo);
 		rs.checkpointProb = 1f;
 
+		// the fill that reads the checkpoint places it and stops there, though its top is under the line; the custom list too
+		foreach (bool custom in new[] { false, true })
+		{
+			pm.useCustomPatternDataArray = custom;
+			pm.state = custom ? pm.customArrayState : pm.patternDBState;
+			pm.state.Initialize();
+			pm.checkpointCalled = false;
+			pm.idsArrayIndex = pm.selectedPatternsIds.Count - 1;
+			float cam = Camera.main.transform.position.y;
+			pm.totalPatternHeight = cam;
+			Play.Do("wait 1.1");
+			Assert.True(pm.checkpointCalled);
+			Assert.Equal(pm.selectedPatternsIds.Count, pm.idsArrayIndex);
+			Assert.Equal(cam + pm.checkpointPatterns[0].patternHeight, pm.totalPatternHeight);
+		}
+		MenuJobTests.NoFaults();
+		pm.state = pm.patternDBState;
+		pm.useCustomPatternDataArray = false;
+
 		// in boss mode the stage ends with the boss instead
 		pm.checkpointMode = PatternManager.CheckpointMode.Boss;
 		pm.GenerateLevel();

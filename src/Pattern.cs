@@ -143,12 +143,12 @@ public class Pattern : PooledObject
 
     
     /// <summary>
-    /// Parses the id from a name such as p_12; if anything but digits remains after p_ is removed,
-    /// Convert.ToInt32 throws a FormatException.
+    /// Parses the id from a name such as p_12 or pat_12; if anything but digits remains after the
+    /// prefix is removed, Convert.ToInt32 throws a FormatException.
     /// </summary>
     public void SetId()
     {
-        Id = Convert.ToInt32(gameObject.name.Replace("p_", string.Empty));
+        Id = Convert.ToInt32(gameObject.name.Replace("pat_", string.Empty).Replace("p_", string.Empty));
     }
 
     /// <summary>
@@ -157,7 +157,7 @@ public class Pattern : PooledObject
     /// </summary>
     public void SetCloneId()
     {
-        Id = Convert.ToInt32(gameObject.name.Replace("p_", string.Empty).Replace("(Clone)",string.Empty));
+        Id = Convert.ToInt32(gameObject.name.Replace("pat_", string.Empty).Replace("p_", string.Empty).Replace("(Clone)",string.Empty));
     }
 
     /// <summary>

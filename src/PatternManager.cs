@@ -44,14 +44,14 @@ public struct PatternData
     }
 
     /// <summary>
-    /// With getIdFromName the id comes from the object name with "p_" removed, so "p_12" gives 12;
-    /// a name that is not a whole number after that removal makes Convert.ToInt32 throw.
+    /// With getIdFromName the id comes from the object name with "pat_" or "p_" removed, so "p_12"
+    /// gives 12; a name that is not a whole number after that removal makes Convert.ToInt32 throw.
     /// </summary>
     public PatternData(Pattern pattern, bool getIdFromName = false) 
     {
         // we use this for the patterns took from prefab folder
         if (getIdFromName)
-            this.id = Convert.ToInt32(pattern.name.Replace("p_",string.Empty));
+            this.id = Convert.ToInt32(pattern.name.Replace("pat_",string.Empty).Replace("p_",string.Empty));
         else
             this.id = pattern.Id;
 

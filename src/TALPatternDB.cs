@@ -30,7 +30,7 @@ public class TALPatternDB : ScriptableObject
 
     public void PrintPatternDensity(int densityUnit = 10)
     {
-        int difficultyMax = patterns.Select(p => p.difficulty).Max();
+        int difficultyMax = patterns.Select(p => (p.difficulty + p.maxDifficulty) / 2).Max();
         int maxInt = difficultyMax / densityUnit;
         int[] intervals = new int[maxInt + 1];
 
@@ -38,7 +38,7 @@ public class TALPatternDB : ScriptableObject
         {
             int middleDifficulty = (p.difficulty + p.maxDifficulty) / 2;
             int x = middleDifficulty / densityUnit;
-            if (middleDifficulty % densityUnit == 0)
+            if (middleDifficulty % densityUnit == 0 && x > 0)
             {
                 x--;
             }

@@ -400,6 +400,8 @@ public class MenuJobTests
 		db.GenerateListSeed();
 		Pattern p1 = db.patterns[1];
 		Assert.Contains("new PatternData(1," + p1.difficulty + "," + p1.maxDifficulty + ")", Play.Output);
+		db.PrintPatternDensity(); // counted by the middle of each window: the hardest pattern's 22 lies past its difficulty's 12
+		Assert.Contains("# of patterns between 21 and 30: 1", Play.Output);
 
 		Pattern p = db.patterns[0];
 		p.gameObject.name = "p_12";

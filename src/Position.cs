@@ -114,6 +114,7 @@ public class Position : MonoBehaviour
                     transform.position.z);
 
         // Rotation and scale are set after the position and before the type-specific setup below.
+        prefabPooled.transform.localScale = prefab.transform.localScale;
         ApplySymmetry(patternXFlip, patternYFlip, prefabPooled);
 
         if (prefabPooled.type == PrefabEnum.starGenerator)

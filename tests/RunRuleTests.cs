@@ -283,6 +283,18 @@ public class RunRuleTests
 		Assert.Same(a, pm.patternPrefab.GetPooledInstance<Pattern>());
 		Assert.True(a.gameObject.activeSelf);
 		a.ReturnToPool();
+		// an element mirrored by an X flip comes out of its pool mirrored only when flipped again
+		Position spot = pm.patternDB.patterns[0].GetComponentsInChildren<Position>()[0];
+		GameElement prefab = Elements.db.GetObjectFromEnum(spot.prefab), e = prefab.GetPooledInstance<GameElement>();
+		e.xSymmetry = XSymmetry.Flip;
+		e.ReturnToPool();
+		foreach (bool flip in new[] { true, true, false })
+		{
+			spot.InstatntiateGameObjectPrefab(20f, true, flip);
+			Assert.True(e.gameObject.activeSelf);
+			Assert.Equal(flip ? -prefab.transform.localScale.x : prefab.transform.localScale.x, e.transform.localScale.x);
+			e.ReturnToPool();
+		}
 
 		// a climb through a long stage (no checkpoint to stop the spawning) recycles the passed patterns: the pool stops growing
 		RemoteSettingsManager.instance.checkpointProb = 0f;

@@ -17,6 +17,7 @@ public class RewardManager : MonoBehaviour
         if (Time.timeSinceLevelLoad > 9)
         {
             StartCoroutine(LoadNextLevel());
+            enabled = false;
         }
     }
 

@@ -269,6 +269,16 @@ public class MenuJobTests
 		Assert.Equal(unlocked + (reward == "InGameUnlockSkin" ? 1 : 0), UnlockedSkins());
 		Assert.Equal("x" + now.lives, Play.Text("LivesText"));
 		Assert.Equal("x" + now.coins, Play.Text("CoinsText"));
+
+		// left alone, the scene goes back to the game by itself after nine seconds, fading out once on the way
+		LevelManager.instance.LoadLevel("TryYourLuck");
+		Play.Do("wait 1.5", "wait 10.4");
+		Assert.Equal("TryYourLuck", Play.Scene);
+		GameObject fade = LevelManager.instance.fadeOutPanel;
+		Assert.True(fade.activeInHierarchy);
+		Assert.InRange(fade.GetComponent<UnityEngine.UI.Image>().color.a, 0.2f, 0.8f);
+		Play.Do("wait 2");
+		Assert.Equal("Level 03", Play.Scene);
 		NoFaults();
 	}
 

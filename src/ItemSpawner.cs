@@ -5,6 +5,7 @@ public class ItemSpawner : MonoBehaviour
   public GameElement[] items;
 	[Range(0f, 10f)]
   public float[] probs;
+  float[] baseProbs; // the probabilities as set, kept while probs is zeroed for locked items
 	public int itemsCount;
   public GameElement selectedItem;
   public SpriteRenderer rend;
@@ -32,6 +33,7 @@ public class ItemSpawner : MonoBehaviour
 	void AdjustProbabilitiesByUnlockedItems()
 	{
 		int unlockedArraySize = FlowSingleton.instance.gameState.unlockedItems.Length;
+		if (baseProbs == null) baseProbs = (float[])probs.Clone();
 		for (int i = 0; i < itemsCount; i++) 
 		{
 			bool unlocked = false;
@@ -49,10 +51,7 @@ public class ItemSpawner : MonoBehaviour
 					break;
 				}
 			}
-			if(!unlocked)
-			{
-				probs[i] = 0f;
-			}
+			probs[i] = unlocked ? baseProbs[i] : 0f;
 		}
 	}
 	

@@ -78,6 +78,6 @@ public class RewardLauncher : MonoBehaviour {
 				randomPoint -= probs[h];
 			}
 		}
-		return count;
+		return count - 1;
 	}
 }

@@ -26,8 +26,8 @@ public class TwoNumberLerper : MonoBehaviour {
     void Update () {
         if (lerping) {
             float lerpTime = Time.timeSinceLevelLoad - startLerpTime;
-            int aShow = (int)Easing.Lerp(Easing.EaseMode.QuadIn, aNumber, 0, lerpTime/duration);
-            int bShow = (int)Easing.Lerp(Easing.EaseMode.QuadIn, bNumber, (bNumber +aNumber), lerpTime / duration);
+            int aShow = (int)Easing.Lerp(easeMode, aNumber, 0, lerpTime/duration);
+            int bShow = (int)Easing.Lerp(easeMode, bNumber, (bNumber +aNumber), lerpTime / duration);
             
             aNumberDisplay.text = "x" + aShow;
             bNumberDisplay.text = "x" + bShow;

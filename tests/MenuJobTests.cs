@@ -275,6 +275,16 @@ public class MenuJobTests
 		Assert.Equal(unlocked + (reward == "InGameUnlockSkin" ? 1 : 0), UnlockedSkins());
 		Assert.Equal("x" + now.lives, Play.Text("LivesText"));
 		Assert.Equal("x" + now.coins, Play.Text("CoinsText"));
+
+		// left alone, the scene goes back to the game by itself after nine seconds, fading out once on the way
+		LevelManager.instance.LoadLevel("TryYourLuck");
+		Play.Do("wait 1.5", "wait 10.4");
+		Assert.Equal("TryYourLuck", Play.Scene);
+		GameObject fade = LevelManager.instance.fadeOutPanel;
+		Assert.True(fade.activeInHierarchy);
+		Assert.InRange(fade.GetComponent<UnityEngine.UI.Image>().color.a, 0.2f, 0.8f);
+		Play.Do("wait 2");
+		Assert.Equal("Level 03", Play.Scene);
 		NoFaults();
 	}
 
@@ -413,6 +423,8 @@ public class MenuJobTests
 		db.GenerateListSeed();
 		Pattern p1 = db.patterns[1];
 		Assert.Contains("new PatternData(1," + p1.difficulty + "," + p1.maxDifficulty + ")", Play.Output);
+		db.PrintPatternDensity(); // counted by the middle of each window: the hardest pattern's 22 lies past its difficulty's 12
+		Assert.Contains("# of patterns between 21 and 30: 1", Play.Output);
 
 		Pattern p = db.patterns[0];
 		p.gameObject.name = "p_12";

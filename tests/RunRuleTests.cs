@@ -120,6 +120,25 @@ public class RunRuleTests
 		Assert.Single(pm.selectedPatternsIds, id => id == PatternManager.CodeVideo);
 		rs.checkpointProb = 1f;
 
+		// the fill that reads the checkpoint places it and stops there, though its top is under the line; the custom list too
+		foreach (bool custom in new[] { false, true })
+		{
+			pm.useCustomPatternDataArray = custom;
+			pm.state = custom ? pm.customArrayState : pm.patternDBState;
+			pm.state.Initialize();
+			pm.checkpointCalled = false;
+			pm.idsArrayIndex = pm.selectedPatternsIds.Count - 1;
+			float cam = Camera.main.transform.position.y;
+			pm.totalPatternHeight = cam;
+			Play.Do("wait 1.1");
+			Assert.True(pm.checkpointCalled);
+			Assert.Equal(pm.selectedPatternsIds.Count, pm.idsArrayIndex);
+			Assert.Equal(cam + pm.checkpointPatterns[0].patternHeight, pm.totalPatternHeight);
+		}
+		MenuJobTests.NoFaults();
+		pm.state = pm.patternDBState;
+		pm.useCustomPatternDataArray = false;
+
 		// in boss mode the stage ends with the boss instead
 		pm.checkpointMode = PatternManager.CheckpointMode.Boss;
 		pm.GenerateLevel();
@@ -264,6 +283,18 @@ public class RunRuleTests
 		Assert.Same(a, pm.patternPrefab.GetPooledInstance<Pattern>());
 		Assert.True(a.gameObject.activeSelf);
 		a.ReturnToPool();
+		// an element mirrored by an X flip comes out of its pool mirrored only when flipped again
+		Position spot = pm.patternDB.patterns[0].GetComponentsInChildren<Position>()[0];
+		GameElement prefab = Elements.db.GetObjectFromEnum(spot.prefab), e = prefab.GetPooledInstance<GameElement>();
+		e.xSymmetry = XSymmetry.Flip;
+		e.ReturnToPool();
+		foreach (bool flip in new[] { true, true, false })
+		{
+			spot.InstatntiateGameObjectPrefab(20f, true, flip);
+			Assert.True(e.gameObject.activeSelf);
+			Assert.Equal(flip ? -prefab.transform.localScale.x : prefab.transform.localScale.x, e.transform.localScale.x);
+			e.ReturnToPool();
+		}
 
 		// a climb through a long stage (no checkpoint to stop the spawning) recycles the passed patterns: the pool stops growing
 		RemoteSettingsManager.instance.checkpointProb = 0f;

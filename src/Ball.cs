@@ -196,7 +196,7 @@ public class Ball : MonoBehaviour
     {
         #region Pattern Interaction Detection
 
-        if (col.gameObject.layer == 20)
+        if (col.gameObject.layer == Layers.PatternDisplay)
         {
             currentPatternName = col.gameObject.transform.parent.name;
         }

@@ -72,7 +72,7 @@ public class BuffManager : MonoBehaviour
             availableBuffs[i].type = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? BuffType.Coin : allBuffsRandom ? BuffType.RandomItem : BuffType.Item;
             availableBuffs[i].quantity = SetQuantitiesByHeight(availableBuffs[i].type);
 
-            availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[2].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
+            availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[(int)BuffType.Coin].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
             QuantitiesInExplanations(availableBuffs[i]);
 
             FlowSingleton.instance.computedBuffs[i] = availableBuffs[i];
@@ -90,15 +90,15 @@ public class BuffManager : MonoBehaviour
             {
                 case DoubleTapItem.BarsByCoins:
                     int rank = GetRank(DoubleTapItem.BarsByCoins);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[4].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.BarsByCoins].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.BarsByTime:
                     rank = GetRank(DoubleTapItem.BarsByTime);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[5].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.BarsByTime].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.ForceField:
                     rank = GetRank(DoubleTapItem.ForceField);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[2].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.ForceField].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.CoinPicker:
                     rank = GetRank(DoubleTapItem.CoinPicker);
@@ -124,7 +124,7 @@ public class BuffManager : MonoBehaviour
     {
         if (availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins)
         {
-            SetButtonValuesForABuff(i, 2);
+            SetButtonValuesForABuff(i, (int)BuffType.Coin);
         }
         else
         {

@@ -86,7 +86,7 @@ public class BuffManager : MonoBehaviour
     {
         if (buff.type == BuffType.Item)
         {
-            switch ((DoubleTapItem)buff.itemType)
+            switch (buff.itemType)
             {
                 case DoubleTapItem.BarsByCoins:
                     int rank = GetRank(DoubleTapItem.BarsByCoins);

@@ -64,7 +64,7 @@ public class CageProjectile : PooledObject {
         for (int i = 0; i < cageBalls; ++i)
         {
 
-            GameElement ball = (GameElement)glass.GetPooledInstance<GameElement>();
+            GameElement ball = glass.GetPooledInstance<GameElement>();
             ball.transform.position = new Vector3(position.x + Mathf.Cos(angleConstant * i) * cageRadius, position.y + Mathf.Sin(angleConstant * i) * cageRadius, position.z);
             ball.transform.localEulerAngles = new Vector3(0f, 0f, angleConstant * Mathf.Rad2Deg * i);
 

@@ -14,7 +14,7 @@ public class CameraScaler : MonoBehaviour
 
         float wantedRatio = devWidth / devHeight;
 
-        float currentRatio = (float)Screen.width / (float)Screen.height;
+        float currentRatio = (float)Screen.width / Screen.height;
 
         //Narrow Devices
         if (currentRatio <= wantedRatio)

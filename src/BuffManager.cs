@@ -163,8 +163,7 @@ public class BuffManager : MonoBehaviour
             case BuffType.Item:
                 return 1;
             case BuffType.BottomBar:
-                int nF = Mathf.Clamp((int)((1.313187f + .00406f * height) * Random.Range(.9f, 1.1f)), 1, 15);
-                return nF;
+                return Mathf.Clamp((int)((1.313187f + .00406f * height) * Random.Range(.9f, 1.1f)), 1, 15);
             case BuffType.Coin:
                 return RemoteSettingsManager.instance.baseCoinBuff * FlowSingleton.instance.gameState.reachedCheckpoints;
             case BuffType.FreeHeight:

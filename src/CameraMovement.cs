@@ -98,8 +98,7 @@ public class CameraMovement : MonoBehaviour
         var newPos = transform.position;
 
         //Move on screen
-        var velocity = newPos.y += (speed * Time.deltaTime);
-        newPos.y = velocity;
+        newPos.y += (speed * Time.deltaTime);
 
         transform.position = newPos;
 

@@ -224,9 +224,9 @@ public class Ball : MonoBehaviour
                 var coinsReward = GetFallingCoinRewardValue();
 
                 gm.IncreaseCoinScore(coinsReward);
-                var r = rewardCoinExplosion.GetPooledInstance<StandardJuice>();
-                r.text.text = coinsReward.ToString();
-                r.transform.position = transform.position;
+                var rewardExplosion = rewardCoinExplosion.GetPooledInstance<StandardJuice>();
+                rewardExplosion.text.text = coinsReward.ToString();
+                rewardExplosion.transform.position = transform.position;
                 col.gameObject.SetActive(false);
                 break;
 
@@ -263,8 +263,8 @@ public class Ball : MonoBehaviour
                 var scoreLineGlass = col.GetComponent<ScoreLineGlass>();
                 scoreLineGlass.ExplodeGlass(new Vector3(transform.position.x, transform.position.y + circleCol.radius, 0f));
 
-                var glassExplosionPopa = glassExplosion.GetPooledInstance<StandardJuice>();
-                glassExplosionPopa.transform.position = transform.position + new Vector3(0f, 0.6f, 0f);
+                var glassExplosionInstance = glassExplosion.GetPooledInstance<StandardJuice>();
+                glassExplosionInstance.transform.position = transform.position + new Vector3(0f, 0.6f, 0f);
                 break;
 
             case "GravityProjectile":
@@ -649,8 +649,8 @@ public class Ball : MonoBehaviour
         darknessMask.SetActive(true);
         removeDarknessTime = Time.timeSinceLevelLoad + (timeUnits * darknessTimeUnit);
 
-        var dForAprkAnim = darknessExplosion.GetPooledInstance<StandardJuice>();
-        dForAprkAnim.transform.position = transform.position;
+        var darknessExplosionInstance = darknessExplosion.GetPooledInstance<StandardJuice>();
+        darknessExplosionInstance.transform.position = transform.position;
     }
 
     public void FixedUpdate()
@@ -679,8 +679,8 @@ public class Ball : MonoBehaviour
             darknessMask.SetActive(false);
         }
 
-        var e = deadExplosion.GetPooledInstance<StandardJuice>();
-        e.transform.position = transform.position;
+        var explosion = deadExplosion.GetPooledInstance<StandardJuice>();
+        explosion.transform.position = transform.position;
 
         this.gameObject.SetActive(false);
     }

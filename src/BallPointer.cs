@@ -18,8 +18,8 @@ public class ballPointer : MonoBehaviour {
 
     void ChangePosition()
     {
-        Vector2 v = new Vector2(Input.acceleration.x, 1).normalized;
-        Vector3 pos = new Vector3(ball.transform.position.x + v.x, ball.transform.position.y + (1 - Mathf.Abs(v.x)), 0);
+        Vector2 direction = new Vector2(Input.acceleration.x, 1).normalized;
+        Vector3 pos = new Vector3(ball.transform.position.x + direction.x, ball.transform.position.y + (1 - Mathf.Abs(direction.x)), 0);
         this.transform.position = pos;
     }
 

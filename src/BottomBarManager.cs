@@ -22,29 +22,29 @@ public class BottomBarManager : MonoBehaviour
     
     private void SetBottomBarReferences()
     {
-        int aux = 0;
+        int index = 0;
         for(int y = 0; y < 5; y++)
         {
             for(int x = 0; x < 3; x++)
             {
-                bottomBars[y,x] = rawBottomBars[aux];
-                aux++;
+                bottomBars[y,x] = rawBottomBars[index];
+                index++;
             }
         }
     }
 
-    GameObject[] GetRow(int v)
+    GameObject[] GetRow(int rowIndex)
     {
-        return new GameObject[3]{bottomBars[v,0],bottomBars[v,1],bottomBars[v,2]};
+        return new GameObject[3]{bottomBars[rowIndex,0],bottomBars[rowIndex,1],bottomBars[rowIndex,2]};
     }
-    GameObject[] GetColumn(int v)
+    GameObject[] GetColumn(int columnIndex)
     {
         return new GameObject[]{
-            bottomBars[0, v],
-            bottomBars[1, v],
-            bottomBars[2, v],
-            bottomBars[3, v],
-            bottomBars[4, v]
+            bottomBars[0, columnIndex],
+            bottomBars[1, columnIndex],
+            bottomBars[2, columnIndex],
+            bottomBars[3, columnIndex],
+            bottomBars[4, columnIndex]
             };
     }
 
@@ -97,19 +97,19 @@ public class BottomBarManager : MonoBehaviour
         }
     }
 
-    GameObject GetFreeBarInColumn(int v, bool fromBottomToTop = false)
+    GameObject GetFreeBarInColumn(int columnIndex, bool fromBottomToTop = false)
     {
         int rows = 5;
 
-        GameObject[] column = GetColumn(v);
+        GameObject[] column = GetColumn(columnIndex);
 
         if (fromBottomToTop)
         {
             for (int i = rows - 1; i >= 0; i--)
             {
-                if (!bottomBars[i, v].activeInHierarchy)
+                if (!bottomBars[i, columnIndex].activeInHierarchy)
                 {
-                    return bottomBars[i, v];
+                    return bottomBars[i, columnIndex];
                 }
             }
         }
@@ -117,9 +117,9 @@ public class BottomBarManager : MonoBehaviour
         {
             for (int i = 0; i < rows; i++)
             {
-                if (!bottomBars[i, v].activeInHierarchy)
+                if (!bottomBars[i, columnIndex].activeInHierarchy)
                 {
-                    return bottomBars[i, v];
+                    return bottomBars[i, columnIndex];
                 }
             }
         }

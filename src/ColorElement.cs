@@ -101,12 +101,12 @@ public class ColorElement : MonoBehaviour
                 camera.backgroundColor = newColor;
                 break;
             case ColorElementType.Trail:
-                Gradient g = trail.colorGradient;
-                g.SetKeys(
+                Gradient gradient = trail.colorGradient;
+                gradient.SetKeys(
                     new GradientColorKey[] { new GradientColorKey(newColor, 0.0f), new GradientColorKey(newColor, 1.0f) },
                     new GradientAlphaKey[] { new GradientAlphaKey(1.0f, 0.0f), new GradientAlphaKey(1.0f, 0.8f), new GradientAlphaKey(0.0f, 1.0f) }
                 );
-                trail.colorGradient = g;
+                trail.colorGradient = gradient;
                 break;
             case ColorElementType.ParticleSystem:
                 var main = pSystem.main;

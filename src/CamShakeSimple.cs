@@ -37,19 +37,19 @@ public class CamShakeSimple : MonoBehaviour
       {
       Vector3 camPos = mainCamera.transform.position;
 			
-      float offsetX = Random.value * shakeAmt*2 - shakeAmt;
-			if(offsetX > testMaxDeviation )
-			{
-				testMaxDeviation = offsetX;
-			}
-      camPos.y += offsetX;
-			
       float offsetY = Random.value * shakeAmt*2 - shakeAmt;
 			if(offsetY > testMaxDeviation )
 			{
 				testMaxDeviation = offsetY;
 			}
-      camPos.x += offsetY; 
+      camPos.y += offsetY;
+			
+      float offsetX = Random.value * shakeAmt*2 - shakeAmt;
+			if(offsetX > testMaxDeviation )
+			{
+				testMaxDeviation = offsetX;
+			}
+      camPos.x += offsetX; 
 			
       mainCamera.transform.position = camPos;
       }

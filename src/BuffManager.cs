@@ -358,7 +358,7 @@ public class BuffManager : MonoBehaviour
         {
             if (buffProbs[i].buff != BuffProbType.FreeCoins)
             {
-                if (FlowSingleton.instance.gameState.unlockedItemsRank[(int)buffProbs[i].itemType] < 3)
+                if (FlowSingleton.instance.gameState.unlockedItemsRank[(int)buffProbs[i].itemType] < ItemsManager.MaxRank)
                 {
                     availableBuffProbs.Add(buffProbs[i]);
                 }

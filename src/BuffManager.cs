@@ -72,7 +72,7 @@ public class BuffManager : MonoBehaviour
             availableBuffs[i].type = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? BuffType.Coin : allBuffsRandom ? BuffType.RandomItem : BuffType.Item;
             availableBuffs[i].quantity = SetQuantitiesByHeight(availableBuffs[i].type);
 
-            availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[2].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
+            availableBuffs[i].explanation = availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins ? buffs[(int)BuffType.Coin].exlpanation : items.data[availableBuffProbs[selectedBuffTypes[i]].itemIndex].explanation;
             QuantitiesInExplanations(availableBuffs[i]);
 
             FlowSingleton.instance.computedBuffs[i] = availableBuffs[i];
@@ -86,19 +86,19 @@ public class BuffManager : MonoBehaviour
     {
         if (buff.type == BuffType.Item)
         {
-            switch ((DoubleTapItem)buff.itemType)
+            switch (buff.itemType)
             {
                 case DoubleTapItem.BarsByCoins:
                     int rank = GetRank(DoubleTapItem.BarsByCoins);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[4].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.BarsByCoins].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.BarsByTime:
                     rank = GetRank(DoubleTapItem.BarsByTime);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[5].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.BarsByTime].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.ForceField:
                     rank = GetRank(DoubleTapItem.ForceField);
-                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[2].rankValues[rank]).ToString());
+                    buff.explanation = buff.explanation.Replace("[1]", ((int)items.data[(int)DoubleTapItem.ForceField].rankValues[rank]).ToString());
                     break;
                 case DoubleTapItem.CoinPicker:
                     rank = GetRank(DoubleTapItem.CoinPicker);
@@ -124,7 +124,7 @@ public class BuffManager : MonoBehaviour
     {
         if (availableBuffProbs[selectedBuffTypes[i]].buff == BuffProbType.FreeCoins)
         {
-            SetButtonValuesForABuff(i, 2);
+            SetButtonValuesForABuff(i, (int)BuffType.Coin);
         }
         else
         {
@@ -163,8 +163,7 @@ public class BuffManager : MonoBehaviour
             case BuffType.Item:
                 return 1;
             case BuffType.BottomBar:
-                int nF = Mathf.Clamp((int)((1.313187f + .00406f * height) * Random.Range(.9f, 1.1f)), 1, 15);
-                return nF;
+                return Mathf.Clamp((int)((1.313187f + .00406f * height) * Random.Range(.9f, 1.1f)), 1, 15);
             case BuffType.Coin:
                 return RemoteSettingsManager.instance.baseCoinBuff * FlowSingleton.instance.gameState.reachedCheckpoints;
             case BuffType.FreeHeight:
@@ -359,7 +358,7 @@ public class BuffManager : MonoBehaviour
         {
             if (buffProbs[i].buff != BuffProbType.FreeCoins)
             {
-                if (FlowSingleton.instance.gameState.unlockedItemsRank[(int)buffProbs[i].itemType] < 3)
+                if (FlowSingleton.instance.gameState.unlockedItemsRank[(int)buffProbs[i].itemType] < ItemsManager.MaxRank)
                 {
                     availableBuffProbs.Add(buffProbs[i]);
                 }

@@ -206,10 +206,10 @@ public class GameManager : MonoBehaviour
 
 	void UpdateHeightScore()
 	{
-		int h = initialHeight + (int)Camera.main.transform.position.y - 8;
-		if (h > height)
+		int currentHeight = initialHeight + (int)Camera.main.transform.position.y - 8;
+		if (currentHeight > height)
 		{
-			height = h;
+			height = currentHeight;
 		}
 
 		ui.heightText.text = height.ToString() + " m";
@@ -265,11 +265,11 @@ public class GameManager : MonoBehaviour
 		ui.tutorial.SetActive(false);
 	}
 
-	public void IncreaseCoinScore(int v = 0)
+	public void IncreaseCoinScore(int amount = 0)
 	{
 		ItemsManager.instance.CoinEarned();
-		coins += v * scoreMultiplier;
-		if (v != 0)
+		coins += amount * scoreMultiplier;
+		if (amount != 0)
 			ui.coinScoreDisplay.text = ("x" + coins);
 	}
 

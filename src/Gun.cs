@@ -96,7 +96,7 @@ public class Gun : MonoBehaviour {
     {
         if (gunMode == GunMode.EnemyProjectile)
         {
-            EnemyProjectile projectile = (EnemyProjectile)projectilePrefab.GetPooledInstance<EnemyProjectile>();
+            EnemyProjectile projectile = projectilePrefab.GetPooledInstance<EnemyProjectile>();
             projectile.lifeTime = projecitleLifeTime;
             projectile.SetSelfDisable(projecitleLifeTime);
             projectile.transform.position = transform.position + (ballTarget.position - transform.position).normalized* (distanceToInstantiate);
@@ -108,7 +108,7 @@ public class Gun : MonoBehaviour {
         }
         else
         {
-            CageProjectile projectile = (CageProjectile)cageProjectilePrefab.GetPooledInstance<CageProjectile>();
+            CageProjectile projectile = cageProjectilePrefab.GetPooledInstance<CageProjectile>();
             projectile.lifeTime = projecitleLifeTime;
             projectile.SetSelfDisable(projecitleLifeTime);
             projectile.transform.position = transform.position + (ballTarget.position - transform.position).normalized * (distanceToInstantiate);

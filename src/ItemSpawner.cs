@@ -37,16 +37,15 @@ public class ItemSpawner : MonoBehaviour
 		for (int i = 0; i < itemsCount; i++) 
 		{
 			bool unlocked = false;
-			float j;
-			for (j = 0; j < unlockedArraySize; j++) 
+			for (int j = 0; j < unlockedArraySize; j++) 
 			{
-				if(FlowSingleton.instance.gameState.unlockedItems[(int)j] == i)
+				if(FlowSingleton.instance.gameState.unlockedItems[j] == i)
 				{
 					unlocked = true;
 					break;
 				}
 				//if we see a negative value, we know all unlocked positive values are already checked
-				if(FlowSingleton.instance.gameState.unlockedItems[(int)j] < 0)
+				if(FlowSingleton.instance.gameState.unlockedItems[j] < 0)
 				{
 					break;
 				}

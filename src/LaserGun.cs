@@ -84,17 +84,17 @@ public class LaserGun : MonoBehaviour
     private void InstatiateLineRenderer()
     {
         firingPosition = transform.position + (ballTarget.transform.position - transform.position).normalized * distanceToInstantiate;
-        lineRendererObject = (GameObject)Instantiate(lineRendererObject, firingPosition, Quaternion.identity);
+        lineRendererObject = Instantiate(lineRendererObject, firingPosition, Quaternion.identity);
         lineRenderer = lineRendererObject.GetComponent<LineRenderer>();
         InitializeLAndR();
     }
 
     private void InitializeLAndR()
     {
-	    lineRendererObjectR = (GameObject)Instantiate(lineRendererObjectR, firingPosition, Quaternion.identity);
+	    lineRendererObjectR = Instantiate(lineRendererObjectR, firingPosition, Quaternion.identity);
         lineRendererR = lineRendererObjectR.GetComponent<LineRenderer>();
 
-        lineRendererObjectL = (GameObject)Instantiate(lineRendererObjectL, firingPosition, Quaternion.identity);
+        lineRendererObjectL = Instantiate(lineRendererObjectL, firingPosition, Quaternion.identity);
         lineRendererL = lineRendererObjectL.GetComponent<LineRenderer>();
     }
     // Update is called once per frame

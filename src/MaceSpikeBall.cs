@@ -18,7 +18,7 @@ public class MaceSpikeBall : MonoBehaviour
         for (int i = 0; i < numberOfSpikes; ++i)
         {
             
-            EnemyProjectile spike = (EnemyProjectile)prefab.GetPooledInstance<EnemyProjectile>();
+            EnemyProjectile spike = prefab.GetPooledInstance<EnemyProjectile>();
             spike.transform.position = new Vector3(transform.position.x + Mathf.Cos(angleConstant * i) * radius, transform.position.y + Mathf.Sin(angleConstant * i) * radius, transform.position.z);
 			spike.transform.localEulerAngles = new Vector3(0f,0f, angleConstant*Mathf.Rad2Deg *i - 90);
             spike.transform.parent = transform;

@@ -35,7 +35,7 @@ public class HealthBar : MonoBehaviour {
         if (reachingTarget)
         {
             current += target - current > 0 ? 1 : -1;
-            bar.fillAmount = current/(float)100;
+            bar.fillAmount = current/(float)maxHealth;
 
             if(current == target)
             {

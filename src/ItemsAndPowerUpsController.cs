@@ -255,7 +255,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     /// </summary>
     public static float GetItemValueByRank(float[] values, int itemRank)
     {
-        if(itemRank > 3)
+        if(itemRank > ItemsManager.MaxRank)
         {
             Debug.LogError("Item Rank Exceeds Max Rank");
         }
@@ -360,7 +360,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
         ghostStartTime = Time.timeSinceLevelLoad;
 
         ball.rend.color = new Color(ball.rend.color.r, ball.rend.color.g, ball.rend.color.b, 0.5f);
-        ball.gameObject.layer = 24;
+        ball.gameObject.layer = Layers.GhostBall;
     }
 
     void EndGhost()
@@ -369,7 +369,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
 
         ball.rend.color = new Color(ball.rend.color.r, ball.rend.color.g, ball.rend.color.b, 1f);
 
-        ball.gameObject.layer = 16;
+        ball.gameObject.layer = Layers.Player;
     }
 #endregion
 
@@ -601,7 +601,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
 
 
         ball.rend.color = new Color(ball.rend.color.r, ball.rend.color.g, ball.rend.color.b, 0.5f);
-        ball.gameObject.layer = 24;
+        ball.gameObject.layer = Layers.GhostBall;
 
 
 
@@ -613,7 +613,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     {
         isGhost = false;
         ball.rend.color = new Color(ball.rend.color.r, ball.rend.color.g, ball.rend.color.b, 1f);
-        ball.gameObject.layer = 16;
+        ball.gameObject.layer = Layers.Player;
     }
 
 

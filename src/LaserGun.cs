@@ -264,7 +264,7 @@ public class LaserGun : MonoBehaviour
         }
         else
         {
-            sideOrigin = new Vector2((transform.right * -0.3f).x, (transform.right * -0.3f).y);
+            sideOrigin = new Vector2((transform.right * -deviation).x, (transform.right * -deviation).y);
         }
         Ray2D sideRay = new Ray2D(rayOrigin + sideOrigin,  transform.up);
 

@@ -112,7 +112,7 @@ public class Pattern : PooledObject
             playerTriggerObject = new GameObject();
             playerTriggerObject.transform.parent = this.gameObject.transform;
             playerTriggerObject.transform.localPosition = Vector3.zero;
-            playerTriggerObject.layer = 20;
+            playerTriggerObject.layer = Layers.PatternDisplay;
 
             if (!playerTrigger)
             {

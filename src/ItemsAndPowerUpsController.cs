@@ -184,8 +184,8 @@ public class ItemsAndPowerUpsController : MonoBehaviour
     /// </summary>
     void SetSafetyMeasureByRank()
     {
-        int onvRank = GetItemRank(DoubleTapItem.Ghost);
-        if (onvRank > 0)
+        int ghostRank = GetItemRank(DoubleTapItem.Ghost);
+        if (ghostRank > 0)
         {
             safetyMeasureUnlocked = true;
             EnableSafetyMeasure();

@@ -449,8 +449,7 @@ public class ItemsAndPowerUpsController : MonoBehaviour
 
         if (waitingForTeleportDestination)
         {
-            Vector3 pos = Camera.main.ScreenToWorldPoint(tapPosition);
-            Teleport(pos);
+            Teleport(Camera.main.ScreenToWorldPoint(tapPosition));
         }
     }
 

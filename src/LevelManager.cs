@@ -229,8 +229,7 @@ public class LevelManager : MonoBehaviour
 
     GameObject FindActivePrompt()
     {
-        GameObject prompt = GameObject.FindGameObjectWithTag("UI_Prompt");
-        return prompt;
+        return GameObject.FindGameObjectWithTag("UI_Prompt");
     }
 
     public void LoadLevel(string level) // name of the scene

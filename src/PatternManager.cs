@@ -520,8 +520,7 @@ public class PatternManager : MonoBehaviour
     /// </summary>
     private int GetBossTime(int height, float elapsedTime)
     {
-        int t = (int)(gm.firstBossTime + (RemoteSettingsManager.instance.timeEquationAFactor * height)) + (int)elapsedTime;
-        return t;
+        return (int)(gm.firstBossTime + (RemoteSettingsManager.instance.timeEquationAFactor * height)) + (int)elapsedTime;
     }
     /// <summary>
     /// Ignores height: firstBossTime scaled by videoPatternTimeFactor, truncated, plus whole
@@ -529,8 +528,7 @@ public class PatternManager : MonoBehaviour
     /// </summary>
     private int GetVideoTime(int height, float elapsedTime)
     {
-        int t = (int)(gm.firstBossTime * RemoteSettingsManager.instance.videoPatternTimeFactor) + (int)elapsedTime;
-        return t;
+        return (int)(gm.firstBossTime * RemoteSettingsManager.instance.videoPatternTimeFactor) + (int)elapsedTime;
     }
     
     /// <summary>
@@ -539,9 +537,8 @@ public class PatternManager : MonoBehaviour
     /// </summary>
     private int GetRewardTime(int height, float elapsedTime)
     {
-        int t = (int)(gm.firstBossTime * RemoteSettingsManager.instance.rewardPatternTimeFactor + 
+        return (int)(gm.firstBossTime * RemoteSettingsManager.instance.rewardPatternTimeFactor + 
             (RemoteSettingsManager.instance.timeEquationAFactor * height)) + (int)elapsedTime;
-        return t;
     }
 
     /// <summary>

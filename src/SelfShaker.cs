@@ -45,12 +45,12 @@ public class SelfShaker : MonoBehaviour
     {
       Vector3 targetPosition = transform.position;
 
-      float offsetX = Random.value * lerpingAmount * 2f - lerpingAmount;
-      targetPosition.y += offsetX;
+      float offsetY = Random.value * lerpingAmount * 2f - lerpingAmount;
+      targetPosition.y += offsetY;
       targetPosition.y = Mathf.Clamp(targetPosition.y, initialPosition.y - maxDeviation, initialPosition.y + maxDeviation);
 
-      float offsetY = Random.value * lerpingAmount * 2f - lerpingAmount;
-      targetPosition.x += offsetY;
+      float offsetX = Random.value * lerpingAmount * 2f - lerpingAmount;
+      targetPosition.x += offsetX;
       targetPosition.x = Mathf.Clamp(targetPosition.x, initialPosition.x - maxDeviation, initialPosition.x + maxDeviation);
 
       transform.position = targetPosition;

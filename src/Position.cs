@@ -120,8 +120,8 @@ public class Position : MonoBehaviour
         if (prefabPooled.type == PrefabEnum.starGenerator)
         {
             var starGenerator = prefabPooled.GetComponent<StarGenerator>();
-            var opsion = this.GetComponent<StarGeneratorPosition>();
-            opsion.SetStarGeneratorValues(starGenerator);
+            var starGeneratorPosition = this.GetComponent<StarGeneratorPosition>();
+            starGeneratorPosition.SetStarGeneratorValues(starGenerator);
             starGenerator.OnEnableByPosition();
         } else if (prefabPooled.type == PrefabEnum.rewardSpawner)  {
             var rewardSpawner = prefabPooled.GetComponent<InGameRewardSpawner>();

@@ -252,13 +252,13 @@ public class SkinDB : ScriptableObject {
     {
         return unlockableData.unlockableBallSkins.Length == ballSkinCount && unlockableData.unlockableBallSkins.All(x => GetBallSkinById(x.skinId) != null);
     }
-    private bool TrailUnlockablesUpToDate(UnlockableData unlockableData, int ballSkinCount)
+    private bool TrailUnlockablesUpToDate(UnlockableData unlockableData, int trailSkinCount)
     {
-        return unlockableData.unlockableTrailSkins.Length == ballSkinCount && unlockableData.unlockableTrailSkins.All(x => GetTrailSkinById(x.skinId) != null);
+        return unlockableData.unlockableTrailSkins.Length == trailSkinCount && unlockableData.unlockableTrailSkins.All(x => GetTrailSkinById(x.skinId) != null);
     }
-    private bool SparksUnlockablesUpToDate(UnlockableData unlockableData, int ballSkinCount)
+    private bool SparksUnlockablesUpToDate(UnlockableData unlockableData, int sparksSkinCount)
     {
-        return unlockableData.unlockableSparksSkins.Length == ballSkinCount && unlockableData.unlockableSparksSkins.All(x => GetSparksSkinById(x.skinId) != null);
+        return unlockableData.unlockableSparksSkins.Length == sparksSkinCount && unlockableData.unlockableSparksSkins.All(x => GetSparksSkinById(x.skinId) != null);
     }
 
 

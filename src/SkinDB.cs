@@ -432,12 +432,11 @@ public class SkinDB : ScriptableObject {
             switch (randomType)
             {
                 case 0:
-                    // Here i holds the array length and f walks the indexes.
-                    for (int i = unlockableData.unlockableBallSkins.Length, f = 0; f < i; f++)
+                    for (int i = 0, l = unlockableData.unlockableBallSkins.Length; i < l; i++)
                     {
-                        if (unlockableData.unlockableBallSkins[f].visible && !unlockableData.unlockableBallSkins[f].unlocked)
+                        if (unlockableData.unlockableBallSkins[i].visible && !unlockableData.unlockableBallSkins[i].unlocked)
                         {
-                            validSkinIndexes.Add(f);
+                            validSkinIndexes.Add(i);
                         }
                     }
 
@@ -454,11 +453,11 @@ public class SkinDB : ScriptableObject {
 
                     break;
                 case 1:
-                    for (int i = unlockableData.unlockableTrailSkins.Length, f = 0; f < i; f++)
+                    for (int i = 0, l = unlockableData.unlockableTrailSkins.Length; i < l; i++)
                     {
-                        if (unlockableData.unlockableTrailSkins[f].visible && !unlockableData.unlockableTrailSkins[f].unlocked)
+                        if (unlockableData.unlockableTrailSkins[i].visible && !unlockableData.unlockableTrailSkins[i].unlocked)
                         {
-                            validSkinIndexes.Add(f);
+                            validSkinIndexes.Add(i);
                         }
                     }
 
@@ -473,11 +472,11 @@ public class SkinDB : ScriptableObject {
                     break;
 
                 case 2:
-                    for (int i = unlockableData.unlockableSparksSkins.Length, f = 0; f < i; f++)
+                    for (int i = 0, l = unlockableData.unlockableSparksSkins.Length; i < l; i++)
                     {
-                        if (unlockableData.unlockableSparksSkins[f].visible && !unlockableData.unlockableSparksSkins[f].unlocked)
+                        if (unlockableData.unlockableSparksSkins[i].visible && !unlockableData.unlockableSparksSkins[i].unlocked)
                         {
-                            validSkinIndexes.Add(f);
+                            validSkinIndexes.Add(i);
                         }
                     }
 

@@ -95,7 +95,7 @@ public static class SaveLoadManager
 	{
 		ChangeCurrentGameState(state =>
 		{
-			state.unlockedItemsRank[item] = Math.Min(state.unlockedItemsRank[item] + 1, 3);
+			state.unlockedItemsRank[item] = Math.Min(state.unlockedItemsRank[item] + 1, ItemsManager.MaxRank);
 			if (Array.IndexOf(state.unlockedItems, item) < 0)
 				state.unlockedItems[Array.IndexOf(state.unlockedItems, -1)] = item;
 		});

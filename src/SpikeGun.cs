@@ -26,7 +26,7 @@ using System.Collections;
 			for (int i = 0; i < spikes; i++)
 			{
 				float thisAngle = minAngle +  (maxAngle - minAngle) / (spikes - 1)*i;
-				GameObject thisSpike = Instantiate(spikePrefab, GetVector3ByRadAngle(thisAngle, fireDistance), Quaternion.AngleAxis(thisAngle, Vector3.forward)) as GameObject;
+				GameObject thisSpike = Instantiate(spikePrefab, GetVector3ByRadAngle(thisAngle, fireDistance), Quaternion.AngleAxis(thisAngle, Vector3.forward));
 				spikesRB[i] = thisSpike.GetComponent<Rigidbody2D>();
 			}
 		}

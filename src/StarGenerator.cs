@@ -176,7 +176,7 @@ public class StarGenerator : MonoBehaviour {
             stars.Push(starElement);
             starElement.transform.position = Quaternion.AngleAxis
                 (transform.rotation.eulerAngles.z, Vector3.forward)
-                * new Vector3((float)x * xSnap, (float)y * ySnap) + transform.position;
+                * new Vector3(x * xSnap, y * ySnap) + transform.position;
 
             if (parented) {
                 starElement.transform.parent = transform;
@@ -186,7 +186,7 @@ public class StarGenerator : MonoBehaviour {
 
             Vector3 pos = Quaternion.AngleAxis
                 (transform.rotation.eulerAngles.z, Vector3.forward)
-                * new Vector3((float)x * xSnap, (float)y * ySnap);
+                * new Vector3(x * xSnap, y * ySnap);
 
             Gizmos.DrawWireSphere(pos + transform.position, drawRadius);
         }
@@ -233,7 +233,7 @@ public class StarGenerator : MonoBehaviour {
     }
 
     void GenerateCirclePattern(bool generateStars) {
-        float delta = Mathf.PI * 2 / (float)starsInCircle;
+        float delta = Mathf.PI * 2 / starsInCircle;
         for (int i = 0; i < starsInCircle; i++) {
             PlaceStar(Mathf.Cos(delta * i) * circleRadius, Mathf.Sin(delta * i) * circleRadius, generateStars);
         }
@@ -242,7 +242,7 @@ public class StarGenerator : MonoBehaviour {
     void GenerateSpiralPattern(bool generateStars) {
         float radius = circleRadius;
         float radiusDelta = radius / starsInCircle;
-        float delta = Mathf.PI * 2 / (float)starsInCircle;
+        float delta = Mathf.PI * 2 / starsInCircle;
         for (int i = 0; i < starsInCircle; i++) {
             PlaceStar(Mathf.Cos(delta * i) * radius, Mathf.Sin(delta * i) * radius,generateStars);
             radius -= radiusDelta;

@@ -143,32 +143,32 @@ public class SkinManager : MonoBehaviour
 
         if (newSkins.Count>0)
         {
-            UnlockableSkin t;
+            UnlockableSkin newSkin;
             do
             {
-                t = newSkins.Pop();
+                newSkin = newSkins.Pop();
 
-            } while (t.seenByPlayer && newSkins.Count > 0);
-            if (t.seenByPlayer) return;
+            } while (newSkin.seenByPlayer && newSkins.Count > 0);
+            if (newSkin.seenByPlayer) return;
 
-            switch (t.type)
+            switch (newSkin.type)
             {
                 case (SkinType.Ball):
-                    while (ballIndex!=t.index)
+                    while (ballIndex!=newSkin.index)
                     {
                         IncreaseBallIndex();
                     }
                     ChangeBallSkin();
                     break;
                 case (SkinType.Trail):
-                    while (trailIndex != t.index)
+                    while (trailIndex != newSkin.index)
                     {
                         IncreaseTrailIndex();
                     }
                     ChangeTrailSkin();
                     break;
                 case (SkinType.Sparks):
-                    while (sparksIndex != t.index)
+                    while (sparksIndex != newSkin.index)
                     {
                         IncreaseSparksIndex();
                     }
@@ -491,21 +491,21 @@ public class SkinManager : MonoBehaviour
 
         for (int i = 0; i < ballSkinCount; i++)
         {
-            var skins = storedBallSkins[i];
+            var storedSkin = storedBallSkins[i];
 
-            BallSkin ballSkin = this.skins.GetBallSkinById(skins.skinId);
+            BallSkin ballSkin = this.skins.GetBallSkinById(storedSkin.skinId);
 
             displayableBallSkins[i] = new UnlockableSkin
             {
-                skinId = skins.skinId,
+                skinId = storedSkin.skinId,
                 type = SkinType.Ball,
                 visible = FlowSingleton.instance.playerData.localHighScore > ballSkin.minHeight ? true : false,
-                unlocked = skins.unlocked,
+                unlocked = storedSkin.unlocked,
                 coinPrice = ballSkin.coinPrice,
                 diamondPrice = ballSkin.diamondPrice,
                 referencedBallSkin = ballSkin,
                 minHeight = ballSkin.minHeight,
-                seenByPlayer = skins.seenByPlayer,
+                seenByPlayer = storedSkin.seenByPlayer,
                 index = i
             };
 
@@ -546,24 +546,24 @@ public class SkinManager : MonoBehaviour
 
         for (int i = 0; i < trailSkinCount; i++)
         {
-            var skins = storedTrailSkins[i];
+            var storedSkin = storedTrailSkins[i];
 
-            TrailSkin trailSkin = this.skins.GetTrailSkinById(skins.skinId);
+            TrailSkin trailSkin = this.skins.GetTrailSkinById(storedSkin.skinId);
             if (trailSkin == null)
             {
-                print((skins.skinId+",   " +i));
+                print((storedSkin.skinId+",   " +i));
             }
             displayableTrailSkins[i] = new UnlockableSkin
             {
-                skinId = skins.skinId,
+                skinId = storedSkin.skinId,
                 type = SkinType.Trail,
                 visible = FlowSingleton.instance.playerData.localHighScore > trailSkin.minHeight ? true : false,
-                unlocked = skins.unlocked,
+                unlocked = storedSkin.unlocked,
                 coinPrice = trailSkin.coinPrice,
                 diamondPrice = trailSkin.diamondPrice,
                 referencedTrailSkin = trailSkin,
                 minHeight = trailSkin.minHeight,
-                seenByPlayer = skins.seenByPlayer,
+                seenByPlayer = storedSkin.seenByPlayer,
                 index = i
             };
 
@@ -603,21 +603,21 @@ public class SkinManager : MonoBehaviour
 
         for (int i = 0; i < sparksSkinCount; i++)
         {
-            UnlockableSkinPlayerData skins = storedSparksSkins[i];
+            UnlockableSkinPlayerData storedSkin = storedSparksSkins[i];
 
-            SparksSkin sparksSkin = this.skins.GetSparksSkinById(skins.skinId);
+            SparksSkin sparksSkin = this.skins.GetSparksSkinById(storedSkin.skinId);
 
             displayableSparksSkins[i] = new UnlockableSkin
             {
-                skinId = skins.skinId,
+                skinId = storedSkin.skinId,
                 type = SkinType.Sparks,
                 visible = FlowSingleton.instance.playerData.localHighScore > sparksSkin.minHeight ? true : false,
-                unlocked = skins.unlocked,
+                unlocked = storedSkin.unlocked,
                 coinPrice = sparksSkin.coinPrice,
                 diamondPrice = sparksSkin.diamondPrice,
                 referencedSparksSkin = sparksSkin,
                 minHeight = sparksSkin.minHeight,
-                seenByPlayer = skins.seenByPlayer,
+                seenByPlayer = storedSkin.seenByPlayer,
                 index = i
             };
 
@@ -867,21 +867,21 @@ public class SkinManager : MonoBehaviour
 
     void UpdatePlayButton()
     {
-        bool conditiontrue = true;
+        bool allUnlocked = true;
         if (!currentBallDisplayableSkin.unlocked)
         {
-            conditiontrue = false;
+            allUnlocked = false;
         }       
         if (!currentTrailDisplayableSkin.unlocked)
         {
-            conditiontrue = false;
+            allUnlocked = false;
         }
         if (!currentSparksDisplayableSkin.unlocked)
         {
-            conditiontrue = false;
+            allUnlocked = false;
         }
-        PlayButtonOk.SetActive(conditiontrue);
-        PlayButtonRed.SetActive(!conditiontrue);
+        PlayButtonOk.SetActive(allUnlocked);
+        PlayButtonRed.SetActive(!allUnlocked);
     }
 
     public void GoToMenuButton()

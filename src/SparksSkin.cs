@@ -52,24 +52,24 @@ public class SparksSkin : ScriptableObject
     public void SetId(SkinDB skinDB)
     {
         int skinCount = skinDB.sparksSkin.Length;
-        bool ok = true;
-        int auxId;
+        bool notRepeated = true;
+        int newId;
 
         do
         {
-            ok = true;
-            auxId = Random.Range(1, int.MaxValue);
+            notRepeated = true;
+            newId = Random.Range(1, int.MaxValue);
 
             for (int i = 0; i < skinCount; i++)
             {
-                if (skinDB.sparksSkin[i].skinId == auxId)
+                if (skinDB.sparksSkin[i].skinId == newId)
                 {
-                    ok = false;
+                    notRepeated = false;
                 }
             }
-        } while (!ok);
+        } while (!notRepeated);
 
-        skinId = auxId;
+        skinId = newId;
         hasId = true;
     }
 }

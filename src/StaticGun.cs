@@ -49,8 +49,8 @@ using System.Collections;
 		void Fire()
 		{
 			fireSound.Play();
-			StandardJuice j = fireJuicePrefab.GetPooledInstance<StandardJuice>();
-			j.transform.position =  transform.position + transform.up*distanceToInstantiate;
+			StandardJuice juice = fireJuicePrefab.GetPooledInstance<StandardJuice>();
+			juice.transform.position =  transform.position + transform.up*distanceToInstantiate;
 
 
 			if (mode == StaticGunMode.EnemyProjectile)

@@ -46,12 +46,12 @@ public class TeleporterSender : MonoBehaviour {
         GameObject[] receivers = GameObject.FindGameObjectsWithTag("TeleporterR");
 
         int indexOfClosestReceiver = 0;
-        float lowestSquareRange = float.MaxValue;
+        float lowestHeight = float.MaxValue;
         for (var i = 0; i < receivers.Length; i++) {
-            float pos = receivers[i].transform.position.y;
-            if (pos > transform.position.y && pos < lowestSquareRange) {
+            float height = receivers[i].transform.position.y;
+            if (height > transform.position.y && height < lowestHeight) {
                 indexOfClosestReceiver = i;
-                lowestSquareRange = pos;
+                lowestHeight = height;
             }
         }
         receriverHeight = receivers[indexOfClosestReceiver].transform.position.y;

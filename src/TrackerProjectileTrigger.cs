@@ -36,10 +36,10 @@ public class TrackerProjectileTrigger : MonoBehaviour, ITriggerable {
     void Update () {
 		if(triggered && Time.timeSinceLevelLoad > startTime + shakeDuration) {
             triggered = false;
-            StandardJuice j = explosion.GetPooledInstance<StandardJuice>();
-            j.transform.position = transform.position;
-            PooledObject po = projectile.GetPooledInstance<PooledObject>();
-            po.transform.position = transform.position;
+            StandardJuice juice = explosion.GetPooledInstance<StandardJuice>();
+            juice.transform.position = transform.position;
+            PooledObject projectileInstance = projectile.GetPooledInstance<PooledObject>();
+            projectileInstance.transform.position = transform.position;
             rend.SetActive(false);
         }
 	}

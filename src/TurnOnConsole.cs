@@ -14,9 +14,9 @@ public class TurnOnConsole : MonoBehaviour {
         } else {
             active = !active;
             count = 0;
-            var con = FindObjectOfType<FPSCounter>();
-            con.console.SetActive(active);
-            con.display.SetActive(active);
+            var fpsCounter = FindObjectOfType<FPSCounter>();
+            fpsCounter.console.SetActive(active);
+            fpsCounter.display.SetActive(active);
         }
     }
 }

@@ -40,8 +40,8 @@ using UnityEngine;
 
 				Vector3 collisionPoint = target.contacts[0].point;
 
-				StandardJuice s = glassExplosion.GetPooledInstance<StandardJuice>();
-				s.transform.position = collisionPoint;
+				StandardJuice explosion = glassExplosion.GetPooledInstance<StandardJuice>();
+				explosion.transform.position = collisionPoint;
 
 				ApplyExplosion(brokenGlass.transform, collisionPoint);
 				ge.ReturnToPool();
@@ -56,8 +56,8 @@ using UnityEngine;
 			{
 				Transform child = brokenGlassInstance.GetChild(i);
 				child.localScale = currentInstanceScale;
-				Vector3 newScale = new Vector3(child.localPosition.x*currentInstanceScale.x, child.localPosition.y*currentInstanceScale.y, child.localPosition.z*currentInstanceScale.z);
-				child.localPosition = newScale;
+				Vector3 scaledPosition = new Vector3(child.localPosition.x*currentInstanceScale.x, child.localPosition.y*currentInstanceScale.y, child.localPosition.z*currentInstanceScale.z);
+				child.localPosition = scaledPosition;
 				Rigidbody2D childRb = child.gameObject.GetComponent<Rigidbody2D>();
 				Vector2 childPos = new Vector2(child.position.x, child.position.y);
 				Vector2 explosionPoint = new Vector2(col.x, col.y);

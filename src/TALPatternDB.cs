@@ -31,18 +31,18 @@ public class TALPatternDB : ScriptableObject
     public void PrintPatternDensity(int densityUnit = 10)
     {
         int difficultyMax = patterns.Select(p => (p.difficulty + p.maxDifficulty) / 2).Max();
-        int maxInt = difficultyMax / densityUnit;
-        int[] intervals = new int[maxInt + 1];
+        int maxInterval = difficultyMax / densityUnit;
+        int[] intervals = new int[maxInterval + 1];
 
         foreach (var p in patterns)
         {
             int middleDifficulty = (p.difficulty + p.maxDifficulty) / 2;
-            int x = middleDifficulty / densityUnit;
-            if (middleDifficulty % densityUnit == 0 && x > 0)
+            int interval = middleDifficulty / densityUnit;
+            if (middleDifficulty % densityUnit == 0 && interval > 0)
             {
-                x--;
+                interval--;
             }
-            intervals[x] = intervals[x] + 1;
+            intervals[interval] = intervals[interval] + 1;
         }
 
         for (int i = 0; i < intervals.Length; i++)
@@ -64,26 +64,26 @@ public class TALPatternDB : ScriptableObject
         var parentContainer = new GameObject();
         parentContainer.name = "Patterns To Modify";
 
-        List<Pattern> patToModiCol;
+        List<Pattern> patternsToModify;
         if (instantiateBy == PatternInstantiatorType.Difficulty)
         {
             parentContainer.name = "Patterns To Modify By Difficulty";
 
-            patToModiCol = (from p in patterns where patternsFrom<=p.difficulty where !(p.maxDifficulty> patternsTo) orderby p.difficulty select p).ToList();            
+            patternsToModify = (from p in patterns where patternsFrom<=p.difficulty where !(p.maxDifficulty> patternsTo) orderby p.difficulty select p).ToList();            
         }
         else
         {
             parentContainer.name = "Patterns To Modify By Id";
 
-            patToModiCol = (from p in patterns where patternsFrom <= p.id where !(p.id > patternsTo) orderby p.id select p).ToList();            
+            patternsToModify = (from p in patterns where patternsFrom <= p.id where !(p.id > patternsTo) orderby p.id select p).ToList();            
         }
 
         float accY=8f;
-        foreach (var item in patToModiCol)
+        foreach (var item in patternsToModify)
         {
-            var temp = Instantiate(item, new Vector3(4.5f, accY + (item.patternHeight / 2f) - item.yOffset, 0), Quaternion.identity );
+            var patternInstance = Instantiate(item, new Vector3(4.5f, accY + (item.patternHeight / 2f) - item.yOffset, 0), Quaternion.identity );
             accY += item.patternHeight;
-            temp.gameObject.transform.parent = parentContainer.transform;
+            patternInstance.gameObject.transform.parent = parentContainer.transform;
         }        
     }
 

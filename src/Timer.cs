@@ -45,8 +45,7 @@ public struct Timer
     /// </summary>
     public float FillAmount()
     {
-        float amount = Mathf.Clamp((Time.timeSinceLevelLoad - lastTime) / (timer), 0f, 1f);
-        return (amount);
+        return Mathf.Clamp((Time.timeSinceLevelLoad - lastTime) / (timer), 0f, 1f);
     }
     public override string ToString()
     {

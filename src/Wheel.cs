@@ -67,8 +67,7 @@ public class Wheel : MonoBehaviour
 
         if (Time.timeSinceLevelLoad < startRotationTime + rotationDuration)
         {
-            Quaternion rot = Easing.Lerp(rotationEase, startRotation, targetRotation, (Time.timeSinceLevelLoad - startRotationTime) / rotationDuration);
-            transform.rotation = rot;
+            transform.rotation = Easing.Lerp(rotationEase, startRotation, targetRotation, (Time.timeSinceLevelLoad - startRotationTime) / rotationDuration);
         } else
             rotationState = RotationState.None;
     }

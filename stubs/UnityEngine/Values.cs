@@ -371,27 +371,27 @@ namespace UnityEngine
 	/// <summary>A curve through keys, evaluated by linear interpolation (clamped at the ends).</summary>
 	public class AnimationCurve
 	{
-		Keyframe[] k;
+		Keyframe[] keyframes;
 
 		public AnimationCurve() : this(new Keyframe[0]) { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 
 		public Keyframe[] keys
 		{
-			get { return (Keyframe[])k.Clone(); }
-			set { k = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(k, (p, q) => p.time.CompareTo(q.time)); }
+			get { return (Keyframe[])keyframes.Clone(); }
+			set { keyframes = value == null ? new Keyframe[0] : (Keyframe[])value.Clone(); Array.Sort(keyframes, (p, q) => p.time.CompareTo(q.time)); }
 		}
 
-		public int length { get { return k.Length; } }
+		public int length { get { return keyframes.Length; } }
 
 		public float Evaluate(float time)
 		{
-			if (k.Length == 0) return 0f;
-			var ts = new float[k.Length];
-			for (int i = 0; i < ts.Length; i++) ts[i] = k[i].time;
+			if (keyframes.Length == 0) return 0f;
+			var ts = new float[keyframes.Length];
+			for (int i = 0; i < ts.Length; i++) ts[i] = keyframes[i].time;
 			int lo, hi; float t;
 			Gradient.Locate(ts, time, out lo, out hi, out t);
-			return Mathf.LerpUnclamped(k[lo].value, k[hi].value, t);
+			return Mathf.LerpUnclamped(keyframes[lo].value, keyframes[hi].value, t);
 		}
 	}
 }

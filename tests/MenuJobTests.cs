@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// One test per menu-side job (jobs.md §7), each started where a player starts it and driven by the typed commands.
+// One test per menu-side job, each started where a player starts it and driven by the typed commands.
 public class MenuJobTests
 {
 	// first launch: the splash goes straight into a new game
@@ -61,7 +61,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J1_Launch_FirstTimeIntoTheGame_LaterToTheStartMenu()
+	public void Launch_FirstTimeIntoTheGame_LaterToTheStartMenu()
 	{
 		Play.Start();
 		Play.Do("wait 1");
@@ -75,7 +75,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J2_NewGame_FromPlayWithAnEmptySlot()
+	public void NewGame_FromPlayWithAnEmptySlot()
 	{
 		FirstLaunch();
 		Relaunch();
@@ -90,7 +90,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J3_Continue_LoadMenuShowsTheSlot_AndTheGameStartsFromIt()
+	public void Continue_LoadMenuShowsTheSlot_AndTheGameStartsFromIt()
 	{
 		FirstLaunch();
 		GameState s = SaveSlot(2, 40, 250, 2);
@@ -121,7 +121,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J13_BuffSelection_TheChosenBuffIsInTheNextStage()
+	public void BuffSelection_TheChosenBuffIsInTheNextStage()
 	{
 		FirstLaunch();
 		SavePlayer(d => d.maxStage = 1); // stage 1 was reached before: no theme to unlock
@@ -159,7 +159,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J14_ChangeSkin_BuyWithBankedCoins_SelectAndTheBallWearsIt()
+	public void ChangeSkin_BuyWithBankedCoins_SelectAndTheBallWearsIt()
 	{
 		Play.Start();
 		Play.Do("wait 0.5", "key Escape", "wait 4"); // the splash left for the start menu: no game played yet
@@ -199,7 +199,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J15_VideoForCoins_OnlyAFinishedAdPays()
+	public void VideoForCoins_OnlyAFinishedAdPays()
 	{
 		FirstLaunch();
 		SavePlayer(d => { d.maxStage = 1; d.starCoin = 60; });
@@ -229,7 +229,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J16_ThemeUnlock_PanelAtANewMaxStage_AndTryIt()
+	public void ThemeUnlock_PanelAtANewMaxStage_AndTryIt()
 	{
 		FirstLaunch();
 		Color before = Camera.main.backgroundColor;
@@ -255,7 +255,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J17_TryYourLuck_CatchTheRewardAndBackToTheGame()
+	public void TryYourLuck_CatchTheRewardAndBackToTheGame()
 	{
 		FirstLaunch();
 		DieByFalling();
@@ -295,7 +295,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J20_HighScore_SavedReportedOnceAndShownOnTheMenu()
+	public void HighScore_SavedReportedOnceAndShownOnTheMenu()
 	{
 		FirstLaunch();
 		DieByFalling();
@@ -321,7 +321,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J21_Analytics_DeathAndGameOverEventsPrint()
+	public void Analytics_DeathAndGameOverEventsPrint()
 	{
 		FirstLaunch();
 		GameState s = SaveSlot(1, 30, 40, 2);
@@ -339,7 +339,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J23_DeleteASavedSlot()
+	public void DeleteASavedSlot()
 	{
 		FirstLaunch();
 		SaveSlot(2, 10, 100, 1);
@@ -363,7 +363,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J24_Escape_QuitsOnTheStartMenu_GoesBackElsewhere()
+	public void Escape_QuitsOnTheStartMenu_GoesBackElsewhere()
 	{
 		FirstLaunch();
 		Relaunch();
@@ -376,7 +376,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J28_VersionOnThreeTaps_FpsConsoleOnFour()
+	public void VersionOnThreeTaps_FpsConsoleOnFour()
 	{
 		FirstLaunch();
 		Relaunch();
@@ -399,7 +399,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J29_TestAdButton()
+	public void TestAdButton()
 	{
 		FirstLaunch();
 		Relaunch();
@@ -412,7 +412,7 @@ public class MenuJobTests
 	}
 
 	[Fact]
-	public void J30_EditorCallsOnTheDataAssets()
+	public void EditorCallsOnTheDataAssets()
 	{
 		Play.Start();
 		TALPatternDB db = Elements.patternDB;

@@ -54,7 +54,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J04_PlayARun()
+	public void PlayARun()
 	{
 		RunRuleTests.NewRun();
 		PatternManager pm = Play.Find<PatternManager>();
@@ -83,7 +83,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J05_CollectACoin()
+	public void CollectACoin()
 	{
 		Started();
 		Assert.Equal("x0", Play.Text("CoinsText"));
@@ -118,7 +118,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J06_PowerUps()
+	public void PowerUps()
 	{
 		GameManager gm = Started();
 		// score multiplier: the next coin counts twice
@@ -147,7 +147,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J07_ItemRankAndItsButton()
+	public void ItemRankAndItsButton()
 	{
 		Started();
 		int ghost = (int)DoubleTapItem.Ghost;
@@ -188,7 +188,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J08_InRunRewards()
+	public void InRunRewards()
 	{
 		Started();
 		GameObject heart = RewardFromSpawner(InGameRewardsType.Heart, Tags.Heart);
@@ -207,7 +207,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J09_Hazards()
+	public void Hazards()
 	{
 		Started();
 		// a freeze mine under the ball: the ball entering its trigger starts the countdown, the blast freezes it
@@ -311,7 +311,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J10_DeathAndGameOver()
+	public void DeathAndGameOver()
 	{
 		Started();
 		FlowSingleton.instance.playerData.starCoin = 100; // banked before
@@ -359,7 +359,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J11_Checkpoint()
+	public void Checkpoint()
 	{
 		Started();
 		Put(PrefabEnum.coin, PlaceBall());
@@ -380,7 +380,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J12_VideoCheckpoint()
+	public void VideoCheckpoint()
 	{
 		Started();
 		foreach (string answer in new[] { "NotReady", "Skipped", "Failed", "Finished" })
@@ -402,7 +402,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J18_PauseResumeAndQuit()
+	public void PauseResumeAndQuit()
 	{
 		Started();
 		AudioSource music = MusicPlayer.instance.src;
@@ -430,7 +430,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J19_RateUsOnAGoodDeath()
+	public void RateUsOnAGoodDeath()
 	{
 		// a saved game in stage 2 at 250 m: dying there with a new best offers the rating
 		RunRuleTests.NewRun();
@@ -458,7 +458,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J22_BossTest()
+	public void BossTest()
 	{
 		PatternManager pm = BossCalled("BossTestButton", 0);
 		TestBoss boss = (TestBoss)pm.boss;
@@ -488,7 +488,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J22_WheelBossTest()
+	public void WheelBossTest()
 	{
 		DeathWheel boss = (DeathWheel)BossCalled("WheelBossTestButton", 1).boss;
 		Wheel[] w = boss.wheels;
@@ -530,7 +530,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J25_TutorialOverlay()
+	public void TutorialOverlay()
 	{
 		RunRuleTests.NewRun();
 		Assert.True(Play.Find<UIManager>().tutorial.activeInHierarchy);
@@ -541,7 +541,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J26_DevelopmentSettings()
+	public void DevelopmentSettings()
 	{
 		RunRuleTests.NewRun();
 		// development mode shows the pattern the ball is in, none before it enters one
@@ -567,7 +567,7 @@ public class RunJobTests
 	}
 
 	[Fact]
-	public void J27_DeveloperKeys()
+	public void DeveloperKeys()
 	{
 		Started();
 		RunRuleTests.Ride(2f);

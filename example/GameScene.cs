@@ -20,7 +20,7 @@ using UnityEngine.UI;
 
 public static class GameScene
 {
-	// creation order is Awake/Start order (gaps.md §7): managers and GameStateManager before GameManager,
+	// creation order is Awake/Start order: managers and GameStateManager before GameManager,
 	// GameManager before PatternManager, the ball's SkinRenderer before any ColorElement
 	public static void Build()
 	{
@@ -230,7 +230,7 @@ public static class GameScene
 			boss.healthBar = health;
 		}
 
-		// theme colours, after the SkinRenderer (gaps.md §7)
+		// theme colours, after the SkinRenderer
 		Colored(camObj, ColorElementType.CameraBG, ThemeElement.background).camera = cam;
 		foreach (BoxCollider2D w in walls)
 			Colored(w.gameObject, ColorElementType.Sprite, ThemeElement.borders).spriteRend = w.gameObject.AddComponent<SpriteRenderer>();

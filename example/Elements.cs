@@ -466,7 +466,7 @@ public static partial class Elements
 		laser.firingRate = 2f;
 		laser.laserTime = 0.6f;
 		laser.laserForce = 0.002f;
-		laser.AimMask = (1 << 16) | (1 << Layers.Obstacles);
+		laser.AimMask = (1 << Layers.Player) | (1 << Layers.Obstacles);
 		laser.FireMask = laser.AimMask;
 
 		// tiny-ball gun: a stream of small balls upwards
@@ -577,7 +577,7 @@ public static partial class Elements
 		lm.rotationSpeed = 30f;
 		lm.distanceToInstantiate = 2.7f;
 		lm.laserRange = 6f;
-		lm.laserHitMask = (1 << 16) | (1 << Layers.Obstacles);
+		lm.laserHitMask = (1 << Layers.Player) | (1 << Layers.Obstacles);
 		lm.colors = new[] { Color.red, Color.white, Color.red };
 	}
 

@@ -117,7 +117,7 @@ public static partial class Elements
 
 		// the pooled pattern: its own trigger (at its top, met by the camera's bottom trigger) on the patterns layer
 		GameObject go = Kit.Prefab("Pattern");
-		go.layer = 19;
+		go.layer = Layers.Patterns;
 		Box(go, 9f, 0.5f, true);
 		patternPrefab = go.AddComponent<Pattern>();
 	}

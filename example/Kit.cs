@@ -39,7 +39,7 @@ public static class Kit
 	{
 		foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (f.IsInitOnly || f.GetValue(c) as object != null) continue;
+			if (f.IsInitOnly || f.GetValue(c) != null) continue;
 			Type t = f.FieldType;
 			if (t.IsArray)
 			{

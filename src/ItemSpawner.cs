@@ -56,11 +56,11 @@ public class ItemSpawner : MonoBehaviour
 	
   void SelectItem()
   {
-    int selectedOption = ChooseFromTotalBuffsOptions (probs, itemsCount);
+    int selectedOption = ChooseFromTotalItemsOptions (probs, itemsCount);
     selectedItem = items[selectedOption];
   }
 
-  int ChooseFromTotalBuffsOptions (float[] probs, int count)
+  int ChooseFromTotalItemsOptions (float[] probs, int count)
   {
 		float total = 0f;
 		

@@ -57,12 +57,12 @@ public class RewardLauncher : MonoBehaviour {
 
 	private void SelectReward () {
 		rewardsCount = probs.Length;
-		int selectedRewardIndex = ChooseFromTotalBuffsOptions(probs, rewardsCount);
+		int selectedRewardIndex = ChooseFromTotalRewardsOptions(probs, rewardsCount);
 
 		selectedReward = prefabs[selectedRewardIndex];
 	}
 
-	private int ChooseFromTotalBuffsOptions(float[] probs, int count) {
+	private int ChooseFromTotalRewardsOptions(float[] probs, int count) {
 		float total = 0;
 		for (int n = 0; n < count; ++n) {
 			total += probs[n];

@@ -28,24 +28,22 @@ public class ScoreLineGlass : MonoBehaviour
     public void ExplodeGlass(Vector3 position)
     {
         brokenGlassInstance = Instantiate(brokenGlassPrefab, transform.position, transform.rotation);
-        Vector3 explosionPos = position;
-
-        ApplyExplosion(brokenGlassInstance.transform, explosionPos);
+        ApplyExplosion(brokenGlassInstance.transform, position);
         Destroy(gameObject);
     }
 
-    public void ApplyExplosion(Transform brokenGlassInstance, Vector3 col)
+    public void ApplyExplosion(Transform brokenGlassInstance, Vector3 explosionPosition)
     {
-        foreach (Transform t in brokenGlassInstance)
+        foreach (Transform piece in brokenGlassInstance)
         {
-            t.localScale = currentInstanceScale;
-            Vector3 colScale = new Vector3(t.localPosition.x * currentInstanceScale.x, t.localPosition.y * currentInstanceScale.y, t.localPosition.z * currentInstanceScale.z);
-            t.localPosition = colScale;
+            piece.localScale = currentInstanceScale;
+            Vector3 scaledPosition = new Vector3(piece.localPosition.x * currentInstanceScale.x, piece.localPosition.y * currentInstanceScale.y, piece.localPosition.z * currentInstanceScale.z);
+            piece.localPosition = scaledPosition;
 
-            Rigidbody2D r = t.gameObject.GetComponent<Rigidbody2D>();
-            Vector2 pos = new Vector2(t.position.x, t.position.y);
-            Vector2 hit = new Vector2(col.x, col.y);
-            r.AddForceAtPosition(((pos - (hit - new Vector2(0, verticalDownOffset))) + (Vector2.up * verticalUpOffset)).normalized * force, hit, ForceMode2D.Impulse);
+            Rigidbody2D pieceRb = piece.gameObject.GetComponent<Rigidbody2D>();
+            Vector2 pos = new Vector2(piece.position.x, piece.position.y);
+            Vector2 hit = new Vector2(explosionPosition.x, explosionPosition.y);
+            pieceRb.AddForceAtPosition(((pos - (hit - new Vector2(0, verticalDownOffset))) + (Vector2.up * verticalUpOffset)).normalized * force, hit, ForceMode2D.Impulse);
         }
     }
 }

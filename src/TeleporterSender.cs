@@ -60,14 +60,14 @@ public class TeleporterSender : MonoBehaviour {
 
     public void OnTriggerStay2D(Collider2D collision) {
         if (teleportationEnabled) {
-            GetBallComponent();
+            TeleportBall();
             StandardJuice explosion = entranceExplosion.GetPooledInstance<StandardJuice>();
             explosion.transform.position = transform.position;
             em.rate = 0f;
         }
     }
 
-    void GetBallComponent() {
+    void TeleportBall() {
         Ball ball =Ball.instance;
         if (useDelay) {
             if (ball) {

@@ -48,7 +48,7 @@ using UnityEngine;
 			}
 		}
 
-		public void ApplyExplosion(Transform brokenGlassInstance, Vector3 col)
+		public void ApplyExplosion(Transform brokenGlassInstance, Vector3 explosionPosition)
 		{
 			int count = brokenGlassInstance.childCount;
 
@@ -60,7 +60,7 @@ using UnityEngine;
 				child.localPosition = scaledPosition;
 				Rigidbody2D childRb = child.gameObject.GetComponent<Rigidbody2D>();
 				Vector2 childPos = new Vector2(child.position.x, child.position.y);
-				Vector2 explosionPoint = new Vector2(col.x, col.y);
+				Vector2 explosionPoint = new Vector2(explosionPosition.x, explosionPosition.y);
 				childRb.AddForceAtPosition((childPos - explosionPoint + Vector2.up*0.2f).normalized*force, explosionPoint, ForceMode2D.Impulse);
 			}
 
